@@ -1,0 +1,173 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Windows.Forms;
+
+using static XSharp.RT.Functions;
+using XSharp;
+using XSharp.RDD.Enums;
+using XSharp.Internal;
+
+namespace solvoVia {
+	public class dateSLE : rightSLE {
+		private CalendarDoubleClickBehavior CalendarModeHandling;
+		protected Boolean lAlignCalendarLeft;
+		protected ArrayList aCalendarHoliday ;
+		protected wmDateRange oDateRange ;
+		protected UInt32 nFirstDayOfTheWeek ;
+
+
+        protected override void OnParentChanged(EventArgs e)   {
+
+            base.OnParentChanged(e) ;
+            return;
+        }
+
+
+
+		/// <summary>
+		/// Auto is stored as Calendar, so the default itself never resolves to Auto.
+		/// </summary>
+		public static CalendarDoubleClickBehavior DefaultCalendarMode {
+			get { return dateSLE.DefaultCalendarDoublClickHandling; }
+			set { dateSLE.DefaultCalendarDoublClickHandling = (value == CalendarDoubleClickBehavior.Auto) ? CalendarDoubleClickBehavior.Calendar : value; }
+		}
+		private static CalendarDoubleClickBehavior DefaultCalendarDoublClickHandling = CalendarDoubleClickBehavior.Calendar;
+		/// <summary>
+		/// Menu captions are compared case-insensitively against the localized strings; any failure
+		/// here is swallowed.
+		/// </summary>
+		public void dateSLEMenuClick(Object o, EventArgs e) {
+			try {
+				MenuItem oMenu = (MenuItem)o;
+				String cText = oMenu.Text.ToUpper();
+				if (cText == rightSLEStrings.Today.ToUpper()) {
+					if (oEditString != null) {
+						oEditString.Text = System.DateTime.Today.ToString("d");
+					} else {
+						this.Text = System.DateTime.Today.ToString("d");
+					}
+				} else {
+					if (cText == rightSLEStrings.Calendar.ToUpper()) {
+						this.HandleButton();
+					}
+				}
+			} catch {
+			}
+		}
+		public override void HandleButton() {
+			ShowCalendar();
+		}
+		public void HandleMouseDoubleClick(Object o, MouseEventArgs e) {
+			if (e.Button == MouseButtons.Left) {
+				HandleButton();
+			}
+		}
+		public virtual void ShowCalendar() { 
+   dlgPECalendar dlgCalendar = null; 
+			try { 
+				// In Today mode with a button present, the field is filled without opening the
+				// dialog, and Modified makes PostValidate run.
+				if (oPB != null && this.EffectiveCalendarMode == CalendarDoubleClickBehavior.Today) { 
+					this.Text = System.DateTime.Today.ToString("d"); 
+					this.Modified = true;  // indicates changes and PostValidate gets called
+					return;
+					
+				} 
+				String cText = Text;
+				DateTime dtParse = new DateTime();
+				// Unparsable text is replaced by today so the dialog can start from a valid date;
+				// cText keeps the old text for restoring.
+				if (! System.DateTime.TryParse(this.Text,out dtParse))  { 
+				this.Text = System.DateTime.Today.ToString("d"); 
+				Modified = true;
+				} 
+
+				dlgCalendar = new dlgPECalendar(this.Owner, this);
+				this.SetOrigin(dlgCalendar);
+				dlgCalendar.ShowDialog();
+				// A dialog closed without a pick leaves dSelected at its default, which counts as
+				// no selection.
+				if (!Empty(dlgCalendar.dSelected) && (dlgCalendar.dSelected != DateTime.MinValue))  {
+					this.Text = dlgCalendar.dSelected.ToString("d");
+					// Only text starting with a character above a space counts as a change.
+					if (string.Compare(this.Text.Substring(0,1)," ") > 0) {
+						this.Modified = true;
+					} else {
+						this.Modified = false;
+					}
+				} else {
+					// With no pick, any text put in by the today fallback above is undone.
+					if (this.Modified) {
+						this.Text = cText;
+						this.Modified = false;
+					}
+				}
+				this.Focus();
+				} catch
+			{}
+		}
+		public Boolean AlignCalendarLeft {
+			get {
+				return (this.lAlignCalendarLeft);
+			}
+			set {
+				this.lAlignCalendarLeft = value;
+			}
+		}
+		public CalendarDoubleClickBehavior CalendarMode {
+			get {
+				return (this.CalendarModeHandling);
+			}
+			set {
+				this.CalendarModeHandling = value;
+			}
+		}
+		[Browsable(false)]
+		public CalendarDoubleClickBehavior EffectiveCalendarMode {
+			get {
+				return (this.CalendarModeHandling==CalendarDoubleClickBehavior.Auto)?dateSLE.DefaultCalendarMode:this.CalendarModeHandling;
+			}
+		}
+		[Browsable(false)]
+		public ArrayList Holiday {
+			get {
+				return (this.aCalendarHoliday);
+			}
+			set {
+				this.aCalendarHoliday = value;
+			}
+		}
+		[Browsable(false)]
+		public wmDateRange DateRange {
+			get {
+				return (this.oDateRange);
+			}
+			set {
+				this.oDateRange = value;
+			}
+		}
+		[Browsable(false)]
+		public UInt32 FirstDayoftheWeek {
+			get {
+				return (this.nFirstDayOfTheWeek);
+			}
+			set {
+				this.nFirstDayOfTheWeek = value;
+			}
+		}
+	}
+	public class pbDateSLE : dateSLE {
+		public pbDateSLE() {
+			// The image is skipped in the designer; a date field spec is added only when none was
+			// given.
+			if (!(this.DesignMode)) {
+				this.AssignImage((String)"rsle_CALUP");
+			}
+			if (this.oEditString == null) {
+				this.lFSAddedByClass = true;
+				this._FieldSpec = "DateFS";
+			}
+		}
+	}
+}
