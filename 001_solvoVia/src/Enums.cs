@@ -52,7 +52,8 @@ public enum SLEType {
   Character,
   Numeric,
   Date,
-  Logic
+  Logic,
+  Unknown   // leaves the type of an existing mask as it is
 }
 
 /// <summary>

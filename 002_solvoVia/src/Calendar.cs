@@ -29,7 +29,7 @@ namespace solvoVia
         protected System.DateTime dNewDate;
         protected System.DateTime dFirst;
         protected System.DateTime dLast;
-        protected rightSLE.Internal.winRect MonthRect,YearRect;
+        protected global::rightSLE.Internal.winRect MonthRect,YearRect;
 
         public PECalendarSLE oYearSle;
 
@@ -461,8 +461,8 @@ namespace solvoVia
                 
                 nCol = (x / (liWidth / 7))+1;
                 IntPtr ldcHandle;
-                rightSLE.Internal.winRect oMonthRect = MonthRect;
-                rightSLE.Internal.winRect oYearRect = YearRect;
+                global::rightSLE.Internal.winRect oMonthRect = MonthRect;
+                global::rightSLE.Internal.winRect oYearRect = YearRect;
                 if (y <= liHead)
                 {
                     if (oYearSle!=null)
@@ -653,7 +653,7 @@ namespace solvoVia
                        Functions.RunDynamicMethod(Owner, "onMonthYearMove", new object[]{dCurrent });
                    }
 
-                    rightSLE.Internal.winRect LongRect = new rightSLE.Internal.winRect();
+                    global::rightSLE.Internal.winRect LongRect = new global::rightSLE.Internal.winRect();
                     int Width, Height;
                     LongRect.Left = x1; LongRect.Right = x2;
                     LongRect.Top = 0; LongRect.Bottom = liHead - 2;
@@ -862,7 +862,7 @@ namespace solvoVia
             {
                 ContextMenu popMenu;
                 System.Windows.Forms.MenuItem item;
-                rightSLE.Internal.winPoint pt;
+                global::rightSLE.Internal.winPoint pt;
                 int n;
                 popMenu = new System.Windows.Forms.ContextMenu();
                 
@@ -874,9 +874,9 @@ namespace solvoVia
                     popMenu.MenuItems.Add(item);
                 } //next n
 
-                pt.x = MonthRect.Left;
-                pt.y = MonthRect.Bottom;
-                popMenu.Show(this,new System.Drawing.Point(pt.x,pt.y));
+                pt.X = MonthRect.Left;
+                pt.Y = MonthRect.Bottom;
+                popMenu.Show(this,new System.Drawing.Point(pt.X,pt.Y));
             }
             catch (Exception ex)
             {
@@ -967,7 +967,7 @@ namespace solvoVia
             int nCol;
             System.Drawing.Brush  oBackBrush;
             System.Drawing.StringFormat strFormat;
-            rightSLE.Internal.winRect MyRect;
+            global::rightSLE.Internal.winRect MyRect;
             System.Drawing.Rectangle rct;
             System.Drawing.Font fontBig;
             System.DateTime dChange;
@@ -990,7 +990,7 @@ namespace solvoVia
 
             fontBig = SystemFonts.DefaultFont;
 
-            MyRect =new rightSLE.Internal.winRect();
+            MyRect =new global::rightSLE.Internal.winRect();
             MyRect.Left = ((int) (liLeft + ((nCol-1) *nWidth)) + 2);
             MyRect.Top= ((int) (liTop + (nRow * nHeight) + 1));
             MyRect.Right= (MyRect.Left + nWidth) - 1;
@@ -1272,8 +1272,8 @@ namespace solvoVia
             strFormat = new System.Drawing.StringFormat();
             strFormat.Alignment = System.Drawing.StringAlignment.Center;
             int nPos;
-            rightSLE.Internal.winRect MyRect;
-            MyRect = new rightSLE.Internal.winRect();
+            global::rightSLE.Internal.winRect MyRect;
+            MyRect = new global::rightSLE.Internal.winRect();
             MyRect.Left = (((int)(liLeft + ((nCol - 1) * (liWidth / 7))))) + 1;
             MyRect.Top = (((int)(liTop + (nRow * (liHeight / 7))))) + 1;
             MyRect.Right = (MyRect.Left + (liWidth / 7)) - 1;

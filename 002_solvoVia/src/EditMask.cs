@@ -1,7 +1,4 @@
 using XSharp;
-using XSharp.RDD;
-using XSharp.RDD.Enums;
-using XSharp.RDD.Support;
 using System;
 using System.Globalization;
 using System.Windows.Forms;

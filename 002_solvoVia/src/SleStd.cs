@@ -167,6 +167,9 @@ namespace solvoVia
         /// The control also displays T, N or blank based upon input.
         /// </summary>
         Logic,
+        /// <summary> Leaves the type of an existing mask as it is.
+        /// </summary>
+        Unknown,
     };
 
     /// <summary> Values for the <see cref="RSLE.FileDialogType" /> property.

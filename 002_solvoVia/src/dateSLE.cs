@@ -5,8 +5,6 @@ using System.Windows.Forms;
 
 using static XSharp.RT.Functions;
 using XSharp;
-using XSharp.RDD.Enums;
-using XSharp.Internal;
 
 namespace solvoVia {
 	public class dateSLE : rightSLE {
