@@ -16,7 +16,6 @@ global using System.Windows.Forms;
 #pragma warning restore 162
 #pragma warning restore 1591
 
-using XSharp.Internal;
 
 /// <summary>
 /// Holds the runtime start-up and shutdown steps that Start runs around the message loop.
@@ -34,7 +33,7 @@ internal static class Module1 {
             XSharp.RuntimeState.Dialect = XSharp.XSharpDialect.Vulcan;
             // Library init runs before this program's own INIT procedures, so those can rely on
             // the libraries.
-            rightSLElib.Functions.__n9f7b49565799606c48825301( );
+            rightSLElib.Functions.InitProcs( );
             XSharp.RT.Functions.__n9f7b49565799606c48825301( );
             XSharp.VO.Functions.__n9f7b49565799606c48825301( );
             TestrightSLEMini.Exe.Functions.InitProcedures( );
@@ -50,7 +49,7 @@ internal static class Module1 {
     /// errors.
     /// </summary>
     internal static void xsharp_exit() { unchecked {
-        rightSLElib.Functions.__n8d3551ed425ab232d0c4330b( );
+        rightSLElib.Functions.ShutdownProcs( );
         XSharp.RT.Functions.__n8d3551ed425ab232d0c4330b( );
         XSharp.VO.Functions.__n8d3551ed425ab232d0c4330b( );
         TestrightSLEMini.Exe.Functions.ExitProcedures( );

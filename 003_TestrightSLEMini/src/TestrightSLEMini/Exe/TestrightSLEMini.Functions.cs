@@ -11,6 +11,12 @@ namespace TestrightSLEMini.Exe
 		
 		// Methods
 		[STAThread]
+		public static int Main()
+		{
+			return Start();
+		}
+		
+		[STAThread]
 		public static int Start()
 		{
 			try
