@@ -1,0 +1,177 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Threading;
+using System.Windows.Forms;
+
+/// <summary>
+/// Drives forms as a user would under Xvfb: the form runs its own message loop on the test's thread,
+/// while the steps run on a second thread that sends real X key and mouse events (XTest) and reads
+/// the controls through Invoke.
+/// </summary>
+static class Ui
+{
+    [DllImport("libX11.so.6")] static extern IntPtr XOpenDisplay(IntPtr name);
+    [DllImport("libX11.so.6")] static extern int XSetInputFocus(IntPtr display, IntPtr window, int revertTo, IntPtr time);
+    [DllImport("libX11.so.6")] static extern int XFlush(IntPtr display);
+    [DllImport("libX11.so.6")] static extern IntPtr XStringToKeysym(string name);
+    [DllImport("libX11.so.6")] static extern byte XKeysymToKeycode(IntPtr display, IntPtr keysym);
+    [DllImport("libX11.so.6")] static extern IntPtr XKeycodeToKeysym(IntPtr display, byte keycode, int index);
+    [DllImport("libXtst.so.6")] static extern int XTestFakeKeyEvent(IntPtr display, uint keycode, bool press, IntPtr delay);
+    [DllImport("libXtst.so.6")] static extern int XTestFakeMotionEvent(IntPtr display, int screen, int x, int y, IntPtr delay);
+    [DllImport("libXtst.so.6")] static extern int XTestFakeButtonEvent(IntPtr display, uint button, bool press, IntPtr delay);
+    static IntPtr display;
+
+    /// <summary>
+    /// Starts the program through its own Start (runtime init, Form1, message loop, exit steps) and
+    /// runs the steps on Form1; returns Start's exit code once the form is closed.
+    /// </summary>
+    public static int RunProgram(Action<Form> steps)
+    {
+        Exception failure = null;
+        var timer = new System.Windows.Forms.Timer { Interval = 50 };
+        timer.Tick += (s, e) =>
+        {
+            Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Name == "Form1" && f.Visible);
+            if (form == null) return;
+            timer.Dispose();
+            StartSteps(form, steps, ex => failure = ex);
+        };
+        timer.Start();
+        int exitCode = TestrightSLEMini.Exe.Functions.Start();
+        if (failure != null) throw new Exception("step failed", failure);
+        return exitCode;
+    }
+
+    /// <summary>Shows a form of the test's own with Application.Run and runs the steps on it.</summary>
+    public static void Show(Form form, Action<Form> steps)
+    {
+        Exception failure = null;
+        form.Shown += (s, e) => StartSteps(form, steps, ex => failure = ex);
+        Application.Run(form);
+        if (failure != null) throw new Exception("step failed", failure);
+    }
+
+    static void StartSteps(Form form, Action<Form> steps, Action<Exception> fail)
+    {
+        IntPtr handle = form.Handle;
+        new Thread(() =>
+        {
+            try
+            {
+                if (display == IntPtr.Zero) display = XOpenDisplay(IntPtr.Zero);
+                // The window gets the X input focus, as a click on it would give it.
+                XSetInputFocus(display, handle, 1, IntPtr.Zero);
+                XFlush(display);
+                Thread.Sleep(200);
+                steps(form);
+            }
+            catch (Exception ex) { fail(ex); }
+            finally
+            {
+                try { form.Invoke((Action)(() => { foreach (Form f in Application.OpenForms.Cast<Form>().Reverse().ToList()) f.Close(); })); }
+                catch (ObjectDisposedException) { }
+                catch (InvalidOperationException) { }
+            }
+        }) { IsBackground = true }.Start();
+    }
+
+    /// <summary>Reads a value on the form's thread.</summary>
+    public static T Get<T>(Control control, Func<T> read) { return (T)control.Invoke(read); }
+
+    /// <summary>Runs an action on the form's thread.</summary>
+    public static void Do(Control control, Action action) { control.Invoke(action); }
+
+    /// <summary>Waits until the condition, read on the form's thread, holds.</summary>
+    public static void WaitFor(Control control, Func<bool> condition)
+    {
+        for (int i = 0; i < 100 && !Get(control, condition); i++) Thread.Sleep(50);
+    }
+
+    public static T Find<T>(Form form, string name) where T : Control
+    {
+        return Get(form, () => (T)form.Controls.Find(name, true).Single());
+    }
+
+    /// <summary>
+    /// Focuses the control and types: plain characters, and {Name} for an X key name such as {Home},
+    /// {End}, {BackSpace}, {Delete}, {Left}, {Up}, {Return}, {Prior}; {Ctrl+c} holds Control.
+    /// </summary>
+    public static void Type(Control control, string keys)
+    {
+        Do(control, () => control.Focus());
+        for (int i = 0; i < keys.Length; i++)
+        {
+            string name = keys[i].ToString();
+            bool ctrl = false;
+            if (keys[i] == '{')
+            {
+                int end = keys.IndexOf('}', i);
+                name = keys.Substring(i + 1, end - i - 1);
+                i = end;
+                ctrl = name.StartsWith("Ctrl+");
+                if (ctrl) name = name.Substring(5);
+            }
+            Key(name, ctrl);
+        }
+        Settle(control);
+    }
+
+    static void Key(string name, bool ctrl)
+    {
+        string keysym = name.Length > 1 ? name : Symbols.TryGetValue(name[0], out string s) ? s : name;
+        IntPtr sym = XStringToKeysym(keysym);
+        byte code = XKeysymToKeycode(display, sym);
+        bool shift = XKeycodeToKeysym(display, code, 0) != sym;
+        byte shiftCode = XKeysymToKeycode(display, XStringToKeysym("Shift_L"));
+        byte ctrlCode = XKeysymToKeycode(display, XStringToKeysym("Control_L"));
+        if (ctrl) XTestFakeKeyEvent(display, ctrlCode, true, IntPtr.Zero);
+        if (shift) XTestFakeKeyEvent(display, shiftCode, true, IntPtr.Zero);
+        XTestFakeKeyEvent(display, code, true, IntPtr.Zero);
+        XTestFakeKeyEvent(display, code, false, IntPtr.Zero);
+        if (shift) XTestFakeKeyEvent(display, shiftCode, false, IntPtr.Zero);
+        if (ctrl) XTestFakeKeyEvent(display, ctrlCode, false, IntPtr.Zero);
+        XFlush(display);
+        Thread.Sleep(40);
+    }
+
+    static readonly System.Collections.Generic.Dictionary<char, string> Symbols = new System.Collections.Generic.Dictionary<char, string>
+    {
+        { ' ', "space" }, { '.', "period" }, { ',', "comma" }, { '-', "minus" }, { '+', "plus" }, { '*', "asterisk" },
+        { '/', "slash" }, { '=', "equal" }, { '^', "asciicircum" }, { '%', "percent" }, { '(', "parenleft" }, { ')', "parenright" },
+    };
+
+    /// <summary>Clicks (count 2: double-clicks) a mouse button (1 left, 3 right) at a point of the control.</summary>
+    public static void Click(Control control, Point at, int count = 1, uint button = 1)
+    {
+        Point screen = Get(control, () => control.PointToScreen(at));
+        XTestFakeMotionEvent(display, -1, screen.X, screen.Y, IntPtr.Zero);
+        for (int i = 0; i < count; i++)
+        {
+            XTestFakeButtonEvent(display, button, true, IntPtr.Zero);
+            XTestFakeButtonEvent(display, button, false, IntPtr.Zero);
+            XFlush(display);
+            Thread.Sleep(40);
+        }
+        Settle(control);
+    }
+
+    public static void Click(Control control) { Click(control, Get(control, () => new Point(control.Width / 2, control.Height / 2))); }
+
+    /// <summary>Lets the form's thread handle the events sent so far.</summary>
+    static void Settle(Control control)
+    {
+        Thread.Sleep(150);
+        try { control.BeginInvoke((Action)(() => { })); } catch (InvalidOperationException) { }
+        Thread.Sleep(50);
+    }
+
+    /// <summary>The middle of a day cell of a calendar's grid (row 1 is the first week).</summary>
+    public static Point DayCell(solvoVia.Calendar calendar, int row, int col)
+    {
+        Func<string, int> field = n => (int)typeof(solvoVia.Calendar).GetField(n, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(calendar);
+        int width = field("liWidth") / 7, height = field("liHeight") / 7;
+        return new Point((col - 1) * width + width / 2, field("liHead") + row * height + height / 2);
+    }
+}
