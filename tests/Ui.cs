@@ -29,34 +29,41 @@ static class Ui
     /// </summary>
     public static int RunProgram(Action<Form> steps)
     {
-        Exception failure = null;
-        var timer = new System.Windows.Forms.Timer { Interval = 50 };
-        timer.Tick += (s, e) =>
-        {
-            Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Name == "Form1" && f.Visible);
-            if (form == null) return;
-            timer.Dispose();
-            StartSteps(form, steps, ex => failure = ex);
-        };
-        timer.Start();
-        int exitCode = TestrightSLEMini.Exe.Functions.Start();
-        if (failure != null) throw new Exception("step failed", failure);
+        int exitCode = 0;
+        Drive(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Name == "Form1"), steps,
+            () => exitCode = TestrightSLEMini.Exe.Functions.Start());
         return exitCode;
     }
 
     /// <summary>Shows a form of the test's own with Application.Run and runs the steps on it.</summary>
     public static void Show(Form form, Action<Form> steps)
     {
+        Drive(() => form, steps, () => Application.Run(form));
+    }
+
+    /// <summary>Runs the message loop; once the form is shown, the steps start on their own thread.</summary>
+    static void Drive(Func<Form> find, Action<Form> steps, Action messageLoop)
+    {
         Exception failure = null;
-        form.Shown += (s, e) => StartSteps(form, steps, ex => failure = ex);
-        Application.Run(form);
+        Thread worker = null;
+        var timer = new System.Windows.Forms.Timer { Interval = 50 };
+        timer.Tick += (s, e) =>
+        {
+            Form form = find();
+            if (form == null || !form.Visible) return;
+            timer.Dispose();
+            worker = StartSteps(form, steps, ex => failure = ex);
+        };
+        timer.Start();
+        messageLoop();
+        worker?.Join(10000);
         if (failure != null) throw new Exception("step failed", failure);
     }
 
-    static void StartSteps(Form form, Action<Form> steps, Action<Exception> fail)
+    static Thread StartSteps(Form form, Action<Form> steps, Action<Exception> fail)
     {
         IntPtr handle = form.Handle;
-        new Thread(() =>
+        var worker = new Thread(() =>
         {
             try
             {
@@ -70,11 +77,21 @@ static class Ui
             catch (Exception ex) { fail(ex); }
             finally
             {
-                try { form.Invoke((Action)(() => { foreach (Form f in Application.OpenForms.Cast<Form>().Reverse().ToList()) f.Close(); })); }
+                // Whatever the steps left open is closed, the topmost (modal) form first.
+                try
+                {
+                    for (int i = 0; i < 10 && !form.IsDisposed; i++)
+                    {
+                        form.Invoke((Action)(() => { if (!form.IsDisposed) Application.OpenForms.Cast<Form>().Last().Close(); }));
+                        Thread.Sleep(100);
+                    }
+                }
                 catch (ObjectDisposedException) { }
                 catch (InvalidOperationException) { }
             }
-        }) { IsBackground = true }.Start();
+        }) { IsBackground = true };
+        worker.Start();
+        return worker;
     }
 
     /// <summary>Reads a value on the form's thread.</summary>

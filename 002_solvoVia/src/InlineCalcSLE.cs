@@ -12,6 +12,9 @@ namespace solvoVia {
 	/// </summary>
 	public class InlineCalcSLE : rightSLE {
 		protected Calculator oCalculator;
+		public InlineCalcSLE() {
+			oCalculator = new Calculator();
+		}
 		public void calcSLEMenuClick(Object o, EventArgs e) {
 			//Handles Menu choices for Calculator SLE Class only
 			try {
@@ -33,8 +36,8 @@ namespace solvoVia {
 			}
 		}
 		/// <summary>
-		/// Delete and the period keys go to the edit string as raw key codes. When it accepts one,
-		/// the calculator is given the stripped text.
+		/// Delete and the period keys go to the edit string as raw key codes in SLE.OnKeyDown. When
+		/// it accepts one, the calculator is given the stripped text.
 		/// </summary>
 		protected override void OnKeyDown(KeyEventArgs e) {
 			base.OnKeyDown(e);
@@ -45,12 +48,8 @@ namespace solvoVia {
 				case (int)System.Windows.Forms.Keys.Delete:
 				case (int)System.Windows.Forms.Keys.OemPeriod:
 				case (int)System.Windows.Forms.Keys.Decimal:
-					if (oEditString.ProcessKeyEvent(nKey, true)) {
+					if (e.Handled) {
 						oCalculator.Text = RemoveFormatting(this.Text);
-						this.lKeyHandled = true;
-						e.Handled = true;
-					} else {
-						this.lKeyHandled = false;
 					}
 					break;
 			}

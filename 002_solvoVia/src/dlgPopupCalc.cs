@@ -37,12 +37,14 @@ public void SetupDlg() {
 try {
 String e ;
 // Display formatting is stripped so the calculator starts from the bare number in the field.
-e = this.oCalcSLE.RemoveFormatting(oCalcSLE.Text) ;
+e = this.SignedValue(oCalcSLE.Text) ;
 oCalculator = new Calculator() ;
 // Events are wired before the calculator gets its text, and only once, since SetupDlg is called
 // from one constructor.
 WireEvents() ;
 this.oCalculator.Text  = e ;
+// The field's value is shown like a result, so the first digit starts a new entry.
+this.oCalculator.EditLevel = 0 ;
 txtCalcSLE.Text = oCalculator.Text ;
 ftMemory.Text = "" ;
 } catch (Exception ex) {
@@ -51,6 +53,14 @@ MessageBox.Show(ex.Message) ;
       return ;
 }
 
+        /// <summary>
+        /// The number in the text for the calculator: RemoveFormatting drops the minus sign, so it is
+        /// put back.
+        /// </summary>
+        protected String SignedValue(String cText) {
+            String cValue = this.oCalcSLE.RemoveFormatting(cText);
+            return cText.TrimStart().StartsWith("-") ? "-" + cValue : cValue;
+        }
         public void WireEvents() {
             this.txtCalcSLE.KeyPress  +=new KeyPressEventHandler(txtCalcSLE_KeyPress);
             this.BMemRecall.Click += new EventHandler(this.BMemRecall_Click);
@@ -116,11 +126,11 @@ MessageBox.Show(ex.Message) ;
         public void BPower_Click(Object sender, EventArgs e) {
             // Binary operators first load the shown value into the calculator; the display keeps
             // that value until the next digit clears it.
-            this.oCalculator.Text = this.oCalcSLE.RemoveFormatting(this.txtCalcSLE.Text);
+            this.oCalculator.Text = this.SignedValue(this.txtCalcSLE.Text);
             this.oCalculator.DoOperation((string)"^");
         }
         public void BInvert_Click(Object sender, EventArgs e) {
-            this.oCalculator.Text = this.oCalcSLE.RemoveFormatting(this.txtCalcSLE.Text);
+            this.oCalculator.Text = this.SignedValue(this.txtCalcSLE.Text);
             this.oCalculator.DoOperation((string)"I");
             // Unary operations like invert and square root write their result back to the display
             // at once.
@@ -142,7 +152,7 @@ MessageBox.Show(ex.Message) ;
             this.txtCalcSLE.Text = this.oCalculator.Text;
         }
         public void BPlus_Click(Object sender, EventArgs e) {
-            this.oCalculator.Text = this.oCalcSLE.RemoveFormatting(this.txtCalcSLE.Text);
+            this.oCalculator.Text = this.SignedValue(this.txtCalcSLE.Text);
             this.oCalculator.DoOperation((String)"+");
         }
         public void BPlusMinus_Click(Object sender, EventArgs e) {
@@ -158,29 +168,29 @@ MessageBox.Show(ex.Message) ;
             }
         }
         public void BMinus_Click(Object sender, EventArgs e) {
-            this.oCalculator.Text = this.oCalcSLE.RemoveFormatting(this.txtCalcSLE.Text);
+            this.oCalculator.Text = this.SignedValue(this.txtCalcSLE.Text);
             this.oCalculator.DoOperation((String)"-");
 
         }
         public void BSquareRoot_Click(Object sender, EventArgs e) {
-            this.oCalculator.Text = this.oCalcSLE.RemoveFormatting(this.txtCalcSLE.Text);
+            this.oCalculator.Text = this.SignedValue(this.txtCalcSLE.Text);
             this.oCalculator.DoOperation((String)"S");
             this.txtCalcSLE.Text = this.oCalculator.Text;
         }
         public void BTimes_Click(Object sender, EventArgs e) {
-            this.oCalculator.Text = this.oCalcSLE.RemoveFormatting(this.txtCalcSLE.Text);
+            this.oCalculator.Text = this.SignedValue(this.txtCalcSLE.Text);
             this.oCalculator.DoOperation((String)"*");
         }
         public void BDivide_Click(Object sender, EventArgs e) {
-            this.oCalculator.Text = this.oCalcSLE.RemoveFormatting(this.txtCalcSLE.Text);
+            this.oCalculator.Text = this.SignedValue(this.txtCalcSLE.Text);
             this.oCalculator.DoOperation((String)"/");
         }
         public void BPercent_Click(Object sender, EventArgs e) {
-            this.oCalculator.Text = this.oCalcSLE.RemoveFormatting(this.txtCalcSLE.Text);
+            this.oCalculator.Text = this.SignedValue(this.txtCalcSLE.Text);
             this.oCalculator.DoOperation((String)"%");
         }
         public void BEquals_Click(Object sender, EventArgs e) {
-            this.oCalculator.Text = this.oCalcSLE.RemoveFormatting(this.txtCalcSLE.Text);
+            this.oCalculator.Text = this.SignedValue(this.txtCalcSLE.Text);
             this.oCalculator.DoOperation((String)"=");
             this.txtCalcSLE.Text = this.oCalculator.Text;
         }
@@ -227,7 +237,7 @@ MessageBox.Show(ex.Message) ;
             this.Close();
         }
         public void SaveExitButton_Click(Object sender, EventArgs e) {
-            this.oCalculator.Text = this.oCalcSLE.RemoveFormatting(this.txtCalcSLE.Text);
+            this.oCalculator.Text = this.SignedValue(this.txtCalcSLE.Text);
             // When the final check reports an error, the calculator's corrected text replaces the
             // display before it is exported.
             Boolean l_error = this.oCalculator.FinalCheck();

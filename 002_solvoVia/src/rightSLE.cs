@@ -20,6 +20,14 @@ namespace solvoVia {
 		protected string cDecSep;
 		protected string cThousSep;
 		protected string cCurSymbol;
+		public rightSLE() {
+			// Separators and the currency symbol come from the current culture, as in EditMask.
+			System.Globalization.NumberFormatInfo oNumberFormat = System.Globalization.NumberFormatInfo.CurrentInfo;
+			cDecSep = oNumberFormat.NumberDecimalSeparator;
+			cThousSep = oNumberFormat.NumberGroupSeparator;
+			cCurSymbol = oNumberFormat.CurrencySymbol;
+			cTemplateChar = cThousSep + cCurSymbol + "()$ ";
+		}
 		/// <summary>
 		/// Menu captions are matched against rightSLEStrings case-insensitively. After cut, paste
 		/// or undo, the edit string is reloaded from the new text so the two stay in step.

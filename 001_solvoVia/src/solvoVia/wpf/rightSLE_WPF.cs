@@ -66,6 +66,16 @@ namespace solvoVia.wpf
         /// </summary>
         protected string cCurSymbol;
 
+        public rightSLE()
+        {
+            // Separators and the currency symbol come from the current culture, as in EditMask.
+            NumberFormatInfo oNumberFormat = NumberFormatInfo.CurrentInfo;
+            cDecSep = oNumberFormat.NumberDecimalSeparator;
+            cThousSep = oNumberFormat.NumberGroupSeparator;
+            cCurSymbol = oNumberFormat.CurrencySymbol;
+            cTemplateChar = cThousSep + cCurSymbol + "()$ ";
+        }
+
         public KeyHandling zSetButton
         {
             get

@@ -1104,7 +1104,11 @@ namespace solvoVia
             }
             else
             {
-                if ("Cc".IndexOf(sKey) > -1)
+                if (sKey.Length == 0)
+                {
+                    // An empty key only refreshes: it matches no operation.
+                }
+                else if ("Cc".IndexOf(sKey) > -1)
                 {
                     this.BClear();
                 }
@@ -1182,7 +1186,7 @@ namespace solvoVia
                     // Operand1 is reloaded from the rounded display text so a repeated "="
                     // continues from what is shown.
                     Operand1 = this.StringToReal8(sValue);
-                    nEditLevel = 1;
+                    nEditLevel = 0;
                     nOpLevel = 1;
                 }
                 else if ("=".IndexOf(sKey) > -1 && (nOpLevel == 2))
@@ -1215,7 +1219,7 @@ namespace solvoVia
                     }
                     cTemp = this.Real8ToString(Result);
                     sValue = cTemp;
-                    nEditLevel = 1;
+                    nEditLevel = 0;
                     nOpLevel = 1;
                 }
                 else if ("+/-*".IndexOf(sKey) > -1 && (nOpLevel == 2))

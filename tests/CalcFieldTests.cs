@@ -1,0 +1,74 @@
+using System.Linq;
+using System.Windows.Forms;
+using solvoVia;
+using Xunit;
+
+/// <summary>L7 and L8: the popup calculator field and the inline calculator field on a form.</summary>
+public class CalcFieldTests
+{
+    static Form FormWith(Control field)
+    {
+        var form = new Form { Name = "CalcForm", Width = 300, Height = 200 };
+        form.Controls.Add(field);
+        ((solvoVia.rightSLE)field).zSetButton = KeyHandling.Auto;
+        return form;
+    }
+
+    /// <summary>
+    /// Opens the popup from the field's button, clicks the named keys and returns the display; a popup
+    /// still open then is left with Quit.
+    /// </summary>
+    static string Popup(Form form, params string[] buttons)
+    {
+        Ui.Click(Ui.Get(form, () => form.Controls.OfType<SLEButton>().Single()));
+        Ui.WaitFor(form, () => Application.OpenForms.OfType<dlgPopupCalc>().Any());
+        var dlg = Ui.Get(form, () => Application.OpenForms.OfType<dlgPopupCalc>().Single());
+        foreach (string name in buttons)
+        {
+            Ui.Click(Ui.Get(dlg, () => dlg.Controls.Find(name, true).Single()));
+        }
+        string display = Ui.Get(form, () => !dlg.Visible ? null : dlg.Controls.Find("txtCalcSLE", true).Single().Text);
+        if (display != null) Ui.Click(Ui.Get(dlg, () => dlg.Controls.Find("QuitButton", true).Single()));
+        return display;
+    }
+
+    [Fact]
+    public void L7_popup_Save_puts_the_result_in_the_field_and_Quit_leaves_it()
+    {
+        var calc = new pbCalcSLE { Type = SLEType.Numeric, Picture = "999,999.99" };
+        string saved = null, quit = null, divided = null, signed = null;
+        Ui.Show(FormWith(calc), form =>
+        {
+            Popup(form, "B5", "BPlus", "B3", "BEquals", "SaveExitButton");
+            saved = Ui.Get(calc, () => calc.Text);
+            Popup(form, "B9", "QuitButton");
+            quit = Ui.Get(calc, () => calc.Text);
+            divided = Popup(form, "B5", "Bdivide", "B0", "BEquals");
+            signed = Popup(form, "BClear", "B5", "BPlus", "B3", "BPlusMinus", "BMemPlus", "BEquals");
+        });
+        Assert.Equal("8.00", saved.Trim());
+        Assert.Equal("8.00", quit.Trim());
+        Assert.Equal("Error", divided);
+        Assert.Equal("2.", signed);
+    }
+
+    [Fact]
+    public void L8_inline_calculation_in_the_field()
+    {
+        var calc = new pbInlineCalcSLE { Type = SLEType.Numeric, Picture = "999,999.99" };
+        string sum = null, product = null, deleted = null;
+        Ui.Show(FormWith(calc), form =>
+        {
+            Ui.Type(calc, "12+3=");
+            sum = Ui.Get(calc, () => calc.Text);
+            Ui.Type(calc, "7*6{Return}");
+            product = Ui.Get(calc, () => calc.Text);
+            Ui.Do(calc, () => calc.SelectionStart = calc.Text.IndexOf("4"));
+            Ui.Type(calc, "{Delete}");
+            deleted = Ui.Get(calc, () => calc.Text);
+        });
+        Assert.Equal("15.00", sum.Trim());
+        Assert.Equal("42.00", product.Trim());
+        Assert.Equal("2.00", deleted.Trim());
+    }
+}
