@@ -53,6 +53,24 @@ public class CalcFieldTests
     }
 
     [Fact]
+    public void L7_L8_menu_Calculator_and_the_double_click_open_the_popup()
+    {
+        var calc = new calcSLE();
+        var inline = new InlineCalcSLE { Top = 40 };
+        var form = new Form { Name = "CalcForm" };
+        form.Controls.AddRange(new Control[] { calc, inline });
+        bool[] opened = null;
+        Ui.Show(form, f => opened = new[]
+        {
+            Ui.Opens<dlgPopupCalc>(form, () => Ui.Menu(calc, "Calculator")),
+            Ui.Opens<dlgPopupCalc>(form, () => Ui.Click(calc, new System.Drawing.Point(10, 5), 2)),
+            Ui.Opens<dlgPopupCalc>(form, () => Ui.Menu(inline, "Calculator")),
+            Ui.Opens<dlgPopupCalc>(form, () => Ui.Click(inline, new System.Drawing.Point(10, 5), 2)),
+        });
+        Assert.Equal(new[] { true, true, true, true }, opened);
+    }
+
+    [Fact]
     public void L8_inline_calculation_in_the_field()
     {
         var calc = new pbInlineCalcSLE { Type = SLEType.Numeric, Picture = "999,999.99" };

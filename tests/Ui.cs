@@ -106,6 +106,23 @@ static class Ui
         for (int i = 0; i < 100 && !Get(control, condition); i++) Thread.Sleep(50);
     }
 
+    /// <summary>Clicks the field's context-menu item with this caption, without waiting for a dialog it opens.</summary>
+    public static void Menu(Control field, string caption)
+    {
+        field.BeginInvoke((Action)(() => field.ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == caption).PerformClick()));
+    }
+
+    /// <summary>Whether the action opens a dialog of type T; the dialog is closed again.</summary>
+    public static bool Opens<T>(Form form, Action open) where T : Form
+    {
+        open();
+        WaitFor(form, () => Application.OpenForms.OfType<T>().Any());
+        bool opened = Get(form, () => Application.OpenForms.OfType<T>().Any());
+        Do(form, () => Application.OpenForms.OfType<T>().SingleOrDefault()?.Close());
+        WaitFor(form, () => !Application.OpenForms.OfType<T>().Any());
+        return opened;
+    }
+
     public static T Find<T>(Form form, string name) where T : Control
     {
         return Get(form, () => (T)form.Controls.Find(name, true).Single());

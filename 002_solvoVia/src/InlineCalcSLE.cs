@@ -14,6 +14,8 @@ namespace solvoVia {
 		protected Calculator oCalculator;
 		public InlineCalcSLE() {
 			oCalculator = new Calculator();
+			this.AddMenuItems(calcSLEMenuClick, rightSLEStrings.Calculator);
+			this.MouseDoubleClick += HandleMouseDoubleClick;
 		}
 		public void calcSLEMenuClick(Object o, EventArgs e) {
 			//Handles Menu choices for Calculator SLE Class only

@@ -89,7 +89,8 @@ namespace solvoVia
 			{
 				if (this.oEditString != null)
 				{
-					if (this.SelectionStart == 0)
+					// Only a caret at position zero is moved; a selection (e.g. for Ctrl+C) stays.
+					if (this.SelectionStart == 0 && this.SelectionLength == 0)
 					{
 						this.oEditString.TestFirstChar();
 					}

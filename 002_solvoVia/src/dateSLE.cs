@@ -12,7 +12,11 @@ namespace solvoVia {
 		protected Boolean lAlignCalendarLeft;
 		protected ArrayList aCalendarHoliday ;
 		protected wmDateRange oDateRange ;
-		protected UInt32 nFirstDayOfTheWeek ;
+		protected UInt32 nFirstDayOfTheWeek = 1 ;   // Sunday, the Calendar's own default
+		public dateSLE() {
+			this.AddMenuItems(dateSLEMenuClick, rightSLEStrings.Today, rightSLEStrings.Calendar);
+			this.MouseDoubleClick += HandleMouseDoubleClick;
+		}
 
 
         protected override void OnParentChanged(EventArgs e)   {

@@ -27,6 +27,19 @@ namespace solvoVia {
 			cThousSep = oNumberFormat.NumberGroupSeparator;
 			cCurSymbol = oNumberFormat.CurrencySymbol;
 			cTemplateChar = cThousSep + cCurSymbol + "()$ ";
+			this.ContextMenu = new ContextMenu();
+			this.AddMenuItems(CutCopyMenuClick, rightSLEStrings.Cut, rightSLEStrings.Copy, rightSLEStrings.Paste, rightSLEStrings.Undo);
+		}
+		/// <summary>
+		/// Adds items with these captions to the context menu, each clicking through oHandler.
+		/// </summary>
+		protected void AddMenuItems(EventHandler oHandler, params string[] aCaptions) {
+			foreach (string cCaption in aCaptions) {
+				MenuItem oItem = new MenuItem();
+				oItem.Text = cCaption;
+				oItem.Click += oHandler;
+				this.ContextMenu.MenuItems.Add(oItem);
+			}
 		}
 		/// <summary>
 		/// Menu captions are matched against rightSLEStrings case-insensitively. After cut, paste

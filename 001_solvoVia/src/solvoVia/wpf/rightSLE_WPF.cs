@@ -74,6 +74,13 @@ namespace solvoVia.wpf
             cThousSep = oNumberFormat.NumberGroupSeparator;
             cCurSymbol = oNumberFormat.CurrencySymbol;
             cTemplateChar = cThousSep + cCurSymbol + "()$ ";
+            ContextMenu = new ContextMenu();
+            foreach (string cCaption in new[] { rightSLEStrings.Cut, rightSLEStrings.Copy, rightSLEStrings.Paste, rightSLEStrings.Undo })
+            {
+                var oItem = new MenuItem { Header = cCaption };
+                oItem.Click += CutCopyMenuClick;
+                ContextMenu.Items.Add(oItem);
+            }
         }
 
         public KeyHandling zSetButton

@@ -795,6 +795,12 @@ namespace solvoVia
     // class: calcSLE
     public class calcSLE : rightSLE
     {
+        public calcSLE()
+        {
+            this.AddMenuItems(calcSLEMenuClick, rightSLEStrings.Calculator);
+            this.MouseDoubleClick += HandleMouseDoubleClick;
+        }
+
         // Methods
         /// <exclude />
         public void calcSLEMenuClick(object o, EventArgs e)
