@@ -154,9 +154,9 @@ namespace solvoVia {
 			if (cPicture == null) {
 				if (nSLEType == SLEType.Numeric) {
 					if (nDecimals == 0) {
-						cRetVal = rightSLElib.Functions.Transform(cValue, Core.Functions.Replicate("9", (uint)(nLength)));
+						cRetVal = rightSLElib.Functions.Transform((double)VO.Val(cValue), Core.Functions.Replicate("9", (uint)(nLength)));
 					} else {
-						cRetVal = rightSLElib.Functions.Transform(cValue, Core.Functions.Replicate("9", (uint)(nLength - nDecimals - 1)) + "." + Core.Functions.Replicate("9", (uint)(nDecimals)));
+						cRetVal = rightSLElib.Functions.Transform((double)VO.Val(cValue), Core.Functions.Replicate("9", (uint)(nLength - nDecimals - 1)) + "." + Core.Functions.Replicate("9", (uint)(nDecimals)));
 					}
 					// A leading '*' means the value overflowed the picture. The raw text is used
 					// if it fits in nLength characters, trimmed if needed; otherwise the starred
@@ -179,6 +179,9 @@ namespace solvoVia {
 				} else {
 					cRetVal = cValue.ToString();
 				}
+			} else if (nSLEType == SLEType.Numeric) {
+				// A numeric value is formatted as a number, not as text.
+				cRetVal = rightSLElib.Functions.Transform((double)VO.Val(cValue), cPicture);
 			} else {
 				cRetVal = rightSLElib.Functions.Transform(cValue, cPicture);
 			}

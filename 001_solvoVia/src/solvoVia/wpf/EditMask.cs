@@ -223,9 +223,9 @@ namespace solvoVia.wpf {
                     // With no template, "A" (alpha only) wins over "!" (upper case); the length is
                     // capped by the owner's MaxLength and by DEFAULT_STRING_TEMPL_SIZE, 128.
                     if (this.oPictureFuncflags.funcArray[10]) {
-                        this.sTemplate = XSharp.Core.Functions.Replicate("A", (uint)XSharp.RT.Functions.Min(XSharp.RT.Functions.Min((XSharp.__Usual)(object)TemplateInfo.DEFAULT_STRING_TEMPL_SIZE, (XSharp.__Usual)this.oEditOwner.MaxLength), (XSharp.__Usual)(object)TemplateInfo.DEFAULT_STRING_TEMPL_SIZE));
+                        this.sTemplate = XSharp.Core.Functions.Replicate("A", (uint)XSharp.RT.Functions.Min(XSharp.RT.Functions.Min((XSharp.__Usual)(int)TemplateInfo.DEFAULT_STRING_TEMPL_SIZE, (XSharp.__Usual)this.oEditOwner.MaxLength), (XSharp.__Usual)(int)TemplateInfo.DEFAULT_STRING_TEMPL_SIZE));
                     } else if (this.oPictureFuncflags.funcArray[9]) {
-                        this.sTemplate = XSharp.Core.Functions.Replicate("!", (uint)XSharp.RT.Functions.Min(XSharp.RT.Functions.Min((XSharp.__Usual)(object)TemplateInfo.DEFAULT_STRING_TEMPL_SIZE, (XSharp.__Usual)this.oEditOwner.MaxLength), (XSharp.__Usual)(object)TemplateInfo.DEFAULT_STRING_TEMPL_SIZE));
+                        this.sTemplate = XSharp.Core.Functions.Replicate("!", (uint)XSharp.RT.Functions.Min(XSharp.RT.Functions.Min((XSharp.__Usual)(int)TemplateInfo.DEFAULT_STRING_TEMPL_SIZE, (XSharp.__Usual)this.oEditOwner.MaxLength), (XSharp.__Usual)(int)TemplateInfo.DEFAULT_STRING_TEMPL_SIZE));
                     }
                     // If neither flag is set the template stays empty and the length stays zero.
                     this.iTemplLen = this.sTemplate.Length;
@@ -259,7 +259,7 @@ namespace solvoVia.wpf {
                     }else if(this.nType == SLEType.Numeric) {
                         // Numeric text is parsed and reformatted, and the caret is then placed at
                         // the decimal position.
-                        cNewValue = this.SetField(cString, 1);
+                        cNewValue = this.SetField(cString, XSharp.RT.Functions.Val(cString) < 0 ? -1 : 1);
                         this.sValue = cNewValue;
                     }else{
                         this.sValue = rightSLE_WPF.Functions.Transform(cString, this.sPicture);
@@ -640,7 +640,7 @@ namespace solvoVia.wpf {
 
             }else {
 
-                lInvert = ((this.nType == SLEType.Numeric) && ((this.sValue.IndexOf(this.cDecSep, iEnd) + 1 > 0)) || (this.DecimalPos == 0));
+                lInvert = ((this.nType == SLEType.Numeric) && ((this.sValue.IndexOf(this.cDecSep, iEnd) + 1 > 0) || (this.DecimalPos == 0)));
 
                 if (!lInvert) {
 
@@ -741,7 +741,7 @@ namespace solvoVia.wpf {
 
         }
 
-        public bool ProcessKeyEvent(int nKeyCode) {
+        public bool ProcessKeyEvent(int nKeyCode, bool lCmdKey) {
 
             bool lDefaultBehavior;
 
@@ -753,7 +753,9 @@ namespace solvoVia.wpf {
 
             lDefaultBehavior = true;
 
-            switch (nKeyCode) {
+            // WPF Key values (lCmdKey) and typed character codes share the numbers, so a character
+            // only ever takes the default branch.
+            switch (lCmdKey ? nKeyCode : 0) {
 
                 case 23:
                         this.oEditOwner.__CurPos = this.PrevEditPos(-1);
@@ -809,7 +811,7 @@ namespace solvoVia.wpf {
 
                     // A comma or key 144 or 88 jumps straight past the decimal position after
                     // clearing any selection.
-                    if ((cChar == ",") || (nKeyCode == 144) || (nKeyCode == 88)) {
+                    if ((cChar == ",") || (lCmdKey && ((nKeyCode == 144) || (nKeyCode == 88)))) {
 
                         nSavPos = this.oEditOwner.__SavedCurPos;
                         nSavEnd = nSavPos + this.oEditOwner.__SavedCurLen;
@@ -1007,8 +1009,7 @@ namespace solvoVia.wpf {
 
                             lInsert = true;
 
-                            if (lNilEdit)
-                                nPos += 1;
+                            nPos += 1;
 
                             if (this.iTemplLen == this.sValue.Length) {
 

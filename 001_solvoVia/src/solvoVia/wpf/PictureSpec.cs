@@ -181,9 +181,9 @@ public class PictureSpec
 			if (nSLEType == SLEType.Numeric)
 			{
 				if (nDecimals == 0)
-					cTemp = rightSLE_WPF.Functions.Transform(cValue, XSharp.Core.Functions.Replicate("9", (uint)nLength));
+					cTemp = rightSLE_WPF.Functions.Transform((double)XSharp.RT.Functions.Val(cValue), XSharp.Core.Functions.Replicate("9", (uint)nLength));
 				else
-					cTemp = rightSLE_WPF.Functions.Transform(cValue, XSharp.Core.Functions.Replicate("9", (uint)(nLength - nDecimals - 1)) + "." + XSharp.Core.Functions.Replicate("9", (uint)nDecimals));
+					cTemp = rightSLE_WPF.Functions.Transform((double)XSharp.RT.Functions.Val(cValue), XSharp.Core.Functions.Replicate("9", (uint)(nLength - nDecimals - 1)) + "." + XSharp.Core.Functions.Replicate("9", (uint)nDecimals));
 				if (XSharp.Core.Functions.SubStr3(cTemp, 1, 1) == "*")
 				{
 					// The science setting is switched on and then put back before returning, so
@@ -211,6 +211,8 @@ public class PictureSpec
 			else
 				cValue = cValue.ToString();
 		}
+		else if (nSLEType == SLEType.Numeric)
+			cValue = rightSLE_WPF.Functions.Transform((double)XSharp.RT.Functions.Val(cValue), cPicture);	// as a number, not as text
 		else
 			cValue = rightSLE_WPF.Functions.Transform(cValue, cPicture);
 		return cValue;

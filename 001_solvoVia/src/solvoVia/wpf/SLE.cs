@@ -658,7 +658,7 @@ namespace solvoVia.wpf
                         // Marking the event handled keeps the TextBox from inserting the character
                         // as well, so the mask's text stands. Without a mask, input passes through
                         // unchanged.
-                        if (oEditString.ProcessKeyEvent(u))
+                        if (oEditString.ProcessKeyEvent(u, false))
                         {
 
                             e.Handled = true;
@@ -710,7 +710,8 @@ namespace solvoVia.wpf
                 if (oEditString != null)
                 {
 
-                    if (SelectionStart == 0)
+                    // Only a caret at position zero is moved; a selection (e.g. for Ctrl+C) stays.
+                    if (SelectionStart == 0 && SelectionLength == 0)
                     {
                         oEditString.TestFirstChar();
                     }
@@ -722,7 +723,7 @@ namespace solvoVia.wpf
                         case (int)Key.OemPeriod:
                         case (int)Key.Decimal:
                         case (int)Key.Back:
-                            if (oEditString.ProcessKeyEvent((int)k))
+                            if (oEditString.ProcessKeyEvent((int)k, true))
                             {
                                 e.Handled = true;
                             }

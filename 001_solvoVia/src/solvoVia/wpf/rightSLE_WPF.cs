@@ -538,7 +538,7 @@ namespace solvoVia.wpf
 
 
 
-            bool lKeyHandled = false;
+            bool lKeyHandled = ProcessCmdKey(e.Key);
 
 
 
@@ -586,7 +586,7 @@ namespace solvoVia.wpf
                 if (oEditString != null)
                 {
 
-                    retVal = oEditString.ProcessKeyEvent(nKey);
+                    retVal = oEditString.ProcessKeyEvent(nKey, true);
                 }
                 else
                 {
