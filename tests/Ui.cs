@@ -80,9 +80,9 @@ static class Ui
                 // Whatever the steps left open is closed, the topmost (modal) form first.
                 try
                 {
-                    for (int i = 0; i < 10 && !form.IsDisposed; i++)
+                    for (int i = 0; i < 50 && !form.IsDisposed; i++)
                     {
-                        form.Invoke((Action)(() => { if (!form.IsDisposed) Application.OpenForms.Cast<Form>().Last().Close(); }));
+                        form.Invoke((Action)(() => { if (!form.IsDisposed) (Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible) ?? form).Close(); }));
                         Thread.Sleep(100);
                     }
                 }
