@@ -121,9 +121,8 @@ namespace solvoVia
 			// define template as described inside the editbox
 			if (nType == SLEType.Numeric)
 			{
-				// Only digits and the current culture's separators and currency symbol are kept.
-				// Template letters such as "#" and other literals are dropped, so iTemplLen counts
-				// only these kept characters.
+				// Only digits, "#" and the current culture's separators and currency symbol are
+				// kept. Other literals are dropped, so iTemplLen counts only these kept characters.
 				sTemplate = sPicture.Substring(iLimit);
 
 				cTemp2 = "";
@@ -131,7 +130,7 @@ namespace solvoVia
 				for (i = 0; i <= (iLimit - 1); i++)
 				{
 					cChar = sTemplate.Substring(i, 1);
-					if (char.IsDigit(cChar, 0) || cChar == cDecSep || cChar == cThousSep || cChar == cCurSymbol)
+					if (char.IsDigit(cChar, 0) || cChar == "#" || cChar == cDecSep || cChar == cThousSep || cChar == cCurSymbol)
 					{
 						cTemp2 = cTemp2 + cChar;
 					}
@@ -199,8 +198,9 @@ namespace solvoVia
 				else if (nType == SLEType.Numeric)
 				{
 					// The sign is passed separately as the multiplier to SetField, while the text
-					// itself is parsed with formatting removed.
-					if (XSharp.RT.Functions.Val(type) < 0)
+					// itself is parsed with formatting removed; later updates keep the sign.
+					lTurnNegative = XSharp.RT.Functions.Val(type) < 0;
+					if (lTurnNegative)
 					{
 						cValue = SetField(type, -1);
 					}
@@ -1280,7 +1280,7 @@ namespace solvoVia
 
 			// Upper-casing is applied for the @! flag or a "!" at the same index in the raw
 			// picture string, which includes any function prefix.
-			if (oPictureFuncflags.funcArray[9] || (iPos - 1 <= sPicture.Length && sPicture.Substring(iPos - 1, 1) == "!"))
+			if (oPictureFuncflags.funcArray[9] || (iPos - 1 < sPicture.Length && sPicture.Substring(iPos - 1, 1) == "!"))
 			{
 				cNewChar = char.ToUpper(cNewChar);
 			}

@@ -94,10 +94,10 @@ namespace solvoVia
 					{
 						this.oEditString.TestFirstChar();
 					}
-					// Delete, period, numpad decimal and backspace go through the mask here
-					// because they change the text without passing through the mask as plain
-					// characters.
-					if (((nKeyValue == 46) || (nKeyValue == 190) || (nKeyValue == 110)) || (nKeyValue == 8))
+					// Delete, period and numpad decimal (numeric fields) and backspace go through
+					// the mask here because they change the text without passing through the mask
+					// as plain characters; elsewhere "." is typed as a character.
+					if (((nKeyValue == 46) || (((nKeyValue == 190) || (nKeyValue == 110)) && this.oEditString.TYPE == SLEType.Numeric)) || (nKeyValue == 8))
 					{
 						// decimal point for separate numpad entry, period for main keyboard
 						// del key
@@ -141,7 +141,7 @@ namespace solvoVia
 		}
 		public void ProcessFS()
 		{
-			string cPicture = null, cFmt;
+			string cPicture = null, cFmt = null;
 			SLEType nFSType = this.oFieldSpec.Type;
 			if (nFSType == SLEType.Character)
 			{
@@ -179,7 +179,7 @@ namespace solvoVia
 			}
 			if (cPicture != null)
 			{
-				this.CreateFormattedString(cPicture, nFSType, null);
+				this.CreateFormattedString(cPicture, nFSType, cFmt);
 			}
 			// Value is reset to an empty value of the spec's type, and Modified is cleared so the
 			// reset doesn't count as a user edit.
@@ -245,6 +245,8 @@ namespace solvoVia
 							cEntry = cText;
 						}
 						cEntry = StrTran((__Usual) cEntry, (__Usual) " ", (__Usual) "");
+						// RemoveFormatting drops the minus sign, so it is restored from the text.
+						if (Val(cText) < 0) cEntry = "-" + cEntry;
 						uEntry = __Usual.ToObject(Val(cEntry));
 					}
 					else
