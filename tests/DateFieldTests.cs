@@ -39,4 +39,69 @@ public class DateFieldTests
         Assert.True(byDoubleClick);
         Assert.Equal(DateTime.Today.ToString("d"), clickToday);
     }
+
+    /// <summary>A form with the callbacks the calendar calls by name.</summary>
+    public class CallbackForm : Form
+    {
+        public readonly System.Collections.Generic.List<string> Calls = new System.Collections.Generic.List<string>();
+        public System.Collections.ArrayList onMonthYearMove(DateTime date) { Calls.Add("month " + date.ToString("MM/dd")); return null; }
+        public System.Collections.ArrayList onDayMove(DateTime date) { Calls.Add("day " + date.ToString("MM/dd")); return null; }
+        public void onHolidayDateRightClick(object dialog, DateTime date) { Calls.Add("holiday " + date.ToString("MM/dd")); }
+    }
+
+    [Fact]
+    public void L6_calendar_keys_range_holidays_menu_year_and_callbacks()
+    {
+        var date = new pbDateSLE
+        {
+            Holiday = new System.Collections.ArrayList { new Days(new DateTime(2026, 12, 24), "Eve", "255, 0, 0") },
+            DateRange = new wmDateRange(new DateTime(2026, 11, 1), new DateTime(2027, 12, 31)),
+            FirstDayoftheWeek = 2,
+        };
+        var form = new CallbackForm { Name = "CallbackForm", Width = 400, Height = 300 };
+        form.Controls.Add(date);
+        date.zSetButton = KeyHandling.Auto;
+        var moves = new System.Collections.Generic.List<string>();
+        string picked = null;
+        uint firstDay = 0, localeFirstDay = 0;
+        Ui.Show(form, f =>
+        {
+            Ui.Do(date, () => date.Text = "12/10/2026");
+            Ui.Click(Ui.Get(form, () => form.Controls.OfType<SLEButton>().Single()));
+            Ui.WaitFor(form, () => Application.OpenForms.OfType<dlgPECalendar>().Any());
+            var calendar = Ui.Get(form, () => Application.OpenForms.OfType<dlgPECalendar>().Single().Calendar);
+            Func<string> current = () => Ui.Get(calendar, () => calendar.CurrentDate.ToString("yyyy/MM/dd"));
+            foreach (string key in new[] { "{Right}", "{Prior}", "{Prior}", "{Next}", "{End}", "{Home}", "{Down}" })
+            {
+                Ui.Type(calendar, key);
+                moves.Add(current());
+            }
+            firstDay = Ui.Get(calendar, () => calendar.FirstDayOfWeek);
+            var menu = new ContextMenu(Enumerable.Range(1, 12).Select(m => new MenuItem(m.ToString())).ToArray());
+            Ui.Do(calendar, () => calendar.MonthMenuClick(menu.MenuItems[0], EventArgs.Empty));
+            moves.Add(current());
+            Ui.Do(calendar, () => calendar.MonthMenuClick(menu.MenuItems[10], EventArgs.Empty));
+            moves.Add(current());
+            Ui.Do(calendar, () => calendar.EditYear());
+            Ui.Do(calendar, () => calendar.oYearSle.Value = 2027);
+            Ui.Type(calendar.oYearSle, "{Return}");
+            moves.Add(current());
+            Ui.Do(calendar, () => calendar.CurrentDate = new DateTime(2026, 12, 1));
+            var eve = Ui.Get(calendar, () => (from r in Enumerable.Range(1, 6) from c in Enumerable.Range(1, 7)
+                                               where calendar.CastRowCol2Date(r, c) == new DateTime(2026, 12, 24) select Ui.DayCell(calendar, r, c)).Single());
+            Ui.Click(calendar, eve, 1, 3);
+            Ui.Click(calendar, eve, 2);
+            Ui.WaitFor(form, () => !Application.OpenForms.OfType<dlgPECalendar>().Any());
+            picked = Ui.Get(date, () => date.Text);
+            localeFirstDay = Ui.Get(form, () => new Calendar { FirstDayoftheweek = 99 }.FirstDayOfWeek);
+        });
+        Assert.Equal(new[] { "2026/12/11", "2026/11/11", "2026/11/11", "2026/12/11", "2026/12/31", "2026/12/01", "2026/12/08",
+                             "2026/12/08", "2026/11/08", "2027/11/08" }, moves);
+        Assert.Equal(2u, firstDay);
+        Assert.Equal(1u, localeFirstDay);
+        Assert.Contains("day 12/11", form.Calls);
+        Assert.Contains("month 11/11", form.Calls);
+        Assert.Contains("holiday 12/24", form.Calls);
+        Assert.Equal(new DateTime(2026, 12, 24).ToString("d"), picked);
+    }
 }

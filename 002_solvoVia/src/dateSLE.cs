@@ -20,7 +20,11 @@ namespace solvoVia {
 
 
         protected override void OnParentChanged(EventArgs e)   {
-
+            // A field spec added by the class (pbDateSLE's DateFS) is set up once the field is
+            // placed, unless a FieldSpec assignment already did it.
+            if (this.lFSAddedByClass) {
+                this.FieldSpec = null;
+            }
             base.OnParentChanged(e) ;
             return;
         }

@@ -326,8 +326,11 @@ namespace rightSLE_WPF {
             cString = XSharp.RT.Functions.Str(new XSharp.__Usual[] { nValue, nDecF + nDecP + (nDecP == 0 ? 0 : 1), nDecP });
             if (cString.Contains("*")) {
                 cMask = cMask.Replace('#', '*').Replace('0', '*');
+                // An overflow mask holds no digit placeholders, so it is shown as it stands.
+                cString = cMask;
+            } else {
+                cString = nValue.ToString(cMask, CultureInfo.CurrentCulture);
             }
-            cString = nValue.ToString(cMask, CultureInfo.CurrentCulture);
 
             if ((nPicFunc & TransformFunc.ZeroBlank) == TransformFunc.ZeroBlank) {
                 if (nValue == 0) {

@@ -498,7 +498,8 @@ namespace rightSLElib
             {
                 cPic = cPic.Replace('#', '*').Replace('0', '*');
             }
-            cShow = nValue.ToString(cPic, CultureInfo.CurrentCulture);
+            // An overflow pattern holds no digit placeholders, so it is shown as it stands.
+            cShow = cTemp.Contains("*") ? cPic : nValue.ToString(cPic, CultureInfo.CurrentCulture);
             if ((nPicFunc & TransformFunc.ZeroBlank) == TransformFunc.ZeroBlank)
             {
                 if (nValue == 0.0)
