@@ -6,14 +6,6 @@ using Xunit;
 /// <summary>L7 and L8: the popup calculator field and the inline calculator field on a form.</summary>
 public class CalcFieldTests
 {
-    static Form FormWith(Control field)
-    {
-        var form = new Form { Name = "CalcForm", Width = 300, Height = 200 };
-        form.Controls.Add(field);
-        ((solvoVia.rightSLE)field).zSetButton = KeyHandling.Auto;
-        return form;
-    }
-
     /// <summary>
     /// Opens the popup from the field's button, clicks the named keys and returns the display; a popup
     /// still open then is left with Quit.
@@ -37,7 +29,7 @@ public class CalcFieldTests
     {
         var calc = new pbCalcSLE { Type = SLEType.Numeric, Picture = "999,999.99" };
         string saved = null, quit = null, divided = null, signed = null;
-        Ui.Show(FormWith(calc), form =>
+        Ui.Show(Ui.FormWith(calc), form =>
         {
             Popup(form, "B5", "BPlus", "B3", "BEquals", "SaveExitButton");
             saved = Ui.Get(calc, () => calc.Text);
@@ -75,7 +67,7 @@ public class CalcFieldTests
     {
         var calc = new pbInlineCalcSLE { Type = SLEType.Numeric, Picture = "999,999.99" };
         string sum = null, product = null, deleted = null;
-        Ui.Show(FormWith(calc), form =>
+        Ui.Show(Ui.FormWith(calc), form =>
         {
             Ui.Type(calc, "12+3=");
             sum = Ui.Get(calc, () => calc.Text);

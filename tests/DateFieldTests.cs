@@ -7,14 +7,6 @@ using Xunit;
 /// <summary>L5: the date field and its calendar popup.</summary>
 public class DateFieldTests
 {
-    static Form FormWith(params Control[] fields)
-    {
-        var form = new Form { Name = "DateForm", Width = 400, Height = 300 };
-        form.Controls.AddRange(fields);
-        foreach (var field in fields.OfType<solvoVia.rightSLE>()) field.zSetButton = KeyHandling.Auto;
-        return form;
-    }
-
     [Fact]
     public void L5_menu_Today_and_Calendar_and_the_double_click()
     {
@@ -23,7 +15,7 @@ public class DateFieldTests
         string[] captions = null;
         string menuToday = null, clickToday = null;
         bool byMenu = false, byDoubleClick = false;
-        Ui.Show(FormWith(date, today), form =>
+        Ui.Show(Ui.FormWith(date, today), form =>
         {
             captions = Ui.Get(date, () => date.ContextMenu.MenuItems.Cast<MenuItem>().Select(m => m.Text).ToArray());
             Ui.Menu(date, "Today");

@@ -6,19 +6,6 @@ using Xunit;
 /// <summary>L1-L3: masked entry, focus and keys, field specs by class name, on a form of the test's own.</summary>
 public class FieldTests
 {
-    static Form FormWith(params Control[] fields)
-    {
-        var form = new Form { Name = "FieldForm", Width = 400, Height = 400 };
-        for (int i = 0; i < fields.Length; i++)
-        {
-            fields[i].Top = 5 + 30 * i;
-            fields[i].Width = 200;
-            fields[i].TabIndex = i;
-        }
-        form.Controls.AddRange(fields);
-        return form;
-    }
-
     [Fact]
     public void L1_typing_keys_insert_and_overwrite()
     {
@@ -28,7 +15,7 @@ public class FieldTests
         var initials = new solvoVia.rightSLE { Picture = "XXXXXX" };
         string edited = null, overwritten = null, letters = null, dotted = null;
         bool emptyBefore = false, emptyAfter = true;
-        Ui.Show(FormWith(name, over, alpha, initials), form =>
+        Ui.Show(Ui.FormWith(name, over, alpha, initials), form =>
         {
             emptyBefore = Ui.Get(name, () => name.Empty);
             Ui.Type(name, "{Home}robin{Home}{Right}{Delete}{End}{BackSpace}{Left}x");
@@ -57,7 +44,7 @@ public class FieldTests
         var number = new solvoVia.rightSLE { FieldSpec = "NumberFS" };
         string typed = null, zeroPad = null, setField = null, negative = null;
         object value = null, negativeValue = null;
-        Ui.Show(FormWith(amount, number), form =>
+        Ui.Show(Ui.FormWith(amount, number), form =>
         {
             Ui.Type(amount, "1234.5");
             typed = Ui.Get(amount, () => amount.Text);
@@ -91,7 +78,7 @@ public class FieldTests
         var selections = new string[6];
         string homeTyped = null, afterEnter = null, afterDown = null, afterUp = null;
         SLE.DefaultProcessEnter = KeyHandling.Auto;
-        Ui.Show(FormWith(home, end, all, trimmed, numeric, remember, arrows), form =>
+        Ui.Show(Ui.FormWith(home, end, all, trimmed, numeric, remember, arrows), form =>
         {
             var fields = new[] { home, end, all, trimmed, numeric };
             for (int i = 0; i < fields.Length; i++)
@@ -130,7 +117,7 @@ public class FieldTests
         var logic = new solvoVia.rightSLE { FieldSpec = "LogicFS" };
         object intValue = null, dateValue = null, logicValue = null;
         string picture = null, updated = null;
-        Ui.Show(FormWith(integer, date, logic), form =>
+        Ui.Show(Ui.FormWith(integer, date, logic), form =>
         {
             Ui.Type(integer, "1234");
             intValue = Ui.Get(integer, () => integer.Value);

@@ -5,6 +5,9 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 
+// The forms of one test at a time: WinForms tests share the display and the message loop.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>
 /// Drives forms as a user would under Xvfb: the form runs its own message loop on the test's thread,
 /// while the steps run on a second thread that sends real X key and mouse events (XTest) and reads
@@ -55,7 +58,17 @@ static class Ui
             worker = StartSteps(form, steps, ex => failure = ex);
         };
         timer.Start();
+        // A test still running after a minute is ended: its forms are closed, topmost first.
+        var watchdog = new System.Windows.Forms.Timer { Interval = 60000 };
+        watchdog.Tick += (s, e) =>
+        {
+            watchdog.Interval = 200;
+            failure = failure ?? new TimeoutException("the steps did not finish within a minute");
+            Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible)?.Close();
+        };
+        watchdog.Start();
         messageLoop();
+        watchdog.Dispose();
         worker?.Join(10000);
         if (failure != null) throw new Exception("step failed", failure);
     }
@@ -104,6 +117,21 @@ static class Ui
     public static void WaitFor(Control control, Func<bool> condition)
     {
         for (int i = 0; i < 100 && !Get(control, condition); i++) Thread.Sleep(50);
+    }
+
+    /// <summary>A form of the test's own with the fields stacked in tab order, side buttons placed.</summary>
+    public static Form FormWith(params Control[] fields)
+    {
+        var form = new Form { Name = "TestForm", Width = 400, Height = 400 };
+        for (int i = 0; i < fields.Length; i++)
+        {
+            fields[i].Top = 5 + 30 * i;
+            fields[i].Width = 200;
+            fields[i].TabIndex = i;
+        }
+        form.Controls.AddRange(fields);
+        foreach (var field in fields.OfType<solvoVia.rightSLE>()) field.zSetButton = solvoVia.KeyHandling.Auto;
+        return form;
     }
 
     /// <summary>Clicks the field's context-menu item with this caption, without waiting for a dialog it opens.</summary>
