@@ -44,8 +44,21 @@ static class Ui
         Drive(() => form, steps, () => Application.Run(form));
     }
 
-    /// <summary>Runs the message loop; once the form is shown, the steps start on their own thread.</summary>
+    /// <summary>
+    /// Runs the message loop on a new thread of its own (Mono keeps message-queue state per thread);
+    /// once the form is shown, the steps start on their own thread.
+    /// </summary>
     static void Drive(Func<Form> find, Action<Form> steps, Action messageLoop)
+    {
+        Exception failure = null;
+        var ui = new Thread(() => RunLoop(find, steps, messageLoop, ex => failure = failure ?? ex));
+        ui.SetApartmentState(ApartmentState.STA);
+        ui.Start();
+        ui.Join();
+        if (failure != null) throw new Exception("step failed", failure);
+    }
+
+    static void RunLoop(Func<Form> find, Action<Form> steps, Action messageLoop, Action<Exception> fail)
     {
         Exception failure = null;
         Thread worker = null;
@@ -67,10 +80,11 @@ static class Ui
             Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible)?.Close();
         };
         watchdog.Start();
-        messageLoop();
+        try { messageLoop(); }
+        catch (Exception ex) { fail(ex); }
         watchdog.Dispose();
         worker?.Join(10000);
-        if (failure != null) throw new Exception("step failed", failure);
+        if (failure != null) fail(failure);
     }
 
     static Thread StartSteps(Form form, Action<Form> steps, Action<Exception> fail)
