@@ -43,7 +43,6 @@ namespace XSharp
         public __Float(double n) { value = n; }
         public static implicit operator double(__Float f) { return f.value; }
         public static implicit operator __Float(double n) { return new __Float(n); }
-        public override string ToString() { return value.ToString(CultureInfo.InvariantCulture); }
     }
 
     /// <summary>A date; the default value is the empty (null) date.</summary>
@@ -89,7 +88,6 @@ namespace XSharp
         public static explicit operator string(__Usual u) { return u.value == null ? "" : u.value is string s ? s : u.ToString(); }
         public static explicit operator double(__Usual u) { return u.AsDouble(); }
         public static explicit operator __Float(__Usual u) { return new __Float(u.AsDouble()); }
-        public static explicit operator long(__Usual u) { return (long)u.AsDouble(); }
         public static explicit operator int(__Usual u) { return (int)u.AsDouble(); }
         public static explicit operator uint(__Usual u) { return (uint)u.AsDouble(); }
         public static explicit operator bool(__Usual u) { return u.value is bool l && l; }
