@@ -68,6 +68,12 @@ static class Ui
             Form form = find();
             if (form == null || !form.Visible) return;
             timer.Dispose();
+            // Mono can lose the quit that ends the loop when the main form closes: once it is gone,
+            // a quit is posted to a window of this thread's own until the loop ends.
+            IntPtr quitWindow = new Control().Handle;
+            var quit = new System.Windows.Forms.Timer { Interval = 200 };
+            quit.Tick += (c, a) => PostQuit(quitWindow);
+            form.Disposed += (c, a) => quit.Start();
             worker = StartSteps(form, steps, ex => failure = ex);
         };
         timer.Start();
@@ -85,6 +91,15 @@ static class Ui
         watchdog.Dispose();
         worker?.Join(10000);
         if (failure != null) fail(failure);
+    }
+
+    /// <summary>Posts WM_QUIT to a window through Mono's own XplatUI.PostMessage; no public call does.</summary>
+    static void PostQuit(IntPtr window)
+    {
+        const int WM_QUIT = 0x12;
+        var post = typeof(Application).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethods(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+            .Single(m => m.Name == "PostMessage" && m.GetParameters().Length == 4);
+        post.Invoke(null, new object[] { window, Enum.ToObject(post.GetParameters()[1].ParameterType, WM_QUIT), IntPtr.Zero, IntPtr.Zero });
     }
 
     static Thread StartSteps(Form form, Action<Form> steps, Action<Exception> fail)
