@@ -55,11 +55,11 @@ MessageBox.Show(ex.Message) ;
 
         /// <summary>
         /// The number in the text for the calculator: RemoveFormatting drops the minus sign, so it is
-        /// put back.
+        /// restored from the numeric value of the text, as InlineCalcSLE does.
         /// </summary>
         protected String SignedValue(String cText) {
             String cValue = this.oCalcSLE.RemoveFormatting(cText);
-            return cText.TrimStart().StartsWith("-") ? "-" + cValue : cValue;
+            return XSharp.RT.Functions.Val(cText) < 0 ? "-" + cValue : cValue;
         }
         public void WireEvents() {
             this.txtCalcSLE.KeyPress  +=new KeyPressEventHandler(txtCalcSLE_KeyPress);
