@@ -38,7 +38,7 @@ namespace XSharp.RT
             double n = args[0].AsDouble();
             uint nDec;
             if (args.Length > 2) nDec = (uint)args[2];
-            else if (args.Length == 1 && !IsWhole(args[0])) nDec = XSharp.Core.Functions.SetDecimal();
+            else if (args.Length == 1 && args[0].IsFloat) nDec = XSharp.Core.Functions.SetDecimal();
             else nDec = 0;
             uint nLen = args.Length > 1 ? (uint)args[1] : 10 + (nDec > 0 ? nDec + 1 : 0);
             return Str3(n, nLen, nDec);
@@ -201,8 +201,6 @@ namespace XSharp.RT
         {
             return d.IsEmpty ? "" : CultureInfo.CurrentCulture.DateTimeFormat.GetDayName(((DateTime)d).DayOfWeek);
         }
-
-        private static bool IsWhole(__Usual u) { return !u.IsFloat; }
     }
 }
 
