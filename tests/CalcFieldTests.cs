@@ -13,8 +13,7 @@ public class CalcFieldTests
     static string Popup(Form form, params string[] buttons)
     {
         Ui.Click(Ui.Get(form, () => form.Controls.OfType<SLEButton>().Single()));
-        Ui.WaitFor(form, () => Application.OpenForms.OfType<dlgPopupCalc>().Any());
-        var dlg = Ui.Get(form, () => Application.OpenForms.OfType<dlgPopupCalc>().Single());
+        var dlg = Ui.Dialog<dlgPopupCalc>(form, d => true);
         foreach (string name in buttons)
         {
             Ui.Click(Ui.Get(dlg, () => dlg.Controls.Find(name, true).Single()));

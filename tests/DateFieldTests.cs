@@ -60,8 +60,8 @@ public class DateFieldTests
         {
             Ui.Do(date, () => date.Text = "12/10/2026");
             Ui.Click(Ui.Get(form, () => form.Controls.OfType<SLEButton>().Single()));
-            Ui.WaitFor(form, () => Application.OpenForms.OfType<dlgPECalendar>().Any());
-            var calendar = Ui.Get(form, () => Application.OpenForms.OfType<dlgPECalendar>().Single().Calendar);
+            var dialog = Ui.Dialog<dlgPECalendar>(form, d => true);
+            var calendar = Ui.Get(dialog, () => dialog.Calendar);
             Func<string> current = () => Ui.Get(calendar, () => calendar.CurrentDate.ToString("yyyy/MM/dd"));
             foreach (string key in new[] { "{Right}", "{Prior}", "{Prior}", "{Next}", "{End}", "{Home}", "{Down}" })
             {

@@ -64,8 +64,8 @@ public class ProgramTests
             Ui.Type(date, "{Home}12252026");
             typed = Ui.Get(date, () => date.Text);
             Ui.Click(Ui.Get(form, () => form.Controls.OfType<SLEButton>().Single()));
-            Ui.WaitFor(form, () => Application.OpenForms.OfType<dlgPECalendar>().Any());
-            var calendar = Ui.Get(form, () => Application.OpenForms.OfType<dlgPECalendar>().Single().Calendar);
+            var dialog = Ui.Dialog<dlgPECalendar>(form, d => true);
+            var calendar = Ui.Get(dialog, () => dialog.Calendar);
             expected = Ui.Get(calendar, () => calendar.CastRowCol2Date(3, 4));
             Ui.Click(calendar, Ui.Get(calendar, () => Ui.DayCell(calendar, 3, 4)), 2);
             Ui.WaitFor(form, () => !Application.OpenForms.OfType<dlgPECalendar>().Any());

@@ -15,12 +15,6 @@ public class ServiceFieldTests
         public void findIt(object field, string text) { Found = "findIt:" + text; }
     }
 
-    static Form Dialog(Form form, Func<Form, bool> which)
-    {
-        Ui.WaitFor(form, () => Application.OpenForms.Cast<Form>().Any(which));
-        return Ui.Get(form, () => Application.OpenForms.Cast<Form>().Single(which));
-    }
-
     [Fact]
     public void L10_L11_file_and_folder_dialogs_put_the_choice_in_the_field()
     {
@@ -37,14 +31,14 @@ public class ServiceFieldTests
         Ui.Show(form, f =>
         {
             Ui.Do(form, () => form.BeginInvoke((Action)file.HandleButton));
-            Form fileDialog = Dialog(form, d => d.Text == "Pick a file");
+            Form fileDialog = Ui.Dialog<Form>(form, d => d.Text == "Pick a file");
             fileTitle = Ui.Get(fileDialog, () => fileDialog.Text);
             Ui.Type(fileDialog, "notes.txt{Return}");
             Ui.WaitFor(form, () => !fileDialog.Visible);
             chosenFile = Ui.Get(file, () => file.Text);
             Ui.Do(folder, () => folder.Text = dir);
             Ui.Do(form, () => form.BeginInvoke((Action)folder.HandleButton));
-            Form folderDialog = Dialog(form, d => d != form && d.Visible);
+            Form folderDialog = Ui.Dialog<Form>(form, d => d != form && d.Visible);
             Ui.Type(folderDialog, "{Return}");
             Ui.WaitFor(form, () => !folderDialog.Visible);
             chosenFolder = Ui.Get(folder, () => folder.Text);

@@ -180,6 +180,13 @@ static class Ui
         return opened;
     }
 
+    /// <summary>Waits until an open form of type T matches, and returns it.</summary>
+    public static T Dialog<T>(Form form, Func<T, bool> which) where T : Form
+    {
+        WaitFor(form, () => Application.OpenForms.OfType<T>().Any(which));
+        return Get(form, () => Application.OpenForms.OfType<T>().Single(which));
+    }
+
     public static T Find<T>(Form form, string name) where T : Control
     {
         return Get(form, () => (T)form.Controls.Find(name, true).Single());
