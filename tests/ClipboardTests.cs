@@ -41,4 +41,24 @@ public class ClipboardTests
         Assert.Equal("ANN", menuPasted.Trim());
         Assert.Equal(new[] { "Cut", "Copy", "Paste", "Undo" }, captions);
     }
+
+    [Fact]
+    public void L4_paste_at_the_caret_goes_through_the_picture()
+    {
+        var phone = new solvoVia.rightSLE { Picture = "@R (999) 999-9999" };
+        var amount = new solvoVia.rightSLE { Type = SLEType.Numeric, Picture = "999,999.99", selectionOnFocus = focusBehavior.Numeric };
+        string digits = null, number = null;
+        Ui.Show(Ui.FormWith(phone, amount), form =>
+        {
+            Ui.Do(form, () => Clipboard.SetText("5551234567"));
+            Ui.Type(phone, "{Home}{Ctrl+v}");
+            digits = Ui.Get(phone, () => phone.Text);
+            Ui.Do(form, () => Clipboard.SetText("1234"));
+            Ui.Type(amount, "");
+            Ui.Menu(amount, "Paste");
+            number = Ui.Get(amount, () => amount.Text);
+        });
+        Assert.Equal("(555) 123-4567", digits);
+        Assert.Equal("1,234.00", number.Trim());
+    }
 }

@@ -10,12 +10,13 @@ public class FieldTests
     public void L1_typing_keys_insert_and_overwrite()
     {
         var name = new solvoVia.rightSLE { Picture = "!!!!!!!!!!" };
-        var over = new solvoVia.rightSLE { Overwrite = overwriteBehavior.Always, Picture = "XXXXXXXX" };
+        var over = new solvoVia.rightSLE { Picture = "XXXXXXXX", Overwrite = overwriteBehavior.Always };
         var alpha = new solvoVia.rightSLE { Picture = "@A" };
         var initials = new solvoVia.rightSLE { Picture = "XXXXXX" };
-        string edited = null, overwritten = null, letters = null, dotted = null;
+        var code = new solvoVia.rightSLE { Picture = "@R XX!XXXXX" };
+        string edited = null, overwritten = null, letters = null, dotted = null, coded = null;
         bool emptyBefore = false, emptyAfter = true;
-        Ui.Show(Ui.FormWith(name, over, alpha, initials), form =>
+        Ui.Show(Ui.FormWith(name, over, alpha, initials, code), form =>
         {
             emptyBefore = Ui.Get(name, () => name.Empty);
             Ui.Type(name, "{Home}robin{Home}{Right}{Delete}{End}{BackSpace}{Left}x");
@@ -26,8 +27,10 @@ public class FieldTests
             overwritten = Ui.Get(over, () => over.Text);
             Ui.Type(alpha, "{Home}abcd1");
             letters = Ui.Get(alpha, () => alpha.Text);
-            Ui.Type(initials, "{Home}J.R.");
+            Ui.Type(initials, "{Home}J.R.{Escape}");
             dotted = Ui.Get(initials, () => initials.Text);
+            Ui.Type(code, "{Home}abcdefgh");
+            coded = Ui.Get(code, () => code.Text);
         });
         Assert.Equal("RBXI", edited.Trim());
         Assert.True(emptyBefore);
@@ -35,6 +38,7 @@ public class FieldTests
         Assert.Equal("aXYdef", overwritten.Trim());
         Assert.Equal("abcd", letters.Trim());
         Assert.Equal("J.R.", dotted.Trim());
+        Assert.Equal("abCdefgh", coded);
     }
 
     [Fact]
@@ -42,9 +46,10 @@ public class FieldTests
     {
         var amount = new solvoVia.rightSLE { Type = SLEType.Numeric, Picture = "###,###.##" };
         var number = new solvoVia.rightSLE { FieldSpec = "NumberFS" };
-        string typed = null, zeroPad = null, setField = null, negative = null;
+        var zeroBlank = new solvoVia.rightSLE { Type = SLEType.Numeric, Picture = "@Z 9,999.99" };
+        string typed = null, zeroPad = null, setField = null, negative = null, fraction = null;
         object value = null, negativeValue = null;
-        Ui.Show(Ui.FormWith(amount, number), form =>
+        Ui.Show(Ui.FormWith(amount, number, zeroBlank), form =>
         {
             Ui.Type(amount, "1234.5");
             typed = Ui.Get(amount, () => amount.Text);
@@ -55,6 +60,8 @@ public class FieldTests
             negative = Ui.Get(number, () => number.Text);
             Ui.Type(number, "{End}");
             negativeValue = Ui.Get(number, () => number.Value);
+            Ui.Type(zeroBlank, "0.5");
+            fraction = Ui.Get(zeroBlank, () => zeroBlank.Text);
         });
         Assert.Equal("1,234.50", typed.Trim());
         Assert.Equal("1,234.50", ((string)value).Trim());
@@ -62,6 +69,7 @@ public class FieldTests
         Assert.Equal("123,450.00", setField.Trim());
         Assert.Equal("-12.50", negative.Trim());
         Assert.Equal(-12.5, Convert.ToDouble(negativeValue));
+        Assert.Equal(".50", fraction.Trim());
     }
 
     [Fact]

@@ -27,14 +27,18 @@ public class ProgramTests
     [Fact]
     public void P2_phone_digits_fill_the_slots_and_extra_digits_are_refused()
     {
-        string text = null;
+        string text = null, refused = null;
         Ui.RunProgram(form =>
         {
             var phone = Ui.Find<solvoVia.rightSLE>(form, "rightSLE1");
             Ui.Type(phone, "{Home}5551234567890");
             text = Ui.Get(phone, () => phone.Text);
+            // Backspace with no slot before the caret leaves the value alone.
+            Ui.Type(phone, "{Home}{BackSpace}");
+            refused = Ui.Get(phone, () => phone.Text + " " + phone.SelectionStart + "/" + phone.SelectionLength);
         });
         Assert.Equal("(555) 123-4567", text);
+        Assert.Equal("(555) 123-4567 1/0", refused);
     }
 
     [Fact]
@@ -45,11 +49,11 @@ public class ProgramTests
         {
             var name = Ui.Find<solvoVia.rightSLE>(form, "cText");
             Ui.Type(name, "{End}{BackSpace}{BackSpace}{BackSpace}{BackSpace}{BackSpace}ann");
-            text = Ui.Get(name, () => name.Text);
             Ui.Type(name, "{Return}");
+            text = Ui.Get(name, () => name.Text);
             focused = Ui.Get(form, () => form.ActiveControl.Name);
         });
-        Assert.Equal("ANN", text.Trim());
+        Assert.Equal("ANN", text.TrimEnd(' '));
         Assert.Equal("button1", focused);
     }
 

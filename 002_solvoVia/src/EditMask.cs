@@ -59,6 +59,14 @@ namespace solvoVia
 		}
 	}
 	/// <summary>
+	/// Sets the overwrite mode, for a change made after the mask was built.
+	/// </summary>
+	public overwriteBehavior Overwrite { set {wOverWrite = value;} }
+	/// <summary>
+	/// Sets the scrolling behavior, for a change made after the mask was built.
+	/// </summary>
+	public scrlModeBehavior ScrlMode { set {wScrMode = value;} }
+	/// <summary>
 	/// The DecimalPos property.
 	/// </summary>
 	public int DecimalPos { get {return sTemplate.IndexOf(".") + 1;} }
@@ -796,6 +804,13 @@ namespace solvoVia
 				{
 					if (nKeyCode == 8)
 					{
+						// With no edit position before the caret, Backspace is refused and the value
+						// and the caret stay as they are.
+						if (PrevEditPos(-1) == 0)
+						{
+							InvalidAction();
+							return lSuccess;
+						}
 						oEditOwner.__CurPos = PrevEditPos(-1);
 					}
 
@@ -879,6 +894,9 @@ namespace solvoVia
 			// at the decimal point when there is one, as on a calculator.
 			if (sValue == cTemp || sValue == cEmptyValue)
 			{
+				// A zero shown as blanks (@Z) has lost its decimal separator, so the entry starts
+				// from the empty value, which has it.
+				sValue = cEmptyValue;
 				if (DecimalPos == 0)
 				{
 					if (iTemplLen == sValue.Length)
@@ -1278,9 +1296,8 @@ namespace solvoVia
 			StringBuilder sb = new StringBuilder(sValue);
 			char cNewChar = cChar[0];
 
-			// Upper-casing is applied for the @! flag or a "!" at the same index in the raw
-			// picture string, which includes any function prefix.
-			if (oPictureFuncflags.funcArray[9] || (iPos - 1 < sPicture.Length && sPicture.Substring(iPos - 1, 1) == "!"))
+			// Upper-casing is applied for the @! flag or a "!" at the same index in the template.
+			if (oPictureFuncflags.funcArray[9] || TemplatePos(sTemplate, iPos) == "!")
 			{
 				cNewChar = char.ToUpper(cNewChar);
 			}

@@ -59,7 +59,9 @@ namespace solvoVia
 						{
 							this.oEditString.TestFirstChar();
 						}
-						if (this.oEditString.ProcessKeyEvent(nKeyChar, false))
+						// Control characters (Enter, Esc, Ctrl+letter) are not put into the text;
+						// they are left to the text box, which never inserts them either.
+						if (! char.IsControl(e.KeyChar) && this.oEditString.ProcessKeyEvent(nKeyChar, false))
 						{
 							e.Handled = true;
 						}

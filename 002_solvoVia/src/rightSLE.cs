@@ -42,8 +42,8 @@ namespace solvoVia {
 			}
 		}
 		/// <summary>
-		/// Menu captions are matched against rightSLEStrings case-insensitively. After cut, paste
-		/// or undo, the edit string is reloaded from the new text so the two stay in step.
+		/// Menu captions are matched against rightSLEStrings case-insensitively. After cut or undo,
+		/// the edit string is reloaded from the new text so the two stay in step.
 		/// </summary>
 		public void CutCopyMenuClick(Object o, EventArgs e) {
 			//Handles Menu choices for Cut/Copy/Paste Generic class only
@@ -59,11 +59,7 @@ namespace solvoVia {
 				} else if (cMenu == rightSLEStrings.Copy.ToUpper()) {
 					this.Copy();
 				} else if (cMenu == rightSLEStrings.Paste.ToUpper()) {
-					base.Paste();
-					if (oEditString != null) {
-						string cNewValue = this.Text;
-						oEditString.Text = this.Text;
-					}
+					this.PasteText();
 				} else if (cMenu == rightSLEStrings.Undo.ToUpper()) {
 					this.Undo();
 					if (oEditString != null) {
@@ -72,6 +68,30 @@ namespace solvoVia {
 					}
 				}
 			} catch {
+			}
+		}
+		/// <summary>
+		/// With a mask, the clipboard text goes in at the caret as if it were typed, so the mask
+		/// places each character in its slot and skips the literals; a selection is replaced. In
+		/// numeric fields the decimal separator moves on to the decimals, as the decimal key does.
+		/// </summary>
+		protected void PasteText() {
+			if (oEditString == null || this.ReadOnly) {
+				base.Paste();
+				return;
+			}
+			foreach (char cChar in Clipboard.GetText()) {
+				// As OnKeyDown and OnKeyPress do for each key: the selection is saved, a caret at
+				// the start moves to the first slot, and control characters are left out.
+				this.nSelectionStart = this.SelectionStart;
+				this.nSelectionLength = this.SelectionLength;
+				if (this.SelectionStart == 0) {
+					oEditString.TestFirstChar();
+				}
+				if (! char.IsControl(cChar)) {
+					bool lDecimal = oEditString.TYPE == SLEType.Numeric && cChar.ToString() == cDecSep;
+					oEditString.ProcessKeyEvent(lDecimal ? (int)Keys.Decimal : cChar, lDecimal);
+				}
 			}
 		}
 		/// <summary>
@@ -235,17 +255,13 @@ namespace solvoVia {
 						}
 						break;
 					// Clipboard and undo keys are handled here so the edit string can be reloaded
-					// from the changed text.
+					// from the changed text, or take the pasted text at the caret.
 					case Keys.C | Keys.Control:
 						this.Copy();
 						lReturn = true;
 						break;
 					case Keys.V | Keys.Control:
-						base.Paste();
-						if (oEditString != null) {
-							string cNewValue = this.Text;
-							oEditString.Text = cNewValue;
-						}
+						this.PasteText();
 						lReturn = true;
 						break;
 					case Keys.X | Keys.Control:
@@ -445,7 +461,12 @@ namespace solvoVia {
 		}
 		public overwriteBehavior Overwrite {
 			get { return this.overwriteHandling; }
-			set { this.overwriteHandling = value; }
+			set {
+				this.overwriteHandling = value;
+				if (oEditString != null) {
+					oEditString.Overwrite = this.EffectiveOverwrite;
+				}
+			}
 		}
 		public KeyHandling ProcessEnter  {
 			get { return this.EnterHandling; }
@@ -460,6 +481,9 @@ namespace solvoVia {
 			set {
 				scrlModeBehavior nscrlMode = value;
 				scrlModeHandling = nscrlMode;
+				if (oEditString != null) {
+					oEditString.ScrlMode = this.EffectiveScrlMode;
+				}
 			}
 		}
 		public focusBehavior	selectionOnFocus {

@@ -791,8 +791,15 @@ namespace solvoVia.wpf {
 
                     }else{
 
-                        if (nKeyCode == 2)
+                        if (nKeyCode == 2) {
+                            // With no edit position before the caret, Backspace is refused and the
+                            // value and the caret stay as they are.
+                            if (this.PrevEditPos(-1) == 0) {
+                                this.InvalidAction();
+                                break;
+                            }
                             this.oEditOwner.__CurPos = this.PrevEditPos(-1);
+                        }
 
                         nPos = this.oEditOwner.__CurPos;
 
@@ -1222,9 +1229,8 @@ namespace solvoVia.wpf {
                 System.Text.StringBuilder sb = new System.Text.StringBuilder(this.sValue);
                 
                 char c = cChar[0];
-                // Upper-casing follows the "!" function or a "!" at the same index of the picture
-                // string, not the template.
-                if (this.oPictureFuncflags.funcArray[9] || ((iPos - 1) < this.sPicture.Length && this.sPicture.Substring(iPos - 1, 1) == "!")) {
+                // Upper-casing follows the "!" function or a "!" at the same index of the template.
+                if (this.oPictureFuncflags.funcArray[9] || this.TemplatePos(this.sTemplate, iPos) == "!") {
                     // When the "!" in the picture or the 
                     c = char.ToUpper(c);
 

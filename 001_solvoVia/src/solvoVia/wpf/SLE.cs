@@ -657,8 +657,9 @@ namespace solvoVia.wpf
                         }
                         // Marking the event handled keeps the TextBox from inserting the character
                         // as well, so the mask's text stands. Without a mask, input passes through
-                        // unchanged.
-                        if (oEditString.ProcessKeyEvent(u, false))
+                        // unchanged. Control characters (Enter, Esc, Ctrl+letter) are not put into
+                        // the text.
+                        if (!char.IsControl((char)u) && oEditString.ProcessKeyEvent(u, false))
                         {
 
                             e.Handled = true;
