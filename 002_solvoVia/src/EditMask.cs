@@ -192,6 +192,7 @@ namespace solvoVia
 			if (String.IsNullOrEmpty(type))
 			{
 				sValue = EmptyValue;
+				lTurnNegative = false;
 			}
 			else
 			{

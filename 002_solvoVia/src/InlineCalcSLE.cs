@@ -71,7 +71,8 @@ namespace solvoVia {
 			if (nSelectionLength > 0) {
 				oCalculator.EditLevel = 0;
 			}
-			bool oAutoResult = oCalculator.AutoClear();
+			// A shown result is cleared only by a key that starts a new entry.
+			bool oAutoResult = "0123456789.".IndexOf(ch2) > -1 && oCalculator.AutoClear();
 			if (oAutoResult) {
 				if (oEditString != null) {
 					oEditString.Text = oCalculator.Text;
@@ -89,6 +90,7 @@ namespace solvoVia {
 					}
 				} else {
 					this.Text = this.Text + ch2;
+					e.Handled = true;
 				}
 			} else if ("cC+*-/=^".IndexOf(ch2) > -1) {
 				s = this.RemoveFormatting(this.Text);
@@ -107,10 +109,15 @@ namespace solvoVia {
 					e.Handled = true;
 				}
 			} else if (ch == '\b') {
-				oCalculator.Text = this.RemoveFormatting(Text);
-				oEditString.Text = oCalculator.Text;
-				__CurPos = nStart;
-				this.lKeyHandled = true;
+				if (oEditString != null) {
+					oCalculator.Text = this.RemoveFormatting(Text);
+					oEditString.Text = oCalculator.Text;
+					__CurPos = nStart;
+					this.lKeyHandled = true;
+				} else if (this.Text.Length > 0) {
+					// Without a mask, digits are added at the end, so Backspace takes the last one.
+					this.Text = this.Text.Substring(0, this.Text.Length - 1);
+				}
 				e.Handled = true;
 			} else {
 				e.Handled = true;
@@ -120,17 +127,18 @@ namespace solvoVia {
 				e.Handled = false;
 				base.OnKeyPress(e);
 			} else if (!e.Handled) {
-					if (oEditString != null) {
+					// An error is shown as the calculator's text, which the numeric mask would turn
+					// into a number.
+					if (oEditString != null && oCalculator.Text != "Error") {
 						oEditString.Text = oCalculator.Text;
 						// A caret left of the decimal position is moved onto it.
 						if (nSelectionStart < oEditString.DecimalPos) {
 							__CurPos = oEditString.DecimalPos;
 						}
-						e.Handled = true;
 					} else {
-						this.Text = "";
-						base.OnKeyPress(e);
+						this.SetText(oCalculator.Text);
 					}
+					e.Handled = true;
 			}
 		}
 		/// <summary>
@@ -170,11 +178,11 @@ namespace solvoVia {
 		public override void HandleEnterKey() {
 			oCalculator.Text = RemoveFormatting(Text);
 			if (oCalculator.ProcessEnter()) {
-				if (oEditString != null) {
+				if (oEditString != null && oCalculator.Text != "Error") {
 					oEditString.Text = oCalculator.Text;
 					__CurPos = oEditString.DecimalPos;
 				} else {
-					this.Text = oCalculator.Text;
+					this.SetText(oCalculator.Text);
 				}
 			} else {
 				base.HandleEnterKey();

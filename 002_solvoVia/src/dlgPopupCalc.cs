@@ -95,7 +95,27 @@ MessageBox.Show(ex.Message) ;
             this.SaveExitButton.Click += new EventHandler(this.SaveExitButton_Click);
 
         }
+        /// <summary>
+        /// Typed keys go where their buttons go: digits and the point to HandleNumber, the operators
+        /// and "=" to their buttons' handlers. Other keys are left to the entry box.
+        /// </summary>
         public void txtCalcSLE_KeyPress(Object sender, KeyPressEventArgs e) {
+            switch (e.KeyChar) {
+                case '+': this.BPlus_Click(sender, e); break;
+                case '-': this.BMinus_Click(sender, e); break;
+                case '*': this.BTimes_Click(sender, e); break;
+                case '/': this.BDivide_Click(sender, e); break;
+                case '^': this.BPower_Click(sender, e); break;
+                case '%': this.BPercent_Click(sender, e); break;
+                case '=': this.BEquals_Click(sender, e); break;
+                default:
+                    if ("0123456789.".IndexOf(e.KeyChar) < 0) {
+                        return;
+                    }
+                    this.HandleNumber(e.KeyChar.ToString());
+                    break;
+            }
+            e.Handled = true;
         }
         /// <summary>
         /// An empty operation runs after clearing memory so the calculator state is refreshed with
@@ -118,6 +138,8 @@ MessageBox.Show(ex.Message) ;
         }
         public void BMemRecall_Click(Object sender, EventArgs e) {
             this.txtCalcSLE.Text = this.oCalculator.BMemRecall();
+            // A recalled value is shown like a result, so the next digit starts a new entry.
+            this.oCalculator.EditLevel = 0;
         }
         public void BMemTimes_Click(Object sender, EventArgs e) {
             this.oCalculator.BMemTimes(this.txtCalcSLE.Text);
@@ -188,6 +210,8 @@ MessageBox.Show(ex.Message) ;
         public void BPercent_Click(Object sender, EventArgs e) {
             this.oCalculator.Text = this.SignedValue(this.txtCalcSLE.Text);
             this.oCalculator.DoOperation((String)"%");
+            // With an operation pending, percent completes it, so the result is shown as "=" shows it.
+            this.txtCalcSLE.Text = this.oCalculator.Text;
         }
         public void BEquals_Click(Object sender, EventArgs e) {
             this.oCalculator.Text = this.SignedValue(this.txtCalcSLE.Text);
