@@ -13,20 +13,30 @@ public class DateFieldTests
         var date = new pbDateSLE();
         var today = new pbDateSLE { Top = 40, CalendarMode = CalendarDoubleClickBehavior.Today };
         string[] captions = null;
-        string menuToday = null, clickToday = null;
-        bool byMenu = false, byDoubleClick = false;
+        string menuToday = null, clickToday = null, escaped = null;
+        bool byMenu = false, byDoubleClick = false, menuModified = false;
         Ui.Show(Ui.FormWith(date, today), form =>
         {
             captions = Ui.Get(date, () => date.ContextMenu.MenuItems.Cast<MenuItem>().Select(m => m.Text).ToArray());
             Ui.Menu(date, "Today");
             menuToday = Ui.Get(date, () => date.Text);
+            menuModified = Ui.Get(date, () => date.Modified);
             byMenu = Ui.Opens<dlgPECalendar>(form, () => Ui.Menu(date, "Calendar"));
             byDoubleClick = Ui.Opens<dlgPECalendar>(form, () => Ui.Click(date, new System.Drawing.Point(10, 5), 2));
             Ui.Click(today, new System.Drawing.Point(10, 5), 2);
             clickToday = Ui.Get(today, () => today.Text);
+            // Esc leaves the calendar with no pick: the typed date and its Modified stay.
+            Ui.Type(date, "{Home}05012028");
+            Ui.Click(date, new System.Drawing.Point(10, 5), 2);
+            var dialog = Ui.Dialog<dlgPECalendar>(form, d => true);
+            Ui.Type(Ui.Get(dialog, () => dialog.Calendar), "{Escape}");
+            Ui.WaitFor(form, () => !dialog.Visible);
+            escaped = Ui.Get(date, () => dialog.Visible + " " + date.Text + " " + date.Modified);
         });
         Assert.Equal(new[] { "Cut", "Copy", "Paste", "Undo", "Today", "Calendar" }, captions);
         Assert.Equal(DateTime.Today.ToString("d"), menuToday);
+        Assert.True(menuModified);
+        Assert.Equal("False 05/01/2028 True", escaped);
         Assert.True(byMenu);
         Assert.True(byDoubleClick);
         Assert.Equal(DateTime.Today.ToString("d"), clickToday);
@@ -38,7 +48,7 @@ public class DateFieldTests
         public readonly System.Collections.Generic.List<string> Calls = new System.Collections.Generic.List<string>();
         public System.Collections.ArrayList onMonthYearMove(DateTime date) { Calls.Add("month " + date.ToString("MM/dd")); return null; }
         public System.Collections.ArrayList onDayMove(DateTime date) { Calls.Add("day " + date.ToString("MM/dd")); return null; }
-        public void onHolidayDateRightClick(object dialog, DateTime date) { Calls.Add("holiday " + date.ToString("MM/dd")); }
+        public void onHolidayDateRightClick(object dialog, DateTime date) { Calls.Add("holiday " + date.Month + "/" + date.Day); }
     }
 
     [Fact]
@@ -81,7 +91,11 @@ public class DateFieldTests
             Ui.Do(calendar, () => calendar.CurrentDate = new DateTime(2026, 12, 1));
             var eve = Ui.Get(calendar, () => (from r in Enumerable.Range(1, 6) from c in Enumerable.Range(1, 7)
                                                where calendar.CastRowCol2Date(r, c) == new DateTime(2026, 12, 24) select Ui.DayCell(calendar, r, c)).Single());
+            // The right click reports the date itself, whatever the culture's date format.
+            System.Globalization.CultureInfo.DefaultThreadCurrentCulture = new System.Globalization.CultureInfo("de-DE");
             Ui.Click(calendar, eve, 1, 3);
+            Ui.WaitFor(form, () => form.Calls.Any(c => c.StartsWith("holiday")));
+            System.Globalization.CultureInfo.DefaultThreadCurrentCulture = null;
             Ui.Click(calendar, eve, 2);
             Ui.WaitFor(form, () => !Application.OpenForms.OfType<dlgPECalendar>().Any());
             picked = Ui.Get(date, () => date.Text);

@@ -392,7 +392,7 @@ namespace solvoVia
                         {
                             if (lHolidayRightclick)
                             {
-                                Functions.RunDynamicMethod(Owner, "onHolidayDateRightClick", new object[]{dMouseDate.ToString()});
+                                Functions.RunDynamicMethod(Owner, "onHolidayDateRightClick", new object[]{dMouseDate});
                             }
                         }
                     }

@@ -53,6 +53,7 @@ namespace solvoVia {
 					} else {
 						this.Text = System.DateTime.Today.ToString("d");
 					}
+					this.Modified = true;  // as the Today mode: a change, so PostValidate gets called
 				} else {
 					if (cText == rightSLEStrings.Calendar.ToUpper()) {
 						this.HandleButton();
@@ -81,10 +82,12 @@ namespace solvoVia {
 					
 				} 
 				String cText = Text;
+				Boolean lModified = this.Modified;
 				DateTime dtParse = new DateTime();
 				// Unparsable text is replaced by today so the dialog can start from a valid date;
-				// cText keeps the old text for restoring.
-				if (! System.DateTime.TryParse(this.Text,out dtParse))  { 
+				// cText and lModified keep the old state for restoring.
+				Boolean lTodayFill = ! System.DateTime.TryParse(this.Text,out dtParse);
+				if (lTodayFill)  { 
 				this.Text = System.DateTime.Today.ToString("d"); 
 				Modified = true;
 				} 
@@ -103,10 +106,10 @@ namespace solvoVia {
 						this.Modified = false;
 					}
 				} else {
-					// With no pick, any text put in by the today fallback above is undone.
-					if (this.Modified) {
+					// With no pick, only the today fallback above is undone.
+					if (lTodayFill) {
 						this.Text = cText;
-						this.Modified = false;
+						this.Modified = lModified;
 					}
 				}
 				this.Focus();

@@ -104,6 +104,16 @@ SetupDlg() ;
                 MessageBox.Show(e.Message);
             }
         }
+        /// <summary>
+        /// Esc leaves the calendar with no pick, so the field stays as it was.
+        /// </summary>
+        protected override bool ProcessDialogKey(Keys keyData) {
+            if (keyData == Keys.Escape) {
+                this.Close();
+                return true;
+            }
+            return base.ProcessDialogKey(keyData);
+        }
         public void DateSelected(System.DateTime dDate) {
             this.dSelected = dDate;
         }
