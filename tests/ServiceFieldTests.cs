@@ -22,7 +22,7 @@ public class ServiceFieldTests
         Directory.CreateDirectory(dir);
         File.WriteAllText(Path.Combine(dir, "notes.txt"), "x");
         var file = new pbFileSLE { Title = "Pick a file", Filter = "Text files (*.txt)|*.txt", InitialDirectory = dir };
-        var folder = new pbFolderSLE { Title = "Pick a folder", Top = 40 };
+        var folder = new pbFolderSLE { Title = "Pick a folder", InitialDirectory = dir, Top = 40 };
         var form = new Form { Name = "DialogForm", Width = 400, Height = 200 };
         form.Controls.AddRange(new Control[] { file, folder });
         file.zSetButton = KeyHandling.Auto;
@@ -36,7 +36,6 @@ public class ServiceFieldTests
             Ui.Type(fileDialog, "notes.txt{Return}");
             Ui.WaitFor(form, () => !fileDialog.Visible);
             chosenFile = Ui.Get(file, () => file.Text);
-            Ui.Do(folder, () => folder.Text = dir);
             Ui.Do(form, () => form.BeginInvoke((Action)folder.HandleButton));
             Form folderDialog = Ui.Dialog<Form>(form, d => d != form && d.Visible);
             Ui.Type(folderDialog, "{Return}");

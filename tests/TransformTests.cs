@@ -28,6 +28,9 @@ public class TransformTests
         Assert.Equal("5  ", F.Transform(5.0, "@B 999"));
         Assert.Equal("***", F.Transform(12345.0, "999"));
         Assert.Equal("(555) 123-4567", F.Transform("5551234567", "@R (999) 999-9999"));
+        Assert.Equal("AB-12", F.Transform("ab12", "@!R AA-99"));
+        Assert.Equal("( 12)", F.Transform(-12.0, "@( 9999"));
+        Assert.Equal(" (12)", F.Transform(-12.0, "@) 9999"));
         Assert.Equal("ROBIN", F.Transform("robin", "@!"));
         Assert.Equal("Abc", F.Transform("abc", "!XX"));
     }

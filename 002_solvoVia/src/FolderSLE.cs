@@ -26,13 +26,16 @@ namespace solvoVia {
 			}
 		}
 		/// <summary>
-		/// Seeds the dialog with the current text and title only when they are non-empty. The text
-		/// changes only on OK, and focus always returns to this field.
+		/// Seeds the dialog with the current text, or with InitialDirectory while the text is empty,
+		/// as FileSLE does, and with the title when it is non-empty. The text changes only on OK,
+		/// and focus always returns to this field.
 		/// </summary>
 		public virtual void showFolderDialog() {
 			FolderBrowserDialog oFolderDlg = new FolderBrowserDialog();
 			if (this.Text.Length > 0) {
 				oFolderDlg.SelectedPath = this.Text;
+			} else if (!VO.Empty(sInitdir)) {
+				oFolderDlg.SelectedPath = sInitdir;
 			}
 			if (!VO.Empty(sTitle)) {
 				oFolderDlg.Description = sTitle;

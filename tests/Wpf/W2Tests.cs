@@ -15,6 +15,8 @@ public class W2Tests
     public void W2_Transform_and_dynamic_calls()
     {
         Assert.Equal("(555) 123-4567", Functions.Transform("5551234567", "@R (999) 999-9999"));
+        Assert.Equal("( 12)", Functions.Transform(-12.0, "@( 9999"));
+        Assert.Equal(" (12)", Functions.Transform(-12.0, "@) 9999"));
         Assert.Equal("ROBIN", Functions.Transform("robin", "@!"));
         Assert.Equal("1,234.50", Functions.Transform(1234.5, "9,999.99"));
         Assert.Equal("T", Functions.Transform(true, "L"));

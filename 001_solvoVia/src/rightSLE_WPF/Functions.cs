@@ -392,13 +392,13 @@ namespace rightSLE_WPF {
             cString = sb.ToString();
             if (nValue < 0) {
                 if ((nPicFunc & TransformFunc.ParenLeft) == TransformFunc.ParenLeft) {
-                    // @( replaces the first character, which is assumed to be the sign or a blank,
-                    // with '(' and closes the value with ')'.
-                    cString = "(" + XSharp.RT.Functions.SubStr(new XSharp.__Usual[] { cString, 2 }) + ")";
+                    // @( stands for the sign, so the minus sign becomes a blank; the first
+                    // character, then a blank, is replaced with '(' and ')' closes the value.
+                    cString = "(" + XSharp.RT.Functions.SubStr(new XSharp.__Usual[] { cString.Replace('-', ' '), 2 }) + ")";
                 } else if ((nPicFunc & TransformFunc.ParenRight) == TransformFunc.ParenRight) {
-                    cNumber = cString.Trim();
-                    // @) keeps the leading padding except for one blank, which the '(' takes. With
-                    // no padding, the first character is dropped instead.
+                    cNumber = cString.Replace('-', ' ').Trim();
+                    // @) drops the minus sign and keeps the leading padding except for one blank,
+                    // which the '(' takes. With no padding, the first character is dropped instead.
                     nLen = cString.Length - cNumber.Length;
                     if (nLen == 0) {
                         cNumber = XSharp.RT.Functions.SubStr(new XSharp.__Usual[] { cNumber, 2 });

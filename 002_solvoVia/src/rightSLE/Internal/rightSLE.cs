@@ -594,16 +594,17 @@ namespace rightSLElib
             {
                 if ((nPicFunc & TransformFunc.ParenLeft) == TransformFunc.ParenLeft)
                 {
+                    // The parentheses stand for the sign, so the minus sign becomes a blank.
                     // SubStr2 from position 2 drops the first character, which the right-aligned
-                    // layout leaves as a blank or the minus sign, so the parentheses keep the
-                    // field width.
-                    cShow = "(" + XSharp.Core.Functions.SubStr2(cShow, 2u) + ")";
+                    // layout leaves as a blank, so the parentheses keep the field width.
+                    cShow = "(" + XSharp.Core.Functions.SubStr2(cShow.Replace('-', ' '), 2u) + ")";
                 }
                 else if ((nPicFunc & TransformFunc.ParenRight) == TransformFunc.ParenRight)
                 {
-                    cTemp = cShow.Trim();
-                    // nLen counts leading blanks. With none, the first character (the sign) is
-                    // dropped to make room; otherwise one blank is given up for the "(".
+                    // The minus sign becomes a blank, as with @(.
+                    cTemp = cShow.Replace('-', ' ').Trim();
+                    // nLen counts leading blanks. With none, the first character is dropped to
+                    // make room; otherwise one blank is given up for the "(".
                     nLen = cShow.Length - cTemp.Length;
                     if (nLen == 0)
                     {
@@ -686,10 +687,9 @@ namespace rightSLElib
                     {
                         cRet += cTemp;
                         // Literal characters in the template overwrite the matching input
-                        // character, so the input index also advances. This holds unless the flags
-                        // are exactly @R, in which case the literal is inserted and no input is
-                        // consumed.
-                        if (nPicFunc != TransformFunc.NonTemplate)
+                        // character, so the input index also advances. With @R, alone or with other
+                        // functions, the literal is inserted and no input is consumed.
+                        if ((nPicFunc & TransformFunc.NonTemplate) != TransformFunc.NonTemplate)
                         {
                             n2++;
                         }
