@@ -816,9 +816,10 @@ namespace solvoVia.wpf {
 
                 default:
 
-                    // A comma or key 144 or 88 jumps straight past the decimal position after
-                    // clearing any selection.
-                    if ((cChar == ",") || (lCmdKey && ((nKeyCode == 144) || (nKeyCode == 88)))) {
+                    // A comma or key 144 or 88 sent as a command (numeric fields) jumps straight
+                    // past the decimal position after clearing any selection; typed, they are
+                    // characters.
+                    if (lCmdKey && ((cChar == ",") || (nKeyCode == 144) || (nKeyCode == 88))) {
 
                         nSavPos = this.oEditOwner.__SavedCurPos;
                         nSavEnd = nSavPos + this.oEditOwner.__SavedCurLen;

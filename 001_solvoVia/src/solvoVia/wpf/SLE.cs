@@ -575,6 +575,16 @@ namespace solvoVia.wpf
         /// </summary>
         public Object Value
         {
+            // As in the Windows Forms SLE: a field spec reads the text back as its type, a picture
+            // alone unformats it as characters, and with neither Value is the text.
+            get
+            {
+                if (oFieldSpec != null)
+                {
+                    return XSharp.__Usual.ToObject(oFieldSpec.Val(Text));
+                }
+                return Picture == null ? Text : XSharp.__Usual.ToObject(XSharp.RT.Functions.Unformat(Text, Picture, "C"));
+            }
             set
             {
                 var u = value;
@@ -718,13 +728,28 @@ namespace solvoVia.wpf
                     }
                     // Only these keys reach the mask here, and Delete and Back raise no TextInput.
                     // The mask receives the WPF Key value, not a character code as in OnTextInput.
+                    // The period keys are commands only in numeric fields, as in the Windows Forms
+                    // SLE; elsewhere "." is typed as a character.
                     switch ((int)k)
                     {
-                        case (int)Key.Delete:
                         case (int)Key.OemPeriod:
                         case (int)Key.Decimal:
+                            if (oEditString.TYPE != SLEType.Numeric)
+                            {
+                                break;
+                            }
+                            goto case (int)Key.Delete;
+                        case (int)Key.Delete:
                         case (int)Key.Back:
                             if (oEditString.ProcessKeyEvent((int)k, true))
+                            {
+                                e.Handled = true;
+                            }
+                            break;
+                        case (int)Key.Space:
+                            // TextBox types a space through its own command, which raises no
+                            // TextInput, so the space goes to the mask here as a character.
+                            if (oEditString.ProcessKeyEvent(' ', false))
                             {
                                 e.Handled = true;
                             }

@@ -298,8 +298,8 @@ namespace solvoVia.wpf
                 if (txt == rightSLEStrings.Cut.ToUpper())
                 {
                     Cut();
-                    // Cut, Paste and Undo change Text behind the edit mask, so the new text is
-                    // pushed back into it to keep both in step.
+                    // Cut and Undo change Text behind the edit mask, so the new text is pushed
+                    // back into it to keep both in step.
                     if (oEditString is object)
                     {
                         oEditString.Text = Text;
@@ -311,11 +311,7 @@ namespace solvoVia.wpf
                 }
                 else if (txt == rightSLEStrings.Paste.ToUpper())
                 {
-                    Paste();
-                    if (oEditString is object)
-                    {
-                        oEditString.Text = Text;
-                    }
+                    PasteText();
                 }
                 else if (txt == rightSLEStrings.Undo.ToUpper())
                 {
@@ -333,6 +329,36 @@ namespace solvoVia.wpf
 
 
 
+
+        /// <summary>
+        /// With a mask, the clipboard text goes in at the caret as if it were typed, so the mask
+        /// places each character in its slot and skips the literals; a selection is replaced. In
+        /// numeric fields the decimal separator moves on to the decimals, as the decimal key does.
+        /// </summary>
+        protected void PasteText()
+        {
+            if (oEditString == null || ReadOnly)
+            {
+                Paste();
+                return;
+            }
+            foreach (char cChar in System.Windows.Clipboard.GetText())
+            {
+                // As OnPreviewKeyDown and OnTextInput do for each key: the selection is saved, a
+                // caret at the start moves to the first slot, and control characters are left out.
+                nSelectionStart = SelectionStart;
+                nSelectionLength = SelectionLength;
+                if (SelectionStart == 0)
+                {
+                    oEditString.TestFirstChar();
+                }
+                if (!char.IsControl(cChar))
+                {
+                    bool lDecimal = oEditString.TYPE == SLEType.Numeric && cChar.ToString() == cDecSep;
+                    oEditString.ProcessKeyEvent(lDecimal ? (int)Key.Decimal : cChar, lDecimal);
+                }
+            }
+        }
 
         /// <summary>
         /// <para>OnParentChanged private Sub - work in progress; </para>
@@ -548,8 +574,8 @@ namespace solvoVia.wpf
                 e.Handled = true;
             }
 
-            // The base handler snapshots the selection and routes Delete, Back and decimal keys
-            // through the edit mask.
+            // The base handler snapshots the selection and routes Delete, Back, Space and (in
+            // numeric fields) the decimal keys through the edit mask.
             base.OnPreviewKeyDown(e);
 
 
@@ -594,7 +620,10 @@ namespace solvoVia.wpf
                 }
 
             }
-            else if (keyData == Key.BrowserSearch)
+            // Clipboard and undo keys are handled here, as in the Windows Forms rightSLE, so the
+            // edit string can be reloaded from the changed text, or take the pasted text at the
+            // caret.
+            else if (keyData == Key.C && Keyboard.Modifiers == ModifierKeys.Control)
             {
 
 
@@ -602,21 +631,28 @@ namespace solvoVia.wpf
                 retVal = true;
 
             }
-            else if (keyData == Key.BrowserFavorites)
+            else if ((keyData == Key.X || keyData == Key.Z) && Keyboard.Modifiers == ModifierKeys.Control)
             {
 
 
-                Copy();
-                retVal = true;
-            }
-            else if (keyData == Key.RightCtrl)
-            {
-
-                Paste();
+                if (keyData == Key.X)
+                {
+                    Cut();
+                }
+                else
+                {
+                    Undo();
+                }
                 if (oEditString != null)
                 {
                     oEditString.Text = Text;
                 }
+                retVal = true;
+            }
+            else if (keyData == Key.V && Keyboard.Modifiers == ModifierKeys.Control)
+            {
+
+                PasteText();
                 retVal = true;
 
             }
