@@ -807,12 +807,13 @@ namespace solvoVia
 					{
 						// With no edit position before the caret, Backspace is refused and the value
 						// and the caret stay as they are.
-						if (PrevEditPos(-1) == 0)
+						iCurPos = PrevEditPos(-1);
+						if (iCurPos == 0)
 						{
 							InvalidAction();
 							return lSuccess;
 						}
-						oEditOwner.__CurPos = PrevEditPos(-1);
+						oEditOwner.__CurPos = iCurPos;
 					}
 
 					iCurPos = oEditOwner.__CurPos;

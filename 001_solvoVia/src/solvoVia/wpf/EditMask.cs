@@ -794,11 +794,12 @@ namespace solvoVia.wpf {
                         if (nKeyCode == 2) {
                             // With no edit position before the caret, Backspace is refused and the
                             // value and the caret stay as they are.
-                            if (this.PrevEditPos(-1) == 0) {
+                            nPos = this.PrevEditPos(-1);
+                            if (nPos == 0) {
                                 this.InvalidAction();
                                 break;
                             }
-                            this.oEditOwner.__CurPos = this.PrevEditPos(-1);
+                            this.oEditOwner.__CurPos = nPos;
                         }
 
                         nPos = this.oEditOwner.__CurPos;
