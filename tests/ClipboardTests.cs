@@ -61,4 +61,27 @@ public class ClipboardTests
         Assert.Equal("(555) 123-4567", digits);
         Assert.Equal("1,234.00", number.Trim());
     }
+
+    [Fact]
+    public void L4_cut_and_undo_keep_each_literal_in_its_place()
+    {
+        var phone = new solvoVia.rightSLE { Picture = "@R (999) 999-9999" };
+        string cutPhone = null, clipboard = null, undone = null;
+        int caret = 0;
+        Ui.Show(Ui.FormWith(phone), form =>
+        {
+            Ui.Type(phone, "{Home}5551234567");
+            Ui.Do(phone, () => phone.Select(6, 3));
+            Ui.Menu(phone, "Cut");
+            cutPhone = Ui.Get(phone, () => phone.Text);
+            caret = Ui.Get(phone, () => phone.SelectionStart);
+            clipboard = Ui.Get(phone, () => Clipboard.GetText());
+            Ui.Type(phone, "{Ctrl+z}");
+            undone = Ui.Get(phone, () => phone.Text);
+        });
+        Assert.Equal("(555) 456-7   ", cutPhone);
+        Assert.Equal(6, caret);
+        Assert.Equal("123", clipboard);
+        Assert.Matches(@"^\(\d{3}\) [\d ]{3}-[\d ]{4}$", undone);
+    }
 }

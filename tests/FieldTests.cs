@@ -73,6 +73,23 @@ public class FieldTests
     }
 
     [Fact]
+    public void L1_entry_after_End_and_after_Ctrl_A()
+    {
+        var amount = new solvoVia.rightSLE { Type = SLEType.Numeric, Picture = "999,999.99" };
+        var phone = new solvoVia.rightSLE { Picture = "@R (999) 999-9999" };
+        string number = null, replaced = null;
+        Ui.Show(Ui.FormWith(amount, phone), form =>
+        {
+            Ui.Type(amount, "{End}1234");
+            number = Ui.Get(amount, () => amount.Text);
+            Ui.Type(phone, "{Home}7{Ctrl+a}8");
+            replaced = Ui.Get(phone, () => phone.Text);
+        });
+        Assert.Equal("  1,234.00", number);
+        Assert.Equal("(8  )    -    ", replaced);
+    }
+
+    [Fact]
     public void L2_selection_on_focus_and_Enter_and_arrows_move_focus()
     {
         Func<focusBehavior, solvoVia.rightSLE> field = f => new solvoVia.rightSLE { Picture = "@R (999) 999-9999", selectionOnFocus = f, Text = "555" };

@@ -914,7 +914,9 @@ namespace solvoVia
 				{
 					if (iCurPos < DecimalPos || iCurPos > sTemplate.Length)
 					{
+						// The caret moves too, so a caret left past the end is not taken back below.
 						iCurPos = DecimalPos;
+						oEditOwner.__CurPos = iCurPos;
 					}
 				}
 			}

@@ -54,8 +54,9 @@ namespace solvoVia
 					if (! this.ReadOnly)
 					{
 						// With the caret at position zero the mask gets to check the first
-						// character before the key is applied.
-						if (this.SelectionStart == 0)
+						// character before the key is applied; a control character leaves the
+						// caret and the selection alone.
+						if (this.SelectionStart == 0 && ! char.IsControl(e.KeyChar))
 						{
 							this.oEditString.TestFirstChar();
 						}

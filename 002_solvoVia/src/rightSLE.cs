@@ -42,8 +42,7 @@ namespace solvoVia {
 			}
 		}
 		/// <summary>
-		/// Menu captions are matched against rightSLEStrings case-insensitively. After cut or undo,
-		/// the edit string is reloaded from the new text so the two stay in step.
+		/// Menu captions are matched against rightSLEStrings case-insensitively.
 		/// </summary>
 		public void CutCopyMenuClick(Object o, EventArgs e) {
 			//Handles Menu choices for Cut/Copy/Paste Generic class only
@@ -51,21 +50,13 @@ namespace solvoVia {
 				System.Windows.Forms.MenuItem oMenu = (MenuItem)o;
 				string cMenu = oMenu.Text.ToUpper();
 				if (cMenu == rightSLEStrings.Cut.ToUpper()) {
-					this.Cut();
-					if (oEditString != null) {
-						string cNewValue = this.Text;
-						oEditString.Text = cNewValue;
-					}
+					this.CutText();
 				} else if (cMenu == rightSLEStrings.Copy.ToUpper()) {
 					this.Copy();
 				} else if (cMenu == rightSLEStrings.Paste.ToUpper()) {
 					this.PasteText();
 				} else if (cMenu == rightSLEStrings.Undo.ToUpper()) {
-					this.Undo();
-					if (oEditString != null) {
-						string cNewValue = this.Text;
-						oEditString.Text = cNewValue;
-					}
+					this.UndoText();
 				}
 			} catch {
 			}
@@ -92,6 +83,44 @@ namespace solvoVia {
 					bool lDecimal = oEditString.TYPE == SLEType.Numeric && cChar.ToString() == cDecSep;
 					oEditString.ProcessKeyEvent(lDecimal ? (int)Keys.Decimal : cChar, lDecimal);
 				}
+			}
+		}
+		/// <summary>
+		/// With a mask, the selection is copied and then removed through the mask, as the Delete
+		/// key removes it, so the literals stay in their places and the caret stays at the cut.
+		/// </summary>
+		protected void CutText() {
+			if (oEditString == null || this.ReadOnly || this.SelectionLength == 0) {
+				this.Cut();
+				return;
+			}
+			this.Copy();
+			this.nSelectionStart = this.SelectionStart;
+			this.nSelectionLength = this.SelectionLength;
+			string cOldText = this.Text;
+			oEditString.ProcessKeyEvent((int)Keys.Delete, true);
+			// The text box takes the new text as one replacement of the old, so that its Undo
+			// gives the text from before the cut back.
+			string cNewText = this.Text;
+			int nCaret = this.SelectionStart;
+			this.SetText(cOldText);
+			this.SelectAll();
+			this.Paste(cNewText);
+			this.SetText(cNewText);
+			this.SelectionStart = nCaret;
+		}
+		/// <summary>
+		/// The text box gives back an earlier formatted text and the edit string is reloaded from
+		/// it. The mask takes an @R value without its literals, so Unformat takes them out first.
+		/// </summary>
+		protected void UndoText() {
+			this.Undo();
+			if (oEditString != null) {
+				string cNewValue = this.Text;
+				if (oEditString.TYPE != SLEType.Numeric) {
+					cNewValue = (string)VO.Unformat(cNewValue, oEditString.Picture, "C");
+				}
+				oEditString.Text = cNewValue;
 			}
 		}
 		/// <summary>
@@ -254,8 +283,8 @@ namespace solvoVia {
 							lReturn = false;
 						}
 						break;
-					// Clipboard and undo keys are handled here so the edit string can be reloaded
-					// from the changed text, or take the pasted text at the caret.
+					// Clipboard and undo keys are handled here so the edit string can take the
+					// change through the mask, or be reloaded from the text the undo gave back.
 					case Keys.C | Keys.Control:
 						this.Copy();
 						lReturn = true;
@@ -265,19 +294,11 @@ namespace solvoVia {
 						lReturn = true;
 						break;
 					case Keys.X | Keys.Control:
-						this.Cut();
-						if (oEditString != null) {
-							string cNewValue = this.Text;
-							oEditString.Text = cNewValue;
-						}
+						this.CutText();
 						lReturn = true;
 						break;
 					case Keys.Z | Keys.Control:
-						this.Undo();
-						if (oEditString != null) {
-							string cNewValue = this.Text;
-							oEditString.Text = cNewValue;
-						}
+						this.UndoText();
 						lReturn = true;
 						break;
 					default:

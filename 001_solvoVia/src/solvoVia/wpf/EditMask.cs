@@ -909,7 +909,9 @@ namespace solvoVia.wpf {
                     }else{
 
                         if ((nPos < this.DecimalPos) || (nPos > this.sTemplate.Length)) {
+                            // The caret moves too, so a caret left past the end is not taken back below.
                             nPos = this.DecimalPos;
+                            this.oEditOwner.__CurPos = nPos;
                         }
 
                     }

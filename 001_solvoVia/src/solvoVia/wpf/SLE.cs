@@ -660,8 +660,9 @@ namespace solvoVia.wpf
                     {
 
                         // At the start of the field, the mask runs TestFirstChar before the
-                        // keystroke itself.
-                        if (SelectionStart == 0)
+                        // keystroke itself; a control character leaves the caret and the
+                        // selection alone.
+                        if (SelectionStart == 0 && !char.IsControl((char)u))
                         {
                             oEditString.TestFirstChar();
                         }

@@ -297,13 +297,7 @@ namespace solvoVia.wpf
                 string txt = mn.Header.ToString().ToUpper();
                 if (txt == rightSLEStrings.Cut.ToUpper())
                 {
-                    Cut();
-                    // Cut and Undo change Text behind the edit mask, so the new text is pushed
-                    // back into it to keep both in step.
-                    if (oEditString is object)
-                    {
-                        oEditString.Text = Text;
-                    }
+                    CutText();
                 }
                 else if (txt == rightSLEStrings.Copy.ToUpper())
                 {
@@ -315,11 +309,7 @@ namespace solvoVia.wpf
                 }
                 else if (txt == rightSLEStrings.Undo.ToUpper())
                 {
-                    Undo();
-                    if (oEditString is object)
-                    {
-                        oEditString.Text = Text;
-                    }
+                    UndoText();
                 }
             }
             catch
@@ -357,6 +347,41 @@ namespace solvoVia.wpf
                     bool lDecimal = oEditString.TYPE == SLEType.Numeric && cChar.ToString() == cDecSep;
                     oEditString.ProcessKeyEvent(lDecimal ? (int)Key.Decimal : cChar, lDecimal);
                 }
+            }
+        }
+
+        /// <summary>
+        /// With a mask, the selection is copied and then removed through the mask, as the Delete
+        /// key removes it, so the literals stay in their places and the caret stays at the cut.
+        /// </summary>
+        protected void CutText()
+        {
+            if (oEditString == null || ReadOnly || SelectionLength == 0)
+            {
+                Cut();
+                return;
+            }
+            Copy();
+            nSelectionStart = SelectionStart;
+            nSelectionLength = SelectionLength;
+            oEditString.ProcessKeyEvent((int)Key.Delete, true);
+        }
+
+        /// <summary>
+        /// The text box gives back an earlier formatted text and the edit string is reloaded from
+        /// it. The mask takes an @R value without its literals, so Unformat takes them out first.
+        /// </summary>
+        protected void UndoText()
+        {
+            Undo();
+            if (oEditString != null)
+            {
+                string cNewValue = Text;
+                if (oEditString.TYPE != SLEType.Numeric)
+                {
+                    cNewValue = (string)XSharp.RT.Functions.Unformat(cNewValue, oEditString.Picture, "C");
+                }
+                oEditString.Text = cNewValue;
             }
         }
 
@@ -621,8 +646,8 @@ namespace solvoVia.wpf
 
             }
             // Clipboard and undo keys are handled here, as in the Windows Forms rightSLE, so the
-            // edit string can be reloaded from the changed text, or take the pasted text at the
-            // caret.
+            // edit string can take the change through the mask, or be reloaded from the text the
+            // undo gave back.
             else if (keyData == Key.C && Keyboard.Modifiers == ModifierKeys.Control)
             {
 
@@ -637,15 +662,11 @@ namespace solvoVia.wpf
 
                 if (keyData == Key.X)
                 {
-                    Cut();
+                    CutText();
                 }
                 else
                 {
-                    Undo();
-                }
-                if (oEditString != null)
-                {
-                    oEditString.Text = Text;
+                    UndoText();
                 }
                 retVal = true;
             }
