@@ -90,6 +90,43 @@ public class FieldTests
     }
 
     [Fact]
+    public void L1_European_number_with_E()
+    {
+        var euro = new solvoVia.rightSLE { FieldSpec = "NumberFS", Picture = "@E 9,999.99" };
+        string text = null;
+        object value = null;
+        Ui.Show(Ui.FormWith(euro), form =>
+        {
+            Ui.Type(euro, "1234,5");
+            text = Ui.Get(euro, () => euro.Text);
+            value = Ui.Get(euro, () => euro.Value);
+        });
+        Assert.Equal("1.234,50", text);
+        Assert.Equal(1234.5, Convert.ToDouble(value));
+    }
+
+    [Fact]
+    public void L1_left_justified_number_with_B()
+    {
+        var typed = new solvoVia.rightSLE { Type = SLEType.Numeric, Picture = "@B 9,999.99" };
+        var coded = new solvoVia.rightSLE { Type = SLEType.Numeric, Picture = "@B 9,999.99" };
+        string editing = null, left = null, set = null;
+        Ui.Show(Ui.FormWith(typed, coded), form =>
+        {
+            Ui.Type(typed, "78");
+            editing = Ui.Get(typed, () => typed.Text);
+            Ui.Do(coded, () => coded.Value = 78);
+            Ui.Type(coded, "");
+            left = Ui.Get(typed, () => typed.Text);
+            Ui.Type(typed, "");
+            set = Ui.Get(coded, () => coded.Text);
+        });
+        Assert.Equal("   78.00", editing);
+        Assert.Equal("78.00   ", left);
+        Assert.Equal(left, set);
+    }
+
+    [Fact]
     public void L2_selection_on_focus_and_Enter_and_arrows_move_focus()
     {
         Func<focusBehavior, solvoVia.rightSLE> field = f => new solvoVia.rightSLE { Picture = "@R (999) 999-9999", selectionOnFocus = f, Text = "555" };

@@ -71,6 +71,10 @@ namespace solvoVia
 	/// </summary>
 	public int DecimalPos { get {return sTemplate.IndexOf(".") + 1;} }
 	/// <summary>
+	/// Whether the picture left-justifies a number (@B).
+	/// </summary>
+	public bool LeftJustified { get { return oPictureFuncflags.funcArray[1] && nType == SLEType.Numeric; } }
+	/// <summary>
 	/// The IsEmpty property.
 	/// </summary>
 	public bool IsEmpty { get { return sValue == EmptyValue; } }
@@ -117,6 +121,14 @@ namespace solvoVia
 						oPictureFuncflags.funcArray[j] = true;
 					}
 					++i;
+				}
+				// @E shows the number the European way, as Transform does: "," marks the decimals
+				// and "." the groups.
+				if (oPictureFuncflags.funcArray[4] && nType == SLEType.Numeric)
+				{
+					cDecSep = ",";
+					cThousSep = ".";
+					cTemplateChar = cThousSep + cCurSymbol + "()$ ";
 				}
 				// With no blank, iLimit was set to Length+1, which would be past the end for
 				// Substring. Stepping back one makes the template an empty string.
@@ -771,6 +783,12 @@ namespace solvoVia
 
 		cChar = XSharp.Core.Functions.ChrW((uint)nKeyCode);
 		lSuccess = true;
+		// The separator shown as the decimal point, typed or pasted, is the decimal key.
+		if (!lCmdKey && nType == SLEType.Numeric && cChar == cDecSep)
+		{
+			nKeyCode = 110;
+			lCmdKey = true;
+		}
 
 		if (lCmdKey)
 		{
@@ -1448,6 +1466,12 @@ namespace solvoVia
 		}
 
 		cReturn = rightSLElib.Functions.Transform(v * nMult, sPicture);
+		// @B left-justifies the number, but the edit positions follow the template's right-aligned
+		// layout, so while the caret is in the field the number is shown right-aligned.
+		if (LeftJustified && oEditOwner.Focused)
+		{
+			cReturn = cReturn.TrimEnd().PadLeft(cReturn.Length);
+		}
 
 		return cReturn;
 	}
@@ -1466,8 +1490,8 @@ namespace solvoVia
 		string cTestchar;
 
 		// Text containing ":" keeps everything except colons. Otherwise only digits and the
-		// decimal separator survive. "1,234.50" gives "1234.50" in a culture with a "." decimal
-		// separator.
+		// decimal separator survive, the latter as the culture's, so the result parses. "1,234.50"
+		// gives "1234.50" in a culture with a "." decimal separator.
 		if (cText.IndexOf(cThousSep) > -1)
 		{
 			c = "";
@@ -1480,7 +1504,7 @@ namespace solvoVia
 				{
 					if (char.IsDigit(cTestchar, 0) || cTestchar == cDecSep)
 					{
-						c = c + cTestchar;
+						c = c + (cTestchar == cDecSep ? NumberFormatInfo.CurrentInfo.NumberDecimalSeparator : cTestchar);
 					}
 				}
 				i++;
@@ -1513,7 +1537,7 @@ namespace solvoVia
 				{
 					if (char.IsDigit(cTestchar, 0) || cTestchar == cDecSep)
 					{
-						c = c + cTestchar;
+						c = c + (cTestchar == cDecSep ? NumberFormatInfo.CurrentInfo.NumberDecimalSeparator : cTestchar);
 					}
 				}
 				i++;

@@ -80,8 +80,7 @@ namespace solvoVia {
 					oEditString.TestFirstChar();
 				}
 				if (! char.IsControl(cChar)) {
-					bool lDecimal = oEditString.TYPE == SLEType.Numeric && cChar.ToString() == cDecSep;
-					oEditString.ProcessKeyEvent(lDecimal ? (int)Keys.Decimal : cChar, lDecimal);
+					oEditString.ProcessKeyEvent(cChar, false);
 				}
 			}
 		}
@@ -161,6 +160,10 @@ namespace solvoVia {
 		/// </summary>
 		protected override void OnGotFocus(System.EventArgs e) {
 			base.OnGotFocus(e);
+			// A number that @B left-justifies is shown right-aligned while the caret is in it.
+			if (oEditString != null && oEditString.LeftJustified) {
+				oEditString.Text = this.Text;
+			}
 
 			focusBehavior nfocusHandling = this.EffectiveSelectionOnFocus;
 			int nLength = this.Text.Length;
@@ -238,6 +241,9 @@ namespace solvoVia {
 			base.OnLostFocus(e);
 			// Saved for the RememberLast focus behavior.
 			nLastPosition = this.SelectionStart;
+			if (oEditString != null && oEditString.LeftJustified) {
+				oEditString.Text = this.Text;
+			}
 		}
 		/// <summary>
 		/// For Enter, Process runs HandleEnterKey and consumes the key, IgnoreAndSendOn lets it

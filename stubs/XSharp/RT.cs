@@ -110,7 +110,8 @@ namespace XSharp.RT
             switch (cType.ToUpperInvariant())
             {
                 case "N":
-                    string cDecSep = NumberFormatInfo.CurrentInfo.NumberDecimalSeparator;
+                    // @E shows the decimals after a ",", as Transform does.
+                    string cDecSep = cFunctions.ToUpperInvariant().Contains("E") ? "," : NumberFormatInfo.CurrentInfo.NumberDecimalSeparator;
                     int nKeep = cTemplate.Contains(".") ? cTemplate.Length - cTemplate.IndexOf('.') - 1 : -1;
                     var sb = new StringBuilder(cText.Contains("-") || cText.Contains("(") ? "-" : "");
                     int nDecimals = -1;
@@ -119,7 +120,7 @@ namespace XSharp.RT
                         if (char.IsDigit(cText[i]) && (nDecimals < 0 || nKeep < 0 || nDecimals++ < nKeep)) sb.Append(cText[i]);
                         else if (nDecimals < 0 && string.CompareOrdinal(cText, i, cDecSep, 0, cDecSep.Length) == 0)
                         {
-                            sb.Append(cDecSep);
+                            sb.Append(NumberFormatInfo.CurrentInfo.NumberDecimalSeparator);
                             nDecimals = 0;
                         }
                     }

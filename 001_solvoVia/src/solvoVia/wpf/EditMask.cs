@@ -117,6 +117,15 @@ namespace solvoVia.wpf {
         }
 
         /// <summary>
+        /// Whether the picture left-justifies a number (@B).
+        /// </summary>
+        public bool LeftJustified {
+            get {
+                return this.oPictureFuncflags.funcArray[1] && this.nType == SLEType.Numeric;
+            }
+        }
+
+        /// <summary>
         /// Sets / Gets the Picture string 
         /// </summary>
         public string Picture {
@@ -160,6 +169,14 @@ namespace solvoVia.wpf {
                         if (iPos > 0)
                             // and set a flag to mark this functions as "ON"
                             this.oPictureFuncflags.funcArray[iPos] = true;
+                    }
+
+                    // @E shows the number the European way, as Transform does: "," marks the
+                    // decimals and "." the groups.
+                    if (this.oPictureFuncflags.funcArray[4] && this.nType == SLEType.Numeric) {
+                        this.cDecSep = ",";
+                        this.cThousSep = ".";
+                        this.cTemplateChar = this.cThousSep + this.cCurSymbol + "()$ ";
                     }
 
                     //nSPos is increased by one for a template in inexistent. control this here.
@@ -748,6 +765,12 @@ namespace solvoVia.wpf {
             // The key code becomes a character for the default branch; the control codes in the
             // switch move the caret or delete instead.
             string cChar = XSharp.Core.Functions.ChrW((uint)nKeyCode); 
+
+            // The separator shown as the decimal point, typed or pasted, is the decimal key.
+            if (!lCmdKey && this.nType == SLEType.Numeric && cChar == this.cDecSep) {
+                nKeyCode = 88;
+                lCmdKey = true;
+            }
 
             int nSavPos, nSavEnd, nPos;
 
@@ -1345,13 +1368,18 @@ namespace solvoVia.wpf {
                 nTempNum = 0;
 
             cReturn = rightSLE_WPF.Functions.Transform(nTempNum * nMult, this.sPicture);
+            // @B left-justifies the number, but the edit positions follow the template's
+            // right-aligned layout, so while the caret is in the field it is shown right-aligned.
+            if (this.LeftJustified && this.oEditOwner.IsFocused)
+                cReturn = cReturn.TrimEnd().PadLeft(cReturn.Length);
 
             return cReturn;
 
         }
 
         /// <summary>
-        ///Removes formatting from a string/..
+        ///Removes formatting from a string/.. The decimal separator is given as the culture's, so
+        ///the result parses.
         /// </summary>
         public string RemoveFormatting(string cText) {
 
@@ -1374,7 +1402,7 @@ namespace solvoVia.wpf {
 
                     if (this.cTemplateChar.IndexOf(cTempChar) < 0) {
                         if (Char.IsDigit(cTempChar, 0) || cTempChar == this.cDecSep)
-                            cTempString += cTempChar;
+                            cTempString += cTempChar == this.cDecSep ? System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator : cTempChar;
                     }
                 }
 
@@ -1402,7 +1430,7 @@ namespace solvoVia.wpf {
                     cTempChar = cText.Substring(i, 1);
                     if (this.cTemplateChar.IndexOf(cTempChar) < 0) {
                         if (Char.IsDigit(cTempChar, 0) || cTempChar == this.cDecSep)
-                            cTempString += cTempChar;
+                            cTempString += cTempChar == this.cDecSep ? System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator : cTempChar;
                     }
                 }
             }

@@ -575,13 +575,14 @@ namespace solvoVia.wpf
         /// </summary>
         public Object Value
         {
-            // As in the Windows Forms SLE: a field spec reads the text back as its type, a picture
-            // alone unformats it as characters, and with neither Value is the text.
+            // As in the Windows Forms SLE: a field spec reads the text back as its type (a number
+            // through the field's own picture, which may hold @E), a picture alone unformats it as
+            // characters, and with neither Value is the text.
             get
             {
                 if (oFieldSpec != null)
                 {
-                    return XSharp.__Usual.ToObject(oFieldSpec.Val(Text));
+                    return XSharp.__Usual.ToObject(oFieldSpec.Type == SLEType.Numeric ? XSharp.RT.Functions.Unformat(Text, Picture, "N") : oFieldSpec.Val(Text));
                 }
                 return Picture == null ? Text : XSharp.__Usual.ToObject(XSharp.RT.Functions.Unformat(Text, Picture, "C"));
             }

@@ -344,8 +344,7 @@ namespace solvoVia.wpf
                 }
                 if (!char.IsControl(cChar))
                 {
-                    bool lDecimal = oEditString.TYPE == SLEType.Numeric && cChar.ToString() == cDecSep;
-                    oEditString.ProcessKeyEvent(lDecimal ? (int)Key.Decimal : cChar, lDecimal);
+                    oEditString.ProcessKeyEvent(cChar, false);
                 }
             }
         }
@@ -400,6 +399,11 @@ namespace solvoVia.wpf
         /// </summary>
         protected override void OnGotFocus(RoutedEventArgs e)
         {
+            // A number that @B left-justifies is shown right-aligned while the caret is in it.
+            if (oEditString != null && oEditString.LeftJustified)
+            {
+                oEditString.Text = Text;
+            }
 
             // Places the caret or selection before the base handler runs. The resolved value is
             // never Auto, because the instance falls back to the class default and that default's
@@ -530,6 +534,10 @@ namespace solvoVia.wpf
             // Saved for RememberLast as the 0-based caret index at the moment focus leaves.
             nLastPosition = SelectionStart;
             base.OnLostFocus(e);
+            if (oEditString != null && oEditString.LeftJustified)
+            {
+                oEditString.Text = Text;
+            }
 
         }
 
