@@ -15,6 +15,7 @@ public class DateFieldTests
         string[] captions = null;
         string menuToday = null, clickToday = null, escaped = null;
         bool byMenu = false, byDoubleClick = false, menuModified = false;
+        int buttonsLeft = 0;
         Ui.Show(Ui.FormWith(date, today), form =>
         {
             captions = Ui.Get(date, () => date.ContextMenu.MenuItems.Cast<MenuItem>().Select(m => m.Text).ToArray());
@@ -32,6 +33,9 @@ public class DateFieldTests
             Ui.Type(Ui.Get(dialog, () => dialog.Calendar), "{Escape}");
             Ui.WaitFor(form, () => !dialog.Visible);
             escaped = Ui.Get(date, () => dialog.Visible + " " + date.Text + " " + date.Modified);
+            // A field taken off the form takes its button with it.
+            Ui.Do(form, () => form.Controls.Remove(date));
+            buttonsLeft = Ui.Get(form, () => form.Controls.OfType<SLEButton>().Count());
         });
         Assert.Equal(new[] { "Cut", "Copy", "Paste", "Undo", "Today", "Calendar" }, captions);
         Assert.Equal(DateTime.Today.ToString("d"), menuToday);
@@ -40,6 +44,35 @@ public class DateFieldTests
         Assert.True(byMenu);
         Assert.True(byDoubleClick);
         Assert.Equal(DateTime.Today.ToString("d"), clickToday);
+        Assert.Equal(1, buttonsLeft);
+    }
+
+    [Fact]
+    public void L6_Tab_from_the_year_spinner_and_a_week_from_Saturday()
+    {
+        var calendar = new Calendar { Width = 260, Height = 180 };
+        var next = new TextBox { Top = 200 };
+        var form = new Form { Width = 400, Height = 300 };
+        form.Controls.AddRange(new Control[] { calendar, next });
+        string afterTab = null;
+        Ui.Show(form, f =>
+        {
+            Ui.Do(calendar, () => calendar.EditYear());
+            Ui.Do(calendar, () => calendar.oYearSle.Value = 2030);
+            Ui.Type(calendar.oYearSle, "{Tab}");
+            afterTab = Ui.Get(form, () => calendar.CurrentDate.Year + " " + next.Focused);
+        });
+        Assert.Equal("2030 True", afterTab);
+        // A locale whose week starts on Saturday gives the calendar's Saturday (7).
+        string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "solvoVia-locale");
+        System.IO.Directory.CreateDirectory(dir);
+        System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("localedef", "-i fa_IR -f UTF-8 " + dir + "/fa_IR.UTF-8") { UseShellExecute = false }).WaitForExit();
+        Environment.SetEnvironmentVariable("LOCPATH", dir);
+        Environment.SetEnvironmentVariable("LC_ALL", "fa_IR.UTF-8");
+        uint saturday = new Calendar { FirstDayoftheweek = 99 }.FirstDayOfWeek;
+        Environment.SetEnvironmentVariable("LOCPATH", null);
+        Environment.SetEnvironmentVariable("LC_ALL", null);
+        Assert.Equal(7u, saturday);
     }
 
     /// <summary>A form with the callbacks the calendar calls by name.</summary>

@@ -177,10 +177,21 @@ public class FieldTests
         var integer = new solvoVia.rightSLE { FieldSpec = "IntegerFS" };
         var date = new solvoVia.rightSLE { FieldSpec = "DateFS" };
         var logic = new solvoVia.rightSLE { FieldSpec = "LogicFS" };
+        var text = new solvoVia.rightSLE();
+        var money = new solvoVia.rightSLE();
         object intValue = null, dateValue = null, logicValue = null;
-        string picture = null, updated = null;
-        Ui.Show(Ui.FormWith(integer, date, logic), form =>
+        string picture = null, updated = null, textSpec = null, moneyText = null, cleared = null;
+        Ui.Show(Ui.FormWith(integer, date, logic, text, money), form =>
         {
+            // A character or numeric spec without a picture is masked by its length and decimals.
+            Ui.Type(text, "abcdefg");
+            Ui.Do(text, () => text.updateFieldspec(new StringFS(5)));
+            textSpec = Ui.Get(text, () => text.Text + "|" + text.Picture);
+            Ui.Do(money, () => money.GetSetFieldSpec(new MoneyFS(8, 2)));
+            Ui.Type(money, "{End}12.5");
+            moneyText = Ui.Get(money, () => money.Text);
+            Ui.Do(money, () => money.FieldSpec = null);
+            cleared = Ui.Get(money, () => money.FieldSpec + "|" + money.Picture);
             Ui.Type(integer, "1234");
             intValue = Ui.Get(integer, () => integer.Value);
             picture = Ui.Get(integer, () => integer.Picture);
@@ -195,5 +206,8 @@ public class FieldTests
         Assert.Equal(new DateTime(2026, 12, 25), dateValue);
         Assert.Equal("False", logicValue);
         Assert.Equal("NumberFS 1,234.00 NumberFS", updated);
+        Assert.Equal("abcde|XXXXX", textSpec);
+        Assert.Equal("   12.50", moneyText);
+        Assert.Equal("|", cleared);
     }
 }

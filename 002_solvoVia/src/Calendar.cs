@@ -101,9 +101,8 @@ namespace solvoVia
                 System.DateTime val = value;
                 if (val != (dCurrent))
                 {
-                    // The first two tests can never be true for val itself. In effect only the
-                    // year and month comparison against iYear and iMonth chooses the full repaint.
-                    if (((val > Functions.LastDayofMonth(val)) || (val < Functions.FirstDayofMonth(val)) || (val.Year != iYear) || val.Month != iMonth))
+                    // The shown month is the month of dCurrent, which the moves keep up to date.
+                    if (((val > Functions.LastDayofMonth(dCurrent)) || (val < Functions.FirstDayofMonth(dCurrent)) || (val.Year != iYear) || val.Month != iMonth))
                     {
                         dCurrent = val;
                         iYear = ((int) (val.Year));
@@ -152,8 +151,8 @@ namespace solvoVia
         }
 
         /// <summary>
-        /// The value 99 asks the system locale for the first weekday. Only the two locale answers
-        /// tested below are mapped. Any other answer leaves the stored value at 99.
+        /// The value 99 asks the system locale for the first weekday. The locale counts from Monday
+        /// ("0") to Sunday ("6"), and the calendar from Sunday (1) to Saturday (7).
         /// </summary>
         public unsafe uint FirstDayoftheweek {
             set {
@@ -172,6 +171,10 @@ namespace solvoVia
                         else if (((int) (cLocale[0])) == (54))
                         {
                             dwFirstDayoftheWeek = (uint) 1;
+                        }
+                        else if (cLocale[0] > 48 && cLocale[0] < 54)
+                        {
+                            dwFirstDayoftheWeek = (uint) (cLocale[0] - 46);
                         }
                     }
                 }
@@ -493,6 +496,7 @@ namespace solvoVia
                     if (oYearSle!=null)
                     {
                         handleYearSLE();
+                        dStartDate = dCurrent;
                     }
                     dClick = CastRowCol2Date(nRow,nCol);
                     if ((oDateRange != null && ((dClick < oDateRange.Min) || (dClick > oDateRange.Max))))

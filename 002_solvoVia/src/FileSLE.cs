@@ -129,6 +129,7 @@ namespace solvoVia
 			{
 				Text = oDialog.FileName;
 			}
+			oDialog.Dispose();
 			// Focus returns to the box whether or not a file was picked.
 			this.Focus();
 		}
@@ -157,6 +158,7 @@ namespace solvoVia
 			{
 				Text = oDialog.FileName;
 			}
+			oDialog.Dispose();
 			this.Focus();
 		}
 	}

@@ -43,6 +43,7 @@ namespace solvoVia {
 			if (oFolderDlg.ShowDialog() == DialogResult.OK) {
 				this.Text = oFolderDlg.SelectedPath;
 			}
+			oFolderDlg.Dispose();
 			this.Focus();
 		}
 	}

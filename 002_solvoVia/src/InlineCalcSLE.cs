@@ -169,6 +169,7 @@ namespace solvoVia {
 				}
 				this.Modified = true;
 			}
+			oPopCalc.Dispose();
 			this.Focus();
 		}
 		/// <summary>

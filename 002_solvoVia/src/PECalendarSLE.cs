@@ -37,15 +37,15 @@ public PECalendarSLE()  {
             }
         }
         /// <summary>
-        /// Tab applies the year the same way before focus moves; the direction flag is returned as
-        /// the handled result.
+        /// Tab applies the year the same way, and focus then moves on from the calendar in the
+        /// Tab's direction, as the form's own Tab would.
         /// </summary>
         protected override Boolean ProcessTabKey(Boolean forward) {
                    
  
             
             oOwner.handleYearSLE() ;
-            return forward;
+            return oOwner.FindForm().SelectNextControl(oOwner, forward, true, true, true);
         }
     }
 

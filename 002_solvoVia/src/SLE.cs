@@ -167,7 +167,8 @@ namespace solvoVia
 				}
 			}
 			// An explicit picture wins over the field spec's picture, and dates with neither fall
-			// back to "@D". Other types with no picture get no mask.
+			// back to "@D". Character and numeric specs with neither are masked by the template
+			// built above from their length and decimals. A logic spec with no picture gets no mask.
 			if (this.Picture != null)
 			{
 				cPicture = this.Picture;
@@ -179,6 +180,10 @@ namespace solvoVia
 			else if (nFSType == SLEType.Date)
 			{
 				cPicture = "@D";
+			}
+			else if (nFSType == SLEType.Character || nFSType == SLEType.Numeric)
+			{
+				cPicture = cFmt;
 			}
 			if (cPicture != null)
 			{
@@ -212,8 +217,8 @@ namespace solvoVia
 			// this creates a class based on the passed fieldspec, overwriting any class passed when the object was created
 			// this only works if the class is designed to work this way and probably is not a useful function.
 			string OldText;
-			// The current text is kept so it can be reapplied through the new mask after ProcessFS
-			// rebuilds it.
+			// The current text is kept so it can be reapplied after ProcessFS rebuilds the mask. The
+			// Text setter goes through the mask, or writes the text when the new spec has none.
 			OldText = this.Text;
 			this.oFieldSpec = null;
 			// Picture is cleared first so ProcessFS takes the picture from the new spec instead of
@@ -221,7 +226,7 @@ namespace solvoVia
 			this.Picture = null;
 			this.oFieldSpec = OFS;
 			this.ProcessFS();
-			this.oEditString.Text = OldText;
+			this.Text = OldText;
 			return;
 		}
 		/// <summary>
@@ -568,11 +573,12 @@ namespace solvoVia
 				}
 				else
 				{
-					// An empty name clears the mask unless the spec was set up at class level, in
-					// which case the stored name is used again.
+					// An empty name clears the mask and the spec unless the spec was set up at class
+					// level, in which case the stored name is used again.
 					if (string.IsNullOrEmpty(cFS) && (! this.lFSAddedByClass))
 					{
 						this.oEditString = null;
+						this.oFieldSpec = null;
 					}
 					else
 					{

@@ -112,6 +112,7 @@ namespace solvoVia {
 						this.Modified = lModified;
 					}
 				}
+				dlgCalendar.Dispose();
 				this.Focus();
 				} catch
 			{}

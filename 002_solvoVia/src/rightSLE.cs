@@ -123,13 +123,13 @@ namespace solvoVia {
 			}
 		}
 		/// <summary>
-		/// The button is added to the parent as a sibling so it can sit beside the field. Design
-		/// mode skips this.
+		/// The button follows the field to its parent as a sibling so it can sit beside the field,
+		/// and leaves with it when the field is removed. Design mode skips this.
 		/// </summary>
 		protected override void OnParentChanged(System.EventArgs e) {
 			if (! this.DesignMode) {
 				if (oPB != null) {
-					this.Parent.Controls.Add(oPB);
+					oPB.Parent = this.Parent;
 				}
 			}
 			base.OnParentChanged(e);
@@ -426,7 +426,7 @@ namespace solvoVia {
 			int nRHoriz;
 			int nTHoriz = oPRect.Bottom + 2;
 			nRHoriz = oPRect.Top - 2;
-			int nRVert = oPRect.Right - 2;
+			int nRVert = oPRect.Left + 2;
 			rightSLElib.Functions.SystemParametersInfo(SPI_GETWORKAREA, 0, ref oTRect, 0);
 			int nRow, nCol;
 			//        Check Vertical    				    Check Horizontal

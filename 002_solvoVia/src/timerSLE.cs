@@ -59,8 +59,9 @@ namespace solvoVia
 				this.myTimer.Stop();
 				this.myTimer.Enabled = false;
 				// Whole elapsed seconds are added up across runs, so Start after Stop resumes the
-				// count. Fractions of a second are dropped each time.
-				this.nPrevCount = this.nPrevCount + (int) (Seconds() - this.nStartSeconds);
+				// count. Fractions of a second are dropped each time. Seconds counts from midnight,
+				// so a run across midnight adds a day's seconds.
+				this.nPrevCount = this.nPrevCount + (int) ((Seconds() - this.nStartSeconds + 86400) % 86400);
 			}
 		}
 		/// <summary>
@@ -76,15 +77,15 @@ namespace solvoVia
 			}
 			else if (this.nStyle == 1)
 			{
-				this.Text = (this.nPrevCount + (int) (Seconds() - this.nStartSeconds)).ToString() ;
+				this.Text = (this.nPrevCount + (int) ((Seconds() - this.nStartSeconds + 86400) % 86400)).ToString() ;
 			}
 			else if (this.nStyle == 2)
 			{
-				this.Text = ((this.nPrevCount + (int) (Seconds() - this.nStartSeconds)) / 60).ToString() ;
+				this.Text = ((this.nPrevCount + (int) ((Seconds() - this.nStartSeconds + 86400) % 86400)) / 60).ToString() ;
 			}
 			else if (this.nStyle == 3)
 			{
-				this.Text = System.Math.Round(((Seconds() + this.nPrevCount - this.nStartSeconds) / 60), 2).ToString() ;
+				this.Text = System.Math.Round((((Seconds() - this.nStartSeconds + 86400) % 86400 + this.nPrevCount) / 60), 2).ToString() ;
 			}
 		}
 		public void TimerEventProcessor(object oMyObject, System.EventArgs e)

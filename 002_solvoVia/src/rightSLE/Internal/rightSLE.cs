@@ -872,6 +872,7 @@ namespace solvoVia
                 }
                 this.Modified = true;
             }
+            oDlg.Dispose();
         }
     }
 
@@ -979,7 +980,7 @@ namespace solvoVia
 
                 // The memory value is right-aligned in 18 characters after "M=". BMemRecall strips
                 // that prefix with SubStr2 from position 3.
-                cTemp = "M=" + XSharp.Core.Functions.Right(XSharp.Core.Functions.Space(10u) + this.Real8ToString(fMemory), 18u);
+                cTemp = "M=" + XSharp.Core.Functions.Right(XSharp.Core.Functions.Space(18u) + this.Real8ToString(fMemory), 18u);
                 return cTemp;
             }
         }
