@@ -23,6 +23,7 @@ public class TransformTests
         Assert.Equal("1,234.50", F.Transform(1234.5, "9,999.99"));
         Assert.Equal("     ", F.Transform(0.0, "@Z 99.99"));
         Assert.Equal("  .50", F.Transform(0.5, "@Z 99.99"));
+        Assert.Equal(" -.50", F.Transform(-0.5, "@Z 99.99"));
         Assert.Equal(" 5 CR", F.Transform(5.0, "@C 99"));
         Assert.Equal("-5 DB", F.Transform(-5.0, "@X 99"));
         Assert.Equal("5  ", F.Transform(5.0, "@B 999"));

@@ -174,7 +174,7 @@ namespace solvoVia {
 							cRetVal = cTempValue;
   	          }
 					}
-				} else if (cValue == null && nSLEType == SLEType.Character) {
+				} else if (cValue == null) {
   	        cRetVal = "";
 				} else {
 					cRetVal = cValue.ToString();

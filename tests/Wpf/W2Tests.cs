@@ -19,6 +19,7 @@ public class W2Tests
         Assert.Equal(" (12)", Functions.Transform(-12.0, "@) 9999"));
         Assert.Equal("ROBIN", Functions.Transform("robin", "@!"));
         Assert.Equal("1,234.50", Functions.Transform(1234.5, "9,999.99"));
+        Assert.Equal(" -.50", Functions.Transform(-0.5, "@Z 99.99"));
         Assert.Equal("T", Functions.Transform(true, "L"));
         Assert.Equal(new DateTime(2026, 12, 25).ToString("d"), Functions.Transform(new DateTime(2026, 12, 25), "@D"));
         Assert.True(Functions.CheckMethod(new Target(), "greet"));

@@ -336,13 +336,13 @@ namespace rightSLE_WPF {
                 if (nValue == 0) {
                     cString = new String(' ', cString.Length);
                 } else if (Math.Abs(nValue) < 1) {
-                    // Under @Z, fractions lose the leading "0" but keep the decimal part; for
-                    // example, "0.50" becomes " .50".
+                    // Under @Z, fractions lose the leading "0" but keep the sign and the decimal
+                    // part; for example, "0.50" becomes " .50" and "-0.50" becomes " -.50".
                     nPos = cString.IndexOf(cDecimal);
                     if (nPos == -1) {
                         cString = new String(' ', cString.Length);
                     } else {
-                        cString = new String(' ', nPos) + cString.Substring(nPos);
+                        cString = cString.Substring(0, nPos).Replace("0", "").PadLeft(nPos) + cString.Substring(nPos);
                     }
                 }
             }

@@ -206,7 +206,7 @@ public class PictureSpec
 				}
 				cValue = cTemp;
 			}
-			else if (cValue == null && nSLEType == SLEType.Character)		// Nulled out.
+			else if (cValue == null)		// Nulled out.
 				cValue = "";
 			else
 				cValue = cValue.ToString();

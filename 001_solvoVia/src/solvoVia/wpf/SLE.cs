@@ -446,11 +446,12 @@ namespace solvoVia.wpf
             {
 
 
-                // Null removes the edit mask.
+                // Null removes the edit mask and the spec.
                 if (value == null)
                 {
 
                     oEditString = null;
+                    oFieldSpec = null;
 
                 }
                 else
@@ -816,7 +817,7 @@ namespace solvoVia.wpf
 
             SLEType Type = oFieldSpec.Type;
 
-            string cDefaultTemplate;
+            string cDefaultTemplate = null;
 
             if (Type == SLEType.Character)
             {
@@ -846,7 +847,8 @@ namespace solvoVia.wpf
 
 
             // Picture precedence is the current mask's picture, then the spec's own, then "@D" for
-            // dates. If none applies, no new mask is built and any existing one is kept.
+            // dates, then the template built above for character and numeric specs. If none
+            // applies (a logic spec), no new mask is built and any existing one is kept.
             if (this.Picture != null)
             {
                 cPicture = this.Picture;       // set in the Picture PROPERTY
@@ -862,12 +864,16 @@ namespace solvoVia.wpf
 
                 cPicture = "@D";
             }
+            else if (Type == SLEType.Character || Type == SLEType.Numeric)
+            {
+                cPicture = cDefaultTemplate;
+            }
 
 
             if (cPicture != null)
             {
 
-                CreateFormattedString(cPicture, Type, null);
+                CreateFormattedString(cPicture, Type, cDefaultTemplate);
             }
 
             // Starting values go through Value, so with a mask they are formatted by it, and
@@ -920,9 +926,9 @@ namespace solvoVia.wpf
 
             ProcessFS();
 
-            // The text saved above is restored through the new mask. A mask exists here only if
-            // the new spec supplies a picture or is a Date.
-            oEditString.Text = cText;
+            // The text saved above is restored through Value: through the new mask, or as the text
+            // when the new spec builds none (a logic spec without a picture).
+            Value = cText;
         }
 
 

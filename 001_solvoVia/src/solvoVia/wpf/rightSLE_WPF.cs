@@ -741,11 +741,17 @@ namespace solvoVia.wpf
                 oPB = new SLEButton(this);
 
 
-                oPB.Content = oImage;
+                // WPF shows a bitmap through an Image element, so the drawing-library image is
+                // handed over as PNG data. It is released once read, which frees a bitmap file.
+                var oStream = new MemoryStream();
+                oImage.Save(oStream, System.Drawing.Imaging.ImageFormat.Png);
+                oStream.Position = 0;
+                oPB.Content = new System.Windows.Controls.Image { Source = System.Windows.Media.Imaging.BitmapFrame.Create(oStream, System.Windows.Media.Imaging.BitmapCreateOptions.None, System.Windows.Media.Imaging.BitmapCacheOption.OnLoad) };
 
                 oPB.IsTabStop = false;
                 oPB.Width = oImage.Size.Width;
                 oPB.Height = oImage.Size.Height;
+                oImage.Dispose();
 
 
 

@@ -509,7 +509,8 @@ namespace rightSLElib
                 else if (Math.Abs(nValue) < 1.0)
                 {
                     // With @Z, a value whose magnitude is below one has its leading "0" blanked
-                    // but keeps its fraction. For example, "0.50" becomes " .50".
+                    // but keeps its sign and fraction. For example, "0.50" becomes " .50" and
+                    // "-0.50" becomes " -.50".
                     nDec = cShow.IndexOf(cDecSep);
                     if (nDec == -1)
                     {
@@ -517,7 +518,7 @@ namespace rightSLElib
                     }
                     else
                     {
-                        cShow = new string(' ', nDec) + cShow.Substring(nDec);
+                        cShow = cShow.Substring(0, nDec).Replace("0", "").PadLeft(nDec) + cShow.Substring(nDec);
                     }
                 }
             }
