@@ -59,10 +59,17 @@ namespace solvoVia
 				this.myTimer.Stop();
 				this.myTimer.Enabled = false;
 				// Whole elapsed seconds are added up across runs, so Start after Stop resumes the
-				// count. Fractions of a second are dropped each time. Seconds counts from midnight,
-				// so a run across midnight adds a day's seconds.
-				this.nPrevCount = this.nPrevCount + (int) ((Seconds() - this.nStartSeconds + 86400) % 86400);
+				// count. Fractions of a second are dropped each time.
+				this.nPrevCount = this.nPrevCount + (int) ElapsedSeconds();
 			}
+		}
+		/// <summary>
+		/// Seconds since Start. Seconds counts from midnight, so a run across midnight adds a day's
+		/// seconds.
+		/// </summary>
+		protected Double ElapsedSeconds()
+		{
+			return (Seconds() - this.nStartSeconds + 86400) % 86400;
 		}
 		/// <summary>
 		/// Style selects the display. 0 shows the clock time, 1 elapsed seconds, 2 whole minutes
@@ -77,15 +84,15 @@ namespace solvoVia
 			}
 			else if (this.nStyle == 1)
 			{
-				this.Text = (this.nPrevCount + (int) ((Seconds() - this.nStartSeconds + 86400) % 86400)).ToString() ;
+				this.Text = (this.nPrevCount + (int) ElapsedSeconds()).ToString() ;
 			}
 			else if (this.nStyle == 2)
 			{
-				this.Text = ((this.nPrevCount + (int) ((Seconds() - this.nStartSeconds + 86400) % 86400)) / 60).ToString() ;
+				this.Text = ((this.nPrevCount + (int) ElapsedSeconds()) / 60).ToString() ;
 			}
 			else if (this.nStyle == 3)
 			{
-				this.Text = System.Math.Round((((Seconds() - this.nStartSeconds + 86400) % 86400 + this.nPrevCount) / 60), 2).ToString() ;
+				this.Text = System.Math.Round(((ElapsedSeconds() + this.nPrevCount) / 60), 2).ToString() ;
 			}
 		}
 		public void TimerEventProcessor(object oMyObject, System.EventArgs e)
