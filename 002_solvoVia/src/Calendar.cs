@@ -54,7 +54,7 @@ namespace solvoVia
         public int CurrentColumnNumber {
             get {
                 int ret;
-                ret = (int) CastDate2Column(dCurrent);
+                ret = CastDate2Column(dCurrent);
                 return ret;
             }
         }
@@ -70,7 +70,7 @@ namespace solvoVia
                 dFirst = Functions.FirstDayofMonth(dCurrent);
                 // Row 1 is the first row of day cells. Drawing adds this row to liTop, so the
                 // weekday header row above it is skipped.
-                iReturn = (int) (dCurrent.Day + CastDate2Column(dFirst)-2)/7+1;
+                iReturn = (dCurrent.Day + CastDate2Column(dFirst) - 2) / 7+1;
                 return iReturn;
             }
         }
@@ -83,8 +83,8 @@ namespace solvoVia
             set {
                 System.DateTime val = value;
                 dCurrent = val;
-                iYear = ((int) (val.Year));
-                iMonth = ((int) (val.Month));
+                iYear = val.Year;
+                iMonth = val.Month;
                 this.Invalidate();
                 this.Update();
                 return ;
@@ -105,14 +105,14 @@ namespace solvoVia
                     if (((val > Functions.LastDayofMonth(dCurrent)) || (val < Functions.FirstDayofMonth(dCurrent)) || (val.Year != iYear) || val.Month != iMonth))
                     {
                         dCurrent = val;
-                        iYear = ((int) (val.Year));
-                        iMonth = ((int) (val.Month));
+                        iYear = val.Year;
+                        iMonth = val.Month;
                         this.Invalidate();
                         this.Update();
                     }
                     else
                     {
-                        object handle = (object) this.Handle;
+                        object handle = this.Handle;
                         oGraphics = System.Drawing.Graphics.FromHwnd((IntPtr) handle);
                         // UnHighlightDay must run while dCurrent still holds the old date, because
                         // it finds its cell from dCurrent.
@@ -163,14 +163,14 @@ namespace solvoVia
                     dwFirstDayoftheWeek = nDay;
                     if (((int) (dwFirstDayoftheWeek)) == (99))
                     {
-                        Functions.GetLocaleInfo((uint) 1024, (uint) 4108, new XSharp.__Psz((IntPtr) pLocale), 2);
-                        if (((int) (cLocale[0])) == (48))
+                        Functions.GetLocaleInfo(1024, 4108, new XSharp.__Psz((IntPtr) pLocale), 2);
+                        if (cLocale[0] == (48))
                         {
-                            dwFirstDayoftheWeek = (uint) 2;
+                            dwFirstDayoftheWeek = 2;
                         }
-                        else if (((int) (cLocale[0])) == (54))
+                        else if (cLocale[0] == (54))
                         {
-                            dwFirstDayoftheWeek = (uint) 1;
+                            dwFirstDayoftheWeek = 1;
                         }
                         else if (cLocale[0] > 48 && cLocale[0] < 54)
                         {
@@ -200,7 +200,7 @@ namespace solvoVia
         {
             oWhitePen = new System.Drawing.Pen(System.Drawing.Color.White,1);
             oGrayPen = new System.Drawing.Pen(System.Drawing.Color.Gray,1);
-            dwFirstDayoftheWeek = (uint) 1;
+            dwFirstDayoftheWeek = 1;
             ListHolidays = new System.Collections.ArrayList();
             oToolTip = new ToolTip();
             oDateRange = null;
@@ -299,8 +299,8 @@ namespace solvoVia
             liBottom = liTop + liHeight;
             dCurrent = System.DateTime.Today;
             dNewDate = System.DateTime.Today;
-            iYear = ((int) (System.DateTime.Today.Year));
-            iMonth = ((int) (System.DateTime.Today.Month));
+            iYear = System.DateTime.Today.Year;
+            iMonth = System.DateTime.Today.Month;
             // The callbacks are called by name on the form. Each flag is set only if the form has
             // the method at this moment.
             if (Functions.CheckMethod(oForm, "onMonthYearMove"))
@@ -417,7 +417,7 @@ namespace solvoVia
             int nRow = 0;
             int nCol = 0;
             System.DateTime dClickDate;
-            if ((int)ListHolidays.Count == 0)
+            if (ListHolidays.Count == 0)
             {
             }
             else
@@ -554,8 +554,8 @@ namespace solvoVia
             System.DateTime dHold;
             System.DateTime dFirstDayMonth;
             dHold = dCurrent;
-            dFirstDayMonth = new System.DateTime((int) (dHold.Year),(int) (dHold.Month),(int) (1));
-            n = (int) (this.CastDate2Column(dFirstDayMonth));
+            dFirstDayMonth = new System.DateTime(dHold.Year, dHold.Month, 1);
+            n = this.CastDate2Column(dFirstDayMonth);
             System.DateTime dReturn;
             // Example: the month starts in column 3, so row 1, column 3 gives the 1st, and row 2,
             // column 1 gives the 1st plus 7 - 2 = the 6th.
@@ -674,16 +674,16 @@ namespace solvoVia
                     LeftP = (LongRect.Right - LongRect.Left) / 2 - Width / 2;
                     TopP = (LongRect.Bottom - LongRect.Top) / 2 - Height / 2;
                     brush = brushBlack;
-                    System.Drawing.Rectangle oRect = new System.Drawing.Rectangle((int)LeftP, (int)TopP, (int)(Width + LeftP), (int)(Height + TopP));
+                    System.Drawing.Rectangle oRect = new System.Drawing.Rectangle(LeftP, TopP, Width + LeftP, Height + TopP);
                     oGraphics.DrawString(LongStr, font, brush, oRect);
                     LongStr = dNow.ToString("MMMM") + " ";
                     suzeSize = oGraphics.MeasureString(LongStr, font);
                     int MW = (int) suzeSize.Width;
                     // The clickable month area covers the month name plus its trailing space. The
                     // year area starts right after it. OnMouseUp tests clicks against both.
-                    MonthRect.Left = LongRect.Left + (int) (LeftP);
-                    MonthRect.Top = LongRect.Top + (int) (TopP);
-                    MonthRect.Right = MonthRect.Left + (int) (MW);
+                    MonthRect.Left = LongRect.Left + LeftP;
+                    MonthRect.Top = LongRect.Top + TopP;
+                    MonthRect.Right = MonthRect.Left + MW;
                     MonthRect.Bottom = LongRect.Bottom;
 
                     LongStr = dNow.Year.ToString();
@@ -691,7 +691,7 @@ namespace solvoVia
                     int YW = (int) suzeSize.Width;
                     YearRect.Left = MonthRect.Right;
                     YearRect.Top = MonthRect.Top;
-                    YearRect.Right = YearRect.Left + (int) (YW);
+                    YearRect.Right = YearRect.Left + YW;
                     YearRect.Bottom = MonthRect.Bottom;
                     font = FontBig;
                     XSharp.__Date dStart;
@@ -870,7 +870,7 @@ namespace solvoVia
                 int n;
                 popMenu = new System.Windows.Forms.ContextMenu();
                 
-                for (n=0; n <= (int) aMonthsbyName.Length-1; n++)
+                for (n=0; n <= aMonthsbyName.Length - 1; n++)
                 {
                     item = new System.Windows.Forms.MenuItem();
                     item.Text = aMonthsbyName[n];
@@ -904,14 +904,14 @@ namespace solvoVia
             
                 // The day is clamped to the length of the target month. Example: the 31st moved to
                 // April becomes 30 April.
-                dReturn = new System.DateTime((int) (dCurrent.Year),nMonth,Math.Min((int) (dCurrent.Day), System.DateTime.DaysInMonth((int) (dCurrent.Year), nMonth)));
+                dReturn = new System.DateTime(dCurrent.Year, nMonth,Math.Min(dCurrent.Day, System.DateTime.DaysInMonth(dCurrent.Year, nMonth)));
 
                 if ((oDateRange != null && ((dReturn < oDateRange.Min) || (dReturn > oDateRange.Max))))
                 {
                     throw new Exception();
                 }
                 dCurrent = dReturn;
-                iMonth = ((int) (dReturn.Month));
+                iMonth = dReturn.Month;
                 this.Invalidate();
                 this.Update();
             }
@@ -939,8 +939,8 @@ namespace solvoVia
                 oYearSle.Minimum = 1752;
                 oYearSle.Maximum = 2999;
             }
-            oYearSle.Value = (decimal)this.CurrentDate.Year;
-            this.Controls.Add((Control)oYearSle);
+            oYearSle.Value = this.CurrentDate.Year;
+            this.Controls.Add(oYearSle);
             oYearSle.Focus();
         }
 
@@ -956,7 +956,7 @@ namespace solvoVia
                 iChangeinYears = (int) (oYearSle.Value) - CurrentDate.Year;
                 
                 this.MoveYears(iChangeinYears);
-                this.Controls.Remove((Control)oYearSle);
+                this.Controls.Remove(oYearSle);
                 oYearSle = null;
                 this.Focus();
             }
@@ -985,8 +985,8 @@ namespace solvoVia
                 Functions.RunDynamicMethod(Owner, "onDayMove",new object[] { dCurrent });
             }
 
-            nCol = (int)this.CurrentColumnNumber;
-            nRow = (int)this.CurrentRowNumber;
+            nCol = this.CurrentColumnNumber;
+            nRow = this.CurrentRowNumber;
             dChange = dCurrent;
             
             nWidth = liWidth / 7;
@@ -995,14 +995,14 @@ namespace solvoVia
             fontBig = SystemFonts.DefaultFont;
 
             MyRect =new global::rightSLE.Internal.winRect();
-            MyRect.Left = ((int) (liLeft + ((nCol-1) *nWidth)) + 2);
-            MyRect.Top= ((int) (liTop + (nRow * nHeight) + 1));
+            MyRect.Left = (liLeft + ((nCol - 1) * nWidth) + 2);
+            MyRect.Top= liTop + (nRow * nHeight) + 1;
             MyRect.Right= (MyRect.Left + nWidth) - 1;
             MyRect.Bottom= MyRect.Top + nHeight;
             oBackBrush =new System.Drawing.SolidBrush(System.Drawing.SystemColors.ActiveCaption);
             strFormat =new System.Drawing.StringFormat();
             strFormat.Alignment = System.Drawing.StringAlignment.Center;
-            rct = new System.Drawing.Rectangle((int)MyRect.Left, (int)MyRect.Top, (int)MyRect.Right - (int)MyRect.Left, (int)MyRect.Bottom - (int)MyRect.Top);
+            rct = new System.Drawing.Rectangle(MyRect.Left, MyRect.Top, MyRect.Right - MyRect.Left, MyRect.Bottom - MyRect.Top);
             oGraphics.FillRectangle(oBackBrush, rct);
             nPos = isInHoliday(dChange);
             if ((nPos >= 0))
@@ -1013,11 +1013,11 @@ namespace solvoVia
             {
                 oBackBrush = new System.Drawing.SolidBrush(System.Drawing.SystemColors.ActiveCaptionText);
             }
-            MyRect.Left = (((int) (liLeft + ((nCol-1) *nWidth))));
-            MyRect.Top= (((int) (liTop + (nRow * nHeight))) + 2);
+            MyRect.Left = liLeft + ((nCol - 1) * nWidth);
+            MyRect.Top= (liTop + (nRow * nHeight) + 2);
             MyRect.Right= (MyRect.Left + nWidth);
             MyRect.Bottom= MyRect.Top + nHeight;
-            rct = new System.Drawing.Rectangle((int)MyRect.Left, (int)MyRect.Top, (int)MyRect.Right - (int)MyRect.Left, (int)MyRect.Bottom - (int)MyRect.Top);
+            rct = new System.Drawing.Rectangle(MyRect.Left, MyRect.Top, MyRect.Right - MyRect.Left, MyRect.Bottom - MyRect.Top);
             cText = XSharp.RT.Functions.Str(new XSharp.__Usual[] { dCurrent.Day, 2, 0 });
             oGraphics.DrawString(cText, fontBig, oBackBrush, rct, strFormat);
 
@@ -1037,8 +1037,8 @@ namespace solvoVia
                 int x, y;
                 x = oMouseEvent.X;
                 y = oMouseEvent.Y;
-                nRow = (int) ((y - liHead) / (liHeight / 7));
-                nCol = (int) (x / (liWidth / 7) + 1);
+                nRow = (y - liHead) / (liHeight / 7);
+                nCol = x / (liWidth / 7) + 1;
                 if ((y > liHead + (liHeight / 7)) && ((nRow > 0) && (nCol > 0)))
                 {
                     lReturn = true;
@@ -1061,41 +1061,41 @@ namespace solvoVia
             {
                 System.DateTime dHold;
                 int nMONTH;
-                nMONTH = ((int) (dCurrent.Month));
+                nMONTH = dCurrent.Month;
                 
                 if ((nMONTH + n) < 1)
                 {
                     try
                     {
-                        dHold = new System.DateTime((int) (dCurrent.Year-1),12,(int) (dCurrent.Day));
+                        dHold = new System.DateTime(dCurrent.Year - 1, 12, dCurrent.Day);
                     }
                     catch (ArgumentOutOfRangeException)
                     {
-                        dHold = new System.DateTime((int) (dCurrent.Year-1),12,31);
+                        dHold = new System.DateTime(dCurrent.Year - 1, 12,31);
                     }
                 }
                 else if ((nMONTH + n) > 12)
                 {
                     try
                     {
-                        dHold = new System.DateTime((int) (dCurrent.Year + 1),1,(int) (dCurrent.Day));
+                        dHold = new System.DateTime(dCurrent.Year + 1, 1, dCurrent.Day);
                     }
                     catch (ArgumentOutOfRangeException)
                     {
-                        dHold = new System.DateTime((int) (dCurrent.Year + 1),1,31);
+                        dHold = new System.DateTime(dCurrent.Year + 1, 1,31);
                     }
                 }
                 else
                 {
                     try
                     {
-                        dHold = new System.DateTime((int) (dCurrent.Year),(int) (dCurrent.Month)+n,(int) (dCurrent.Day));
+                        dHold = new System.DateTime(dCurrent.Year, dCurrent.Month + n, dCurrent.Day);
                     }
                     catch (ArgumentOutOfRangeException)
                     {
                         // Day too large for the target month, so the last day of that month is
                         // used instead. Example: 31 March moved by -1 becomes 28 or 29 February.
-                        dHold = new System.DateTime((int) (dCurrent.Year),(int) (dCurrent.Month)+n+1,1).AddDays(-1);
+                        dHold = new System.DateTime(dCurrent.Year, dCurrent.Month + n+1,1).AddDays(-1);
                     }                    
                 }
 
@@ -1104,7 +1104,7 @@ namespace solvoVia
                     throw new Exception();
                 }
                 dCurrent = dHold;
-                iMonth = ((int) (dHold.Month));
+                iMonth = dHold.Month;
                 this.Invalidate();
                 this.Update();
             }
@@ -1128,7 +1128,7 @@ namespace solvoVia
                 {
                     dHold = oDateRange.Min;
                 }
-                object handle = (object) this.Handle;
+                object handle = this.Handle;
                 oGraphics =System.Drawing.Graphics.FromHwnd((IntPtr) handle);
                 this.UnHighlightDay();
                 dCurrent = dHold;
@@ -1154,7 +1154,7 @@ namespace solvoVia
                 {
                     dHold = oDateRange.Max;
                 }
-                object handle = (object) this.Handle;
+                object handle = this.Handle;
                 oGraphics = System.Drawing.Graphics.FromHwnd((IntPtr) handle);
                 this.UnHighlightDay();
                 dCurrent = dHold;
@@ -1189,7 +1189,7 @@ namespace solvoVia
                 }
                 else
                 {
-                    object handle = (object) this.Handle;
+                    object handle = this.Handle;
                     oGraphics =System.Drawing.Graphics.FromHwnd((IntPtr) handle);
                     this.UnHighlightDay();
                     dCurrent = dHold;
@@ -1245,7 +1245,7 @@ namespace solvoVia
                 }
 
                 dCurrent = dHold;
-                iYear = ((int) (dHold.Year));
+                iYear = dHold.Year;
                 this.Invalidate();
                 this.Update();
             }
@@ -1262,8 +1262,8 @@ namespace solvoVia
         public void UnHighlightDay()
         {
             int nRow;
-            int nCol = CurrentColumnNumber;
-            nRow = CurrentRowNumber;
+            int nCol = this.CurrentColumnNumber;
+            nRow = this.CurrentRowNumber;
             System.Drawing.Brush oFrontBrush, oBackBrush, brushRed;
             System.Drawing.StringFormat strFormat;
             System.Drawing.Rectangle rct;
@@ -1278,8 +1278,8 @@ namespace solvoVia
             int nPos;
             global::rightSLE.Internal.winRect MyRect;
             MyRect = new global::rightSLE.Internal.winRect();
-            MyRect.Left = (((int)(liLeft + ((nCol - 1) * (liWidth / 7))))) + 1;
-            MyRect.Top = (((int)(liTop + (nRow * (liHeight / 7))))) + 1;
+            MyRect.Left = liLeft + ((nCol - 1) * (liWidth / 7)) + 1;
+            MyRect.Top = liTop + (nRow * (liHeight / 7)) + 1;
             MyRect.Right = (MyRect.Left + (liWidth / 7)) - 1;
             MyRect.Bottom = (MyRect.Top + (liHeight / 7)) - 1;
             nPos = isInHoliday(dChange);
@@ -1292,10 +1292,10 @@ namespace solvoVia
                 oBackBrush = new System.Drawing.SolidBrush(System.Drawing.SystemColors.ButtonFace);
             }
 
-            rct = new System.Drawing.Rectangle((int)MyRect.Left, (int)MyRect.Top, (int)MyRect.Right - (int)MyRect.Left, (int)MyRect.Bottom - (int)MyRect.Top);
+            rct = new System.Drawing.Rectangle(MyRect.Left, MyRect.Top, MyRect.Right - MyRect.Left, MyRect.Bottom - MyRect.Top);
             oGraphics.FillRectangle(oBackBrush, rct);
-            MyRect.Left = ((int)(liLeft + ((nCol - 1) * (liWidth / 7))));
-            MyRect.Top = (((int)(liTop + (nRow * (liHeight / 7))))) + 2;
+            MyRect.Left = liLeft + ((nCol - 1) * (liWidth / 7));
+            MyRect.Top = liTop + (nRow * (liHeight / 7)) + 2;
             MyRect.Right = (MyRect.Left + (liWidth / 7));
             MyRect.Bottom = MyRect.Top + (liHeight / 7);
             if ((nPos >= 0))
@@ -1306,7 +1306,7 @@ namespace solvoVia
             {
                 oFrontBrush = oFrontBrush;
             }
-            rct = new System.Drawing.Rectangle((int)MyRect.Left, (int)MyRect.Top, (int)MyRect.Right - (int)MyRect.Left, (int)MyRect.Bottom - (int)MyRect.Top);
+            rct = new System.Drawing.Rectangle(MyRect.Left, MyRect.Top, MyRect.Right - MyRect.Left, MyRect.Bottom - MyRect.Top);
             string cText = XSharp.RT.Functions.Str(new XSharp.__Usual[] { dCurrent.Day, 2, 0 });
             oGraphics.DrawString(cText, font, oFrontBrush, rct, strFormat);
             // The grid lines are redrawn after the fill so the cell border stays drawn.

@@ -63,12 +63,12 @@ namespace solvoVia {
 				atNew.Add ("160");
 				return (atNew);
 			}
-			nPos = (Int32)cString.IndexOf(",");
+			nPos = cString.IndexOf(",");
 			while (nPos > -1) {
 				cNumber = cString.Substring(0,nPos);
 				cString = cString.Substring(nPos+1);
 				atNew.Add (cNumber.Trim());
-				nPos = (Int32)cString.IndexOf(",");
+				nPos = cString.IndexOf(",");
 			}
 			// A trailing comma leaves no text after it, so no empty last part is added.
 			if (cString.Length > 0) {

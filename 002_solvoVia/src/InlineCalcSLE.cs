@@ -153,7 +153,7 @@ namespace solvoVia {
 			} else {
 				cSLEText = this.Text;
 			}
-			oPopCalc = new dlgPopupCalc(this.Owner, (rightSLE)this);
+			oPopCalc = new dlgPopupCalc(this.Owner, this);
 
 			this.SetOrigin(oPopCalc);
 

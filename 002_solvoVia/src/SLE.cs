@@ -721,7 +721,7 @@ namespace solvoVia
 							this.Text = xValue.ToString();
 						}
 						// Without a mask, Value always becomes a string.
-						this.uValue = (string) (xValue.ToString());
+						this.uValue = xValue.ToString();
 					}
 				}
 			}

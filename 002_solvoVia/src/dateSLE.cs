@@ -172,7 +172,7 @@ namespace solvoVia {
 			// The image is skipped in the designer; a date field spec is added only when none was
 			// given.
 			if (!(this.DesignMode)) {
-				this.AssignImage((String)"rsle_CALUP");
+				this.AssignImage("rsle_CALUP");
 			}
 			if (this.oEditString == null) {
 				this.lFSAddedByClass = true;

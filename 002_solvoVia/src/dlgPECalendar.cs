@@ -57,47 +57,37 @@ SetupDlg() ;
                 // is skipped.
                 System.DateTime d = Convert.ToDateTime(this.oDateSLE.Text);
                 // A null date opens the calendar on today.
-                Boolean l = d == (System.DateTime)XSharp.__Date.NullDate();
-                if (l) {
+                if (d == (System.DateTime)XSharp.__Date.NullDate()) {
                     d = System.DateTime.Today;
                 }
                 oPoint = this.oDateSLE.Location;
                 oSize = this.oDateSLE.Size;
                 lAlignLeft = this.oDateSLE.AlignCalendarLeft;
-                int _x;
 
                 // The x anchor is the field's left edge or, by default, its right edge.
-                if (lAlignLeft) {
-                    _x = oPoint.X;
-                } else {
-                    _x = oPoint.X + oSize.Width;
+                if (!lAlignLeft) {
+                    oPoint.X = oPoint.X + oSize.Width;
                 }
-                oPoint.X = _x;
 
                 this.oCalendar.InitDate = d;
                 this.oCalendar.FirstDayoftheweek = this.oDateSLE.FirstDayoftheWeek;
                 // Range and holidays are copied only when set; an empty holiday list leaves the
                 // calendar's own holidays in place.
-                Boolean l_2 = XSharp.RT.Functions.IsAccess(this.oDateSLE, "dateRange") && this.oDateSLE.DateRange != null;
-                if (l_2) {
+                if (XSharp.RT.Functions.IsAccess(this.oDateSLE, "dateRange") && this.oDateSLE.DateRange != null) {
                     this.oCalendar.DateRange = this.oDateSLE.DateRange;
                 }
-                Boolean l_3 = XSharp.RT.Functions.IsAccess(this.oDateSLE, "Holiday") && this.oDateSLE.Holiday != null && this.oDateSLE.Holiday.Count > 0;
-                if (l_3) {
+                if (XSharp.RT.Functions.IsAccess(this.oDateSLE, "Holiday") && this.oDateSLE.Holiday != null && this.oDateSLE.Holiday.Count > 0) {
                     this.oCalendar.Holiday = this.oDateSLE.Holiday;
                 }
                 // Each callback flag is set only if the owning form has a method of that name, so
                 // calls to a form without it do nothing.
-                Boolean l_4 = rightSLElib.Functions.CheckMethod(this.oOwner, "onMonthYearMove");
-                if (l_4) {
+                if (rightSLElib.Functions.CheckMethod(this.oOwner, "onMonthYearMove")) {
                     this.lMonthCallback = true;
                 }
-                Boolean l_5 = rightSLElib.Functions.CheckMethod(this.oOwner, "onHolidayDateRightClick");
-                if (l_5) {
+                if (rightSLElib.Functions.CheckMethod(this.oOwner, "onHolidayDateRightClick")) {
                     this.lHolidayRightclick = true;
                 }
-                Boolean l_6 = rightSLElib.Functions.CheckMethod(this.oOwner, "onDayMove");
-                if (l_6) {
+                if (rightSLElib.Functions.CheckMethod(this.oOwner, "onDayMove")) {
                     this.lDayCallback = true;
                 }
             } catch (System.Exception e) {

@@ -149,17 +149,17 @@ MessageBox.Show(ex.Message) ;
             // Binary operators first load the shown value into the calculator; the display keeps
             // that value until the next digit clears it.
             this.oCalculator.Text = this.SignedValue(this.txtCalcSLE.Text);
-            this.oCalculator.DoOperation((string)"^");
+            this.oCalculator.DoOperation("^");
         }
         public void BInvert_Click(Object sender, EventArgs e) {
             this.oCalculator.Text = this.SignedValue(this.txtCalcSLE.Text);
-            this.oCalculator.DoOperation((string)"I");
+            this.oCalculator.DoOperation("I");
             // Unary operations like invert and square root write their result back to the display
             // at once.
             this.txtCalcSLE.Text = this.oCalculator.Text;
         }
         public void BDot_Click(Object sender, EventArgs e) {
-            this.HandleNumber((String)".");
+            this.HandleNumber(".");
         }
         public void BClear_Click(Object sender, EventArgs e) {
             this.oCalculator.initcalc();
@@ -175,47 +175,47 @@ MessageBox.Show(ex.Message) ;
         }
         public void BPlus_Click(Object sender, EventArgs e) {
             this.oCalculator.Text = this.SignedValue(this.txtCalcSLE.Text);
-            this.oCalculator.DoOperation((String)"+");
+            this.oCalculator.DoOperation("+");
         }
         public void BPlusMinus_Click(Object sender, EventArgs e) {
             // The sign is toggled on the text alone, e.g. "12" to "-12" and back; an empty display
             // is left as is.
             if (!(XSharp.RT.Functions.Empty(this.txtCalcSLE.Text))) {
-                if (XSharp.Core.Functions.Left(this.txtCalcSLE.Text, (UInt32)1) == "-") {
-                    this.txtCalcSLE.Text = (String)XSharp.Core.Functions.SubStr2(this.txtCalcSLE.Text, 2);
+                if (XSharp.Core.Functions.Left(this.txtCalcSLE.Text, 1) == "-") {
+                    this.txtCalcSLE.Text = XSharp.Core.Functions.SubStr2(this.txtCalcSLE.Text, 2);
                 } else {
-                    this.txtCalcSLE.Text = (String)("-" + this.txtCalcSLE.Text);
+                    this.txtCalcSLE.Text = "-" + this.txtCalcSLE.Text;
                 }
                 this.oCalculator.DoOperation("");
             }
         }
         public void BMinus_Click(Object sender, EventArgs e) {
             this.oCalculator.Text = this.SignedValue(this.txtCalcSLE.Text);
-            this.oCalculator.DoOperation((String)"-");
+            this.oCalculator.DoOperation("-");
 
         }
         public void BSquareRoot_Click(Object sender, EventArgs e) {
             this.oCalculator.Text = this.SignedValue(this.txtCalcSLE.Text);
-            this.oCalculator.DoOperation((String)"S");
+            this.oCalculator.DoOperation("S");
             this.txtCalcSLE.Text = this.oCalculator.Text;
         }
         public void BTimes_Click(Object sender, EventArgs e) {
             this.oCalculator.Text = this.SignedValue(this.txtCalcSLE.Text);
-            this.oCalculator.DoOperation((String)"*");
+            this.oCalculator.DoOperation("*");
         }
         public void BDivide_Click(Object sender, EventArgs e) {
             this.oCalculator.Text = this.SignedValue(this.txtCalcSLE.Text);
-            this.oCalculator.DoOperation((String)"/");
+            this.oCalculator.DoOperation("/");
         }
         public void BPercent_Click(Object sender, EventArgs e) {
             this.oCalculator.Text = this.SignedValue(this.txtCalcSLE.Text);
-            this.oCalculator.DoOperation((String)"%");
+            this.oCalculator.DoOperation("%");
             // With an operation pending, percent completes it, so the result is shown as "=" shows it.
             this.txtCalcSLE.Text = this.oCalculator.Text;
         }
         public void BEquals_Click(Object sender, EventArgs e) {
             this.oCalculator.Text = this.SignedValue(this.txtCalcSLE.Text);
-            this.oCalculator.DoOperation((String)"=");
+            this.oCalculator.DoOperation("=");
             this.txtCalcSLE.Text = this.oCalculator.Text;
         }
         public void B0_Click(Object sender, EventArgs e) {

@@ -171,7 +171,7 @@ namespace solvoVia {
 			switch (nfocusHandling) {
 				case focusBehavior.All:
 					this.SelectAll();
-					rightSLElib.Functions.PostMessage(this.Handle, EM_SETSEL, (uint)0, nLength);
+					rightSLElib.Functions.PostMessage(this.Handle, EM_SETSEL, 0, nLength);
 					break;
 				case focusBehavior.Home:
 					this.SelectionStart = 0;
@@ -197,14 +197,14 @@ namespace solvoVia {
 					nLength = this.Text.TrimEnd().Length;
 					this.SelectionStart = 0;
 					this.SelectionLength = nLength;
-					rightSLElib.Functions.PostMessage(Handle, EM_SETSEL, (uint)0, nLength);
+					rightSLElib.Functions.PostMessage(Handle, EM_SETSEL, 0, nLength);
 					break;
 				// For numeric types the caret goes to index DecimalPos - 1, just before the point.
 				// With no decimal position it goes to the end of the trimmed text.
 				case focusBehavior.Numeric:
 					if (oEditString != null) {
 						if (oEditString.TYPE == SLEType.Numeric) {
-							nSelect = (int)oEditString.DecimalPos - 1;
+							nSelect = oEditString.DecimalPos - 1;
 							if (nSelect < 0) {
 								nSelect = this.Text.TrimEnd().Length;
 							}
@@ -227,7 +227,7 @@ namespace solvoVia {
 					if (oEditString != null) {
 						nSelect = nLastPosition + 1;
 						if (! oEditString.IsEditPos(nSelect)) {
-							nSelect = (int)oEditString.NextEditPos(nSelect);
+							nSelect = oEditString.NextEditPos(nSelect);
 						}
 						nSelect = nSelect - 1;
 					} else {

@@ -111,8 +111,8 @@ namespace solvoVia.wpf
 
         public Boolean AutoFocusChange
         {
-            get { return (Boolean)lAutoFocusChange; }
-            set { bool _unused = this.lAutoFocusChange = value; }
+            get { return lAutoFocusChange; }
+            set { this.lAutoFocusChange = value; }
 
         }
 
@@ -614,7 +614,7 @@ namespace solvoVia.wpf
         public bool ReadOnly
         {
             get { return IsReadOnly; }
-            set { bool _unused = IsReadOnly = value; }
+            set { IsReadOnly = value; }
         }
 
 
@@ -624,7 +624,7 @@ namespace solvoVia.wpf
         public bool Modified
         {
             get { return lModified; }
-            set { bool _unused = lModified = value; }
+            set { lModified = value; }
         }
 
 
@@ -922,7 +922,7 @@ namespace solvoVia.wpf
             oFieldSpec = null;
             Picture = null;
 
-            oFieldSpec = (PictureSpec)OFS;
+            oFieldSpec = OFS;
 
             ProcessFS();
 

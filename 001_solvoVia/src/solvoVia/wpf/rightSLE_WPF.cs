@@ -89,7 +89,7 @@ namespace solvoVia.wpf
             {
                 return KeyHandling.Auto;
             }
-            set { KeyHandling _unused = value; }
+            set { }
 
         }
 
@@ -102,7 +102,7 @@ namespace solvoVia.wpf
         {
             get { return bitmapHandling; }
 
-            set { ImageHandling _unused = this.bitmapHandling = value; }
+            set { this.bitmapHandling = value; }
 
         }
         /// <summary>
@@ -111,7 +111,7 @@ namespace solvoVia.wpf
         public overwriteBehavior Overwrite
         {
             get { return overwriteHandling; }
-            set { overwriteBehavior _unused = this.overwriteHandling = value; }
+            set { this.overwriteHandling = value; }
 
         }
 
@@ -122,7 +122,7 @@ namespace solvoVia.wpf
         {
             get { return EnterHandling; }
 
-            set { KeyHandling _unused = EnterHandling = value; }
+            set { EnterHandling = value; }
 
         }
 
@@ -133,7 +133,7 @@ namespace solvoVia.wpf
         {
             get { return ArrowHandling; }
 
-            set { KeyHandling _unused = ArrowHandling = value; }
+            set { ArrowHandling = value; }
 
         }
 
@@ -144,7 +144,7 @@ namespace solvoVia.wpf
         {
             get { return focusHandling; }
 
-            set { focusBehavior _unused = focusHandling = value; }
+            set { focusHandling = value; }
 
         }
 
@@ -155,7 +155,7 @@ namespace solvoVia.wpf
         {
             get { return scrlModeHandling; }
 
-            set { scrlModeBehavior _unused = scrlModeHandling = value; }
+            set { scrlModeHandling = value; }
 
         }
 
@@ -170,7 +170,7 @@ namespace solvoVia.wpf
             // its previous type. The Picture setter passes the stored type when it creates a mask.
             set
             {
-                SLEType _unused = this.nSLEType = value;
+                this.nSLEType = value;
 
                 if (oEditString != null)
                 {
@@ -192,7 +192,7 @@ namespace solvoVia.wpf
         public Object Owner
         {
             get { return oOwner; }
-            set { object _unused = this.oOwner = value; }
+            set { this.oOwner = value; }
 
         }
 
@@ -203,7 +203,7 @@ namespace solvoVia.wpf
         public Boolean Enabled
         {
 
-            get { return (Boolean)IsEnabled; }
+            get { return IsEnabled; }
 
             // Ignored in the designer. The attached button, if any, is enabled and disabled
             // together with the field.
@@ -211,7 +211,7 @@ namespace solvoVia.wpf
             {
                 if (!DesignerProperties.GetIsInDesignMode(this))
                 {
-                    bool _unused = this.IsEnabled = value;
+                    this.IsEnabled = value;
 
 
                     if (oPB != null)
@@ -228,7 +228,7 @@ namespace solvoVia.wpf
         /// </summary>
         public Visibility Visible
         {
-            get { return (Visibility)Visibility; }
+            get { return Visibility; }
 
             // Keeps the attached button in step, as Enabled does. Designer assignments are
             // ignored.
@@ -236,7 +236,7 @@ namespace solvoVia.wpf
             {
                 if (!DesignerProperties.GetIsInDesignMode(this))
                 {
-                    System.Windows.Visibility _unused = this.Visibility = value;
+                    this.Visibility = value;
 
 
                     if (oPB != null)

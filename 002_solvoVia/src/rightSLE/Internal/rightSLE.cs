@@ -845,7 +845,7 @@ namespace solvoVia
         public void showCalcDialog()
         {
             string cTemp;
-            dlgPopupCalc oDlg = new dlgPopupCalc(Owner, (rightSLE)this);
+            dlgPopupCalc oDlg = new dlgPopupCalc(Owner, this);
             this.SetOrigin(oDlg);
             oDlg.ShowDialog();
 
