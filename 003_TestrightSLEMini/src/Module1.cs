@@ -34,8 +34,8 @@ internal static class Module1 {
             // Library init runs before this program's own INIT procedures, so those can rely on
             // the libraries.
             rightSLElib.Functions.InitProcs( );
-            XSharp.RT.Functions.__n9f7b49565799606c48825301( );
-            XSharp.VO.Functions.__n9f7b49565799606c48825301( );
+            XSharp.RT.Functions.InitProcs( );
+            XSharp.VO.Functions.InitProcs( );
             TestrightSLEMini.Exe.Functions.InitProcedures( );
         } catch (System.Exception __err ) {
             // Any init failure is wrapped so the caller sees one error with the cause as inner
@@ -50,8 +50,8 @@ internal static class Module1 {
     /// </summary>
     internal static void xsharp_exit() { unchecked {
         rightSLElib.Functions.ShutdownProcs( );
-        XSharp.RT.Functions.__n8d3551ed425ab232d0c4330b( );
-        XSharp.VO.Functions.__n8d3551ed425ab232d0c4330b( );
+        XSharp.RT.Functions.ShutdownProcs( );
+        XSharp.VO.Functions.ShutdownProcs( );
         TestrightSLEMini.Exe.Functions.ExitProcedures( );
     } }
 

@@ -11,10 +11,10 @@ namespace XSharp.RT
     public static class Functions
     {
         /// <summary>The runtime's start step; this stand-in has nothing to set up.</summary>
-        public static void __n9f7b49565799606c48825301() { }
+        public static void InitProcs() { }
 
         /// <summary>The runtime's end step; this stand-in has nothing to release.</summary>
-        public static void __n8d3551ed425ab232d0c4330b() { }
+        public static void ShutdownProcs() { }
 
         /// <summary>NIL, a blank string, 0, false and the empty date are empty.</summary>
         public static bool Empty(__Usual u) { return u.IsEmpty(); }
@@ -210,9 +210,9 @@ namespace XSharp.VO
     public static class Functions
     {
         /// <summary>The VO layer's start step; this stand-in has nothing to set up.</summary>
-        public static void __n9f7b49565799606c48825301() { }
+        public static void InitProcs() { }
 
         /// <summary>The VO layer's end step; this stand-in has nothing to release.</summary>
-        public static void __n8d3551ed425ab232d0c4330b() { }
+        public static void ShutdownProcs() { }
     }
 }
