@@ -22,7 +22,7 @@ global using System.Windows.Forms;
 /// </summary>
 internal static class Module1 {
 
-    internal static void xsharp_init() { unchecked {
+    internal static void xsharp_init() {
         try {
             // The runtime state must be set before any library init below runs.
             XSharp.RuntimeState.AppModule = typeof(global::TestrightSLEMini.Exe.Functions).Module;
@@ -42,17 +42,17 @@ internal static class Module1 {
             // exception.
             throw new System.Exception("Error when executing code in INIT procedure(s)", __err);
         }
-    } }
+    }
 
     /// <summary>
     /// Exit mirrors init: libraries first, then this program's EXIT procedures, with no wrapping of
     /// errors.
     /// </summary>
-    internal static void xsharp_exit() { unchecked {
+    internal static void xsharp_exit() {
         rightSLElib.Functions.ShutdownProcs( );
         XSharp.RT.Functions.ShutdownProcs( );
         XSharp.VO.Functions.ShutdownProcs( );
         TestrightSLEMini.Exe.Functions.ExitProcedures( );
-    } }
+    }
 
 }
