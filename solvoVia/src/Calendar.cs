@@ -87,7 +87,6 @@ namespace solvoVia
                 iMonth = val.Month;
                 this.Invalidate();
                 this.Update();
-                return ;
             }
         }
 
@@ -112,8 +111,7 @@ namespace solvoVia
                     }
                     else
                     {
-                        object handle = this.Handle;
-                        oGraphics = System.Drawing.Graphics.FromHwnd((IntPtr) handle);
+                        oGraphics = System.Drawing.Graphics.FromHwnd(this.Handle);
                         // UnHighlightDay must run while dCurrent still holds the old date, because
                         // it finds its cell from dCurrent.
                         this.UnHighlightDay();
@@ -134,11 +132,10 @@ namespace solvoVia
             set {
                 wmDateRange a = value;
                 oDateRange = a;
-                if ((((dynamic)this).CurrentDate < oDateRange.Min) || (((dynamic)this).CurrentDate > oDateRange.Max))
+                if ((this.CurrentDate < oDateRange.Min) || (this.CurrentDate > oDateRange.Max))
                 {
-                    ((dynamic)this).CurrentDate = oDateRange.Max;
+                    this.CurrentDate = oDateRange.Max;
                 }
-                return ;
             }
         }
 
@@ -146,7 +143,6 @@ namespace solvoVia
             set {
                 System.Collections.ArrayList aHolidays = value;
                 ListHolidays = aHolidays;
-                return ;
             }
         }
 
@@ -178,7 +174,6 @@ namespace solvoVia
                         }
                     }
                 }
-                return ;
             }
         }
 
@@ -1128,8 +1123,7 @@ namespace solvoVia
                 {
                     dHold = oDateRange.Min;
                 }
-                object handle = this.Handle;
-                oGraphics =System.Drawing.Graphics.FromHwnd((IntPtr) handle);
+                oGraphics = System.Drawing.Graphics.FromHwnd(this.Handle);
                 this.UnHighlightDay();
                 dCurrent = dHold;
                 this.HighlightDay();
@@ -1154,8 +1148,7 @@ namespace solvoVia
                 {
                     dHold = oDateRange.Max;
                 }
-                object handle = this.Handle;
-                oGraphics = System.Drawing.Graphics.FromHwnd((IntPtr) handle);
+                oGraphics = System.Drawing.Graphics.FromHwnd(this.Handle);
                 this.UnHighlightDay();
                 dCurrent = dHold;
                 this.HighlightDay();
@@ -1189,8 +1182,7 @@ namespace solvoVia
                 }
                 else
                 {
-                    object handle = this.Handle;
-                    oGraphics =System.Drawing.Graphics.FromHwnd((IntPtr) handle);
+                    oGraphics = System.Drawing.Graphics.FromHwnd(this.Handle);
                     this.UnHighlightDay();
                     dCurrent = dHold;
                     this.HighlightDay();

@@ -36,7 +36,6 @@ namespace solvoVia
 			// parameterless constructor attaches no Click handler.
 			this.nMessage = 515;
 			this.Click += new System.EventHandler(this.SLEButtonClick) ;
-			return ;
 		}
 		public void SLEButtonClick(object o, System.EventArgs e)
 		{

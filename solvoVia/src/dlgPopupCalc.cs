@@ -50,7 +50,6 @@ ftMemory.Text = "" ;
 } catch (Exception ex) {
 MessageBox.Show(ex.Message) ;
 }
-      return ;
 }
 
         /// <summary>
