@@ -81,10 +81,9 @@ namespace solvoVia
         /// </summary>
         public System.DateTime InitDate {
             set {
-                System.DateTime val = value;
-                dCurrent = val;
-                iYear = val.Year;
-                iMonth = val.Month;
+                dCurrent = value;
+                iYear = value.Year;
+                iMonth = value.Month;
                 this.Invalidate();
                 this.Update();
             }
@@ -97,15 +96,14 @@ namespace solvoVia
             // If the new date leaves the shown month, the whole grid is repainted. If it stays in
             // the month, only the old and new day cells are redrawn.
             set {
-                System.DateTime val = value;
-                if (val != (dCurrent))
+                if (value != (dCurrent))
                 {
                     // The shown month is the month of dCurrent, which the moves keep up to date.
-                    if (((val > Functions.LastDayofMonth(dCurrent)) || (val < Functions.FirstDayofMonth(dCurrent)) || (val.Year != iYear) || val.Month != iMonth))
+                    if (((value > Functions.LastDayofMonth(dCurrent)) || (value < Functions.FirstDayofMonth(dCurrent)) || (value.Year != iYear) || value.Month != iMonth))
                     {
-                        dCurrent = val;
-                        iYear = val.Year;
-                        iMonth = val.Month;
+                        dCurrent = value;
+                        iYear = value.Year;
+                        iMonth = value.Month;
                         this.Invalidate();
                         this.Update();
                     }
@@ -115,7 +113,7 @@ namespace solvoVia
                         // UnHighlightDay must run while dCurrent still holds the old date, because
                         // it finds its cell from dCurrent.
                         this.UnHighlightDay();
-                        dCurrent = val;
+                        dCurrent = value;
                         this.HighlightDay();
                         oGraphics.Dispose();
                     }
@@ -130,8 +128,7 @@ namespace solvoVia
             // A current date outside the new range is moved to the range's Max, not to the nearer
             // bound.
             set {
-                wmDateRange a = value;
-                oDateRange = a;
+                oDateRange = value;
                 if ((this.CurrentDate < oDateRange.Min) || (this.CurrentDate > oDateRange.Max))
                 {
                     this.CurrentDate = oDateRange.Max;
@@ -141,8 +138,7 @@ namespace solvoVia
 
         public System.Collections.ArrayList Holiday {
             set {
-                System.Collections.ArrayList aHolidays = value;
-                ListHolidays = aHolidays;
+                ListHolidays = value;
             }
         }
 
@@ -152,11 +148,10 @@ namespace solvoVia
         /// </summary>
         public unsafe uint FirstDayoftheweek {
             set {
-                uint nDay = value;
                 byte[] cLocale = new byte[2];
                 fixed (byte* pLocale = &cLocale[0])
                 {
-                    dwFirstDayoftheWeek = nDay;
+                    dwFirstDayoftheWeek = value;
                     if (((int) (dwFirstDayoftheWeek)) == (99))
                     {
                         Functions.GetLocaleInfo(1024, 4108, new XSharp.__Psz((IntPtr) pLocale), 2);

@@ -97,8 +97,7 @@ namespace solvoVia
 			string cTemp2;
 			string cChar;
 
-			string type = value;
-			sPicture = type;
+			sPicture = value;
 			// check the picture for starting picture functions
 			if (sPicture.Length > 0 && sPicture.Substring(0, 1) == "@")   // start character of the picture functions signal
 			{

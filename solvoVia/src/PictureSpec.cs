@@ -23,9 +23,8 @@ namespace solvoVia {
 			// Only numeric specs accept decimals; any other type throws.
 			set {
 				//Sets the Decimals for the data.
-				int nDecimalSpec = value;
 				if (nSLEType == SLEType.Numeric) {
-					nDecimals = nDecimalSpec;
+					nDecimals = value;
 				} else {
 					 throw new System.ApplicationException("Decimals not valid for a non numeric SLE");
 				}
@@ -38,11 +37,10 @@ namespace solvoVia {
 			// Numeric and character specs need a nonzero length. Other types accept any value,
 			// including 0.
 			set {
-				int nLenSpec = value;
-				if ((nSLEType == SLEType.Numeric || nSLEType == SLEType.Character) && nLenSpec == 0) {
+				if ((nSLEType == SLEType.Numeric || nSLEType == SLEType.Character) && value == 0) {
 					 throw new System.ApplicationException("Error - Length > 0 Required");
 				} else {
-					nLength = nLenSpec;
+					nLength = value;
 				}
 			}
 		}
@@ -50,21 +48,18 @@ namespace solvoVia {
 			get { return(cName); }
 			set {
 				//Set SLE Name.
-				string cNameSpec = value;
-				cName = cNameSpec;
+				cName = value;
 			}
 		}
 		public string Picture {
 			get { return cPicture; }
 			set {
-				string cPictureSpec = value;
-				cPicture = cPictureSpec;
+				cPicture = value;
 			}
 		}
 		public SLEType Type {
 			set {
-				SLEType nTypeSpec = value;
-				nSLEType = nTypeSpec;
+				nSLEType = value;
 			}
 			get {
 				return nSLEType;

@@ -298,12 +298,11 @@ namespace solvoVia
 
 			set
 			{
-				int nNewPos = value;
 				int nLength = this.Text.Length;
 				// A position of zero or below selects the whole text instead of placing the caret.
-				if (nNewPos > 0)
+				if (value > 0)
 				{
-					this.SelectionStart = nNewPos - 1;
+					this.SelectionStart = value - 1;
 					this.SelectionLength = 0;
 				}
 				else

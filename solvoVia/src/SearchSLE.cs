@@ -11,11 +11,10 @@ namespace solvoVia {
 		/// </summary>
 		public string SearchMethod {
 			set {
-				string cMethodSpec = value;
-				if (cMethodSpec == null){
+				if (value == null){
 					cMethodToCall = "sleSearch";
 				} else {
-					cMethodToCall = cMethodSpec;
+					cMethodToCall = value;
 				}
 			}
 		}

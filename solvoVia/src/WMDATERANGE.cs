@@ -19,8 +19,7 @@ namespace solvoVia
 
 			set
 			{
-				DateTime dMaxDate = value;
-				this.dMax = dMaxDate;
+				this.dMax = value;
 			}
 		}
 		public DateTime Min
@@ -32,8 +31,7 @@ namespace solvoVia
 
 			set
 			{
-				DateTime dMinDate = value;
-				this.dMin = dMinDate;
+				this.dMin = value;
 			}
 		}
 		public wmDateRange() : base()

@@ -506,8 +506,7 @@ namespace solvoVia {
 		public scrlModeBehavior scrlMode {
 			get { return this.scrlModeHandling; }
 			set {
-				scrlModeBehavior nscrlMode = value;
-				scrlModeHandling = nscrlMode;
+				scrlModeHandling = value;
 				if (oEditString != null) {
 					oEditString.ScrlMode = this.EffectiveScrlMode;
 				}
@@ -526,12 +525,11 @@ namespace solvoVia {
 				return nSLEType;
 			}
 			set {
-				SLEType nTypeVal = value;
-				nSLEType = nTypeVal;
+				nSLEType = value;
 				if (! this.DesignMode) {
 					if (oEditString != null) {
-						if (nTypeVal != SLEType.Unknown) {
-							oEditString.TYPE = nTypeVal;
+						if (value != SLEType.Unknown) {
+							oEditString.TYPE = value;
 						}
 					}
 				}

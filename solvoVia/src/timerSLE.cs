@@ -25,8 +25,7 @@ namespace solvoVia
 
 			set
 			{
-				int nSetStyle = value;
-				this.nStyle = nSetStyle;
+				this.nStyle = value;
 			}
 		}
 		public int Interval
@@ -36,8 +35,7 @@ namespace solvoVia
 			// The interval is only applied on the next Start.
 			set
 			{
-				int nSetTimeout = value;
-				this.nTimeOut = nSetTimeout;
+				this.nTimeOut = value;
 			}
 		}
 		public void Start()

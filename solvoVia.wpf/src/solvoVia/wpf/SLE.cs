@@ -133,13 +133,12 @@ namespace solvoVia.wpf
             set
             {
 
-                int nPos = value;
                 int nLen = Text.Length;
 
-                if (nPos > 0)
+                if (value > 0)
                 {
 
-                    SelectionStart = nPos - 1;
+                    SelectionStart = value - 1;
                     SelectionLength = 0;
                 }
                 else
@@ -456,15 +455,14 @@ namespace solvoVia.wpf
                 }
                 else
                 {           // Inherit from PictureSpec
-                    string cFName = value;
 
                     // The spec object is created from its class name, and the cast throws if that
                     // class is not a PictureSpec. The name is stored so the getter can return it.
-                    var o = rightSLE_WPF.Functions.CreateClass(cFName);
+                    var o = rightSLE_WPF.Functions.CreateClass(value);
 
                     oFieldSpec = (PictureSpec)o;
 
-                    oFieldSpec.Name = cFName;
+                    oFieldSpec.Name = value;
 
 
                     ProcessFS();
