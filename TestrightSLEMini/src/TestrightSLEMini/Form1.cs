@@ -23,10 +23,8 @@ namespace TestrightSLEMini
 		
 		private void cText_KeyPress(object sender, KeyPressEventArgs e)
 		{
-			char field;
-			field = e.KeyChar;
 			// Enter becomes Tab, so focus moves to the next field.
-			if (field == '\r')
+			if (e.KeyChar == '\r')
 			{
 				SendKeys.Send("{TAB}");
 			}
