@@ -53,9 +53,7 @@ namespace solvoVia
         /// </summary>
         public int CurrentColumnNumber {
             get {
-                int ret;
-                ret = CastDate2Column(dCurrent);
-                return ret;
+                return CastDate2Column(dCurrent);
             }
         }
 
@@ -196,47 +194,38 @@ namespace solvoVia
             oDateRange = null;
         }
 
-        /// <summary>
-        /// KeyCode is cast to a char, so the literals stand for Keys values: Right '\'' (39), Left
-        /// '%' (37), Up '&amp;' (38), Down '(' (40), PageUp '!' (33), PageDown '"' (34), Home '$'
-        /// (36) and End '#' (35).
-        /// </summary>
         protected override void OnKeyUp(KeyEventArgs e)
         {
             e.Handled = true;
-            char c;
-            int k;
-            k = (int)e.KeyCode;
-            c = Convert.ToChar(k);
-            if (c == '\'')
+            if (e.KeyCode == Keys.Right)
             {
                 MoveDays(1);
             }
-            else if (c == '%')
+            else if (e.KeyCode == Keys.Left)
             {
                 MoveDays(-1);
             }
-            else if (c == '&')
+            else if (e.KeyCode == Keys.Up)
             {
                 MoveDays(-7);
             }
-            else if (c == '(')
+            else if (e.KeyCode == Keys.Down)
             {
                 MoveDays(7);
             }
-            else if (c == '!')
+            else if (e.KeyCode == Keys.PageUp)
             {
                 MoveMonths(-1);
             }
-            else if (c == '"')
+            else if (e.KeyCode == Keys.PageDown)
             {
                 MoveMonths(1);
             }
-            else if (c == '$')
+            else if (e.KeyCode == Keys.Home)
             {
                 MoveFirstOfMonth();
             }
-            else if (c == '#')
+            else if (e.KeyCode == Keys.End)
             {
                 MoveLastOfMonth();
             }
