@@ -18,8 +18,6 @@ using Application = System.Windows.Application;
 using Button = System.Windows.Controls.Button;
 using Popup = System.Windows.Controls.Primitives.Popup;
 using TextBox = System.Windows.Controls.TextBox;
-using Keys = System.Windows.Input.Key;
-using Resources = System.Windows.Application;
 
 
 
@@ -618,7 +616,7 @@ namespace solvoVia.wpf
         /// <summary>
         /// Mimics the VO function SLE.ProcessCmdKey.
         /// </summary>
-        protected bool ProcessCmdKey(Keys keyData)
+        protected bool ProcessCmdKey(Key keyData)
         {
 
 
@@ -921,14 +919,14 @@ namespace solvoVia.wpf
         {
 
             // Up goes to the previous element and Down to the next; any other key does nothing.
-            if (KeyData == Keys.Up)
+            if (KeyData == Key.Up)
             {
 
                 TraversalRequest request = new TraversalRequest(FocusNavigationDirection.Previous);
                 MoveFocus(request);
 
             }
-            else if (KeyData == Keys.Down)
+            else if (KeyData == Key.Down)
             {
 
                 TraversalRequest request = new TraversalRequest(FocusNavigationDirection.Next);
