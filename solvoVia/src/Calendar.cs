@@ -790,7 +790,7 @@ namespace solvoVia
                         }
                    }
 
-                        LongStr = XSharp.RT.Functions.Str(new XSharp.__Usual[]{ i, 2, 0 });
+                        LongStr = XSharp.RT.Functions.Str(i, 2, 0);
                         System.Drawing.Rectangle oLRect = new System.Drawing.Rectangle(LongRect.Left, LongRect.Top, LongRect.Right - LongRect.Left, LongRect.Bottom - LongRect.Top);
                         oGraphics.DrawString(LongStr, font, brush, oLRect, strFormat);
                         // After column 7 the next day wraps to column 1 of the next row.
@@ -997,7 +997,7 @@ namespace solvoVia
             MyRect.Right= (MyRect.Left + nWidth);
             MyRect.Bottom= MyRect.Top + nHeight;
             rct = new System.Drawing.Rectangle(MyRect.Left, MyRect.Top, MyRect.Right - MyRect.Left, MyRect.Bottom - MyRect.Top);
-            cText = XSharp.RT.Functions.Str(new XSharp.__Usual[] { dCurrent.Day, 2, 0 });
+            cText = XSharp.RT.Functions.Str(dCurrent.Day, 2, 0);
             oGraphics.DrawString(cText, fontBig, oBackBrush, rct, strFormat);
 
             return;
@@ -1283,7 +1283,7 @@ namespace solvoVia
                 oFrontBrush = oFrontBrush;
             }
             rct = new System.Drawing.Rectangle(MyRect.Left, MyRect.Top, MyRect.Right - MyRect.Left, MyRect.Bottom - MyRect.Top);
-            string cText = XSharp.RT.Functions.Str(new XSharp.__Usual[] { dCurrent.Day, 2, 0 });
+            string cText = XSharp.RT.Functions.Str(dCurrent.Day, 2, 0);
             oGraphics.DrawString(cText, font, oFrontBrush, rct, strFormat);
             // The grid lines are redrawn after the fill so the cell border stays drawn.
             this.DrawOutLine();

@@ -323,7 +323,7 @@ namespace rightSLE_WPF {
             cMask = sb.ToString();
             // Str is used only as an overflow test. Its '*' fill tells the code to switch every
             // digit of the mask to '*'.
-            cString = XSharp.RT.Functions.Str(new XSharp.__Usual[] { nValue, nDecF + nDecP + (nDecP == 0 ? 0 : 1), nDecP });
+            cString = XSharp.RT.Functions.Str(nValue, nDecF + nDecP + (nDecP == 0 ? 0 : 1), nDecP);
             if (cString.Contains("*")) {
                 cMask = cMask.Replace('#', '*').Replace('0', '*');
                 // An overflow mask holds no digit placeholders, so it is shown as it stands.
@@ -394,14 +394,14 @@ namespace rightSLE_WPF {
                 if ((nPicFunc & TransformFunc.ParenLeft) == TransformFunc.ParenLeft) {
                     // @( stands for the sign, so the minus sign becomes a blank; the first
                     // character, then a blank, is replaced with '(' and ')' closes the value.
-                    cString = "(" + XSharp.RT.Functions.SubStr(new XSharp.__Usual[] { cString.Replace('-', ' '), 2 }) + ")";
+                    cString = "(" + XSharp.RT.Functions.SubStr(cString.Replace('-', ' '), 2) + ")";
                 } else if ((nPicFunc & TransformFunc.ParenRight) == TransformFunc.ParenRight) {
                     cNumber = cString.Replace('-', ' ').Trim();
                     // @) drops the minus sign and keeps the leading padding except for one blank,
                     // which the '(' takes. With no padding, the first character is dropped instead.
                     nLen = cString.Length - cNumber.Length;
                     if (nLen == 0) {
-                        cNumber = XSharp.RT.Functions.SubStr(new XSharp.__Usual[] { cNumber, 2 });
+                        cNumber = XSharp.RT.Functions.SubStr(cNumber, 2);
                     } else {
                         nLen--;
                     }
@@ -450,12 +450,12 @@ namespace rightSLE_WPF {
 
                 nIndex = 1;
                 for (i = 1; i <= nLength; i++) {
-                    cNode = XSharp.RT.Functions.SubStr(new XSharp.__Usual[] { cMask, i, 1 });
+                    cNode = XSharp.RT.Functions.SubStr(cMask, i, 1);
                     if (cNode == "!") {
-                        cString = cString + XSharp.RT.Functions.SubStr(new XSharp.__Usual[] { cValue, nIndex, 1 }).ToUpper();
+                        cString = cString + XSharp.RT.Functions.SubStr(cValue, nIndex, 1).ToUpper();
                         nIndex += 1;
                     } else if (XSharp.Core.Functions.Instr(cNode, "ANX9#")) {             // A = Alpha, N = Numeric, X = AlphaNumeric, 9 = Numerics, # = Numeric and Blanks
-                        cString = cString + XSharp.RT.Functions.SubStr(new XSharp.__Usual[] { cValue, nIndex, 1 });
+                        cString = cString + XSharp.RT.Functions.SubStr(cValue, nIndex, 1);
                         nIndex += 1;
                     } else {
                         cString = cString + cNode;

@@ -493,7 +493,7 @@ namespace rightSLElib
             // Str() right-aligns nValue in nInt+nDec (+1 for the point) columns and fills the
             // field with asterisks when the value does not fit; that overflow is copied into the
             // .NET pattern so the output overflows the same way.
-            cTemp = XSharp.RT.Functions.Str(new __Usual[] { (__Usual)nValue, (__Usual)(nInt + nDec + (nDec == 0 ? 0 : 1)), (__Usual)nDec });
+            cTemp = XSharp.RT.Functions.Str(nValue, nInt + nDec + (nDec == 0 ? 0 : 1), nDec);
             if (cTemp.Contains("*"))
             {
                 cPic = cPic.Replace('#', '*').Replace('0', '*');
