@@ -52,9 +52,7 @@ namespace solvoVia
 		}
 		set
 		{
-			SLEType type;
-			type = value;
-			nType = type;
+			nType = value;
 			UpdateEditOwner(1);
 		}
 	}
@@ -199,8 +197,7 @@ namespace solvoVia
 	public string Text {
 		set
 		{
-			string type = value;
-			if (String.IsNullOrEmpty(type))
+			if (String.IsNullOrEmpty(value))
 			{
 				sValue = EmptyValue;
 				lTurnNegative = false;
@@ -210,29 +207,29 @@ namespace solvoVia
 				string cValue;
 				// Character values shorter than the template are padded with blanks first, so
 				// Transform yields a full-width value and every edit position exists in sValue.
-				if (nType == SLEType.Character && iTemplLen > type.Length)
+				if (nType == SLEType.Character && iTemplLen > value.Length)
 				{
-					cValue = type + XSharp.Core.Functions.Space((uint)(iTemplLen - type.Length));
+					cValue = value + XSharp.Core.Functions.Space((uint)(iTemplLen - value.Length));
 					sValue = rightSLElib.Functions.Transform(cValue, sPicture);
 				}
 				else if (nType == SLEType.Numeric)
 				{
 					// The sign is passed separately as the multiplier to SetField, while the text
 					// itself is parsed with formatting removed; later updates keep the sign.
-					lTurnNegative = XSharp.RT.Functions.Val(type) < 0;
+					lTurnNegative = XSharp.RT.Functions.Val(value) < 0;
 					if (lTurnNegative)
 					{
-						cValue = SetField(type, -1);
+						cValue = SetField(value, -1);
 					}
 					else
 					{
-						cValue = SetField(type, 1);
+						cValue = SetField(value, 1);
 					}
 					sValue = cValue;
 				}
 				else
 				{
-					sValue = rightSLElib.Functions.Transform(type, sPicture);
+					sValue = rightSLElib.Functions.Transform(value, sPicture);
 				}
 			}
 

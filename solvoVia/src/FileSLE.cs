@@ -23,9 +23,7 @@ namespace solvoVia
 		}
 		set
 		{
-			FileType type;
-			type = value;
-			nDialogType = type;
+			nDialogType = value;
 		}
 	}
 	/// <summary>
@@ -35,9 +33,7 @@ namespace solvoVia
 	{
 		set
 		{
-			string type;
-			type = value;
-			cFilter = type;
+			cFilter = value;
 		}
 	}
 	/// <summary>
@@ -47,9 +43,7 @@ namespace solvoVia
 	{
 		set
 		{
-			string type;
-			type = value;
-			sInitdir = type;
+			sInitdir = value;
 		}
 	}
 	/// <summary>
@@ -59,9 +53,7 @@ namespace solvoVia
 	{
 		set
 		{
-			string type;
-			type = value;
-			sTitle = type;
+			sTitle = value;
 		}
 	}
 	/// <summary>

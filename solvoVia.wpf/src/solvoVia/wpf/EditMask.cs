@@ -262,24 +262,23 @@ namespace solvoVia.wpf {
             set {
 
                 string cNewValue;
-                string cString = value; 
 
-                if (cString == null) {
+                if (value == null) {
                     this.sValue = this.EmptyValue;
                 }else{
 
                     // Character values shorter than the template are padded with spaces first so
                     // Transform yields a value as long as the template.
-                    if(this.nType == SLEType.Character && this.iTemplLen > cString.Length) {
-                        cNewValue = cString + XSharp.Core.Functions.Space((uint)(this.iTemplLen - cString.Length));
+                    if(this.nType == SLEType.Character && this.iTemplLen > value.Length) {
+                        cNewValue = value + XSharp.Core.Functions.Space((uint)(this.iTemplLen - value.Length));
                         this.sValue = rightSLE_WPF.Functions.Transform(cNewValue, this.sPicture);
                     }else if(this.nType == SLEType.Numeric) {
                         // Numeric text is parsed and reformatted, and the caret is then placed at
                         // the decimal position.
-                        cNewValue = this.SetField(cString, XSharp.RT.Functions.Val(cString) < 0 ? -1 : 1);
+                        cNewValue = this.SetField(value, XSharp.RT.Functions.Val(value) < 0 ? -1 : 1);
                         this.sValue = cNewValue;
                     }else{
-                        this.sValue = rightSLE_WPF.Functions.Transform(cString, this.sPicture);
+                        this.sValue = rightSLE_WPF.Functions.Transform(value, this.sPicture);
                     }
 
                 }
