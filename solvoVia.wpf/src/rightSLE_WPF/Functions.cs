@@ -136,7 +136,7 @@ namespace rightSLE_WPF {
         /// creates it with its parameterless constructor. Returns null when no loaded assembly
         /// exports such a type.
         /// </summary>
-        public static object CreateClass(string cMethodName) {
+        public static object CreateClass(string cClassName) {
             object oResult;
             Assembly[] oAssemblies;
             Type[] oTypes;
@@ -155,7 +155,7 @@ namespace rightSLE_WPF {
                         oTypes = oAssemblies[aCounter].GetExportedTypes();
                         if (oTypes.Length > 0) {
                             for (tCounter = 0; tCounter <= oTypes.Length - 1; tCounter++) {
-                                if (String.Compare(cMethodName, oTypes[tCounter].Name, StringComparison.OrdinalIgnoreCase) == 0) {
+                                if (String.Compare(cClassName, oTypes[tCounter].Name, StringComparison.OrdinalIgnoreCase) == 0) {
                                     oType = oTypes[tCounter];
                                     // Pushing both counters to their limits ends both loops, so
                                     // the first match in load order wins.

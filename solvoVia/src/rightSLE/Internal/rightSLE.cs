@@ -295,7 +295,7 @@ namespace rightSLElib
         }
 
         // CreateClass
-        public static object CreateClass(string cMethodName)
+        public static object CreateClass(string cClassName)
         {
             Assembly[] aExternAssy;
             Type[] aAssyTypes;
@@ -320,7 +320,7 @@ namespace rightSLElib
                         {
                             for (i = 0; i <= aAssyTypes.Length - 1; i++)
                             {
-                                if (String.Compare(cMethodName, aAssyTypes[i].Name, StringComparison.OrdinalIgnoreCase) == 0)
+                                if (String.Compare(cClassName, aAssyTypes[i].Name, StringComparison.OrdinalIgnoreCase) == 0)
                                 {
                                     oClassType = aAssyTypes[i];
                                     // Setting both loop indices to their limits exits the two
