@@ -35,10 +35,10 @@ namespace solvoVia {
 		/// Auto is stored as Calendar, so the default itself never resolves to Auto.
 		/// </summary>
 		public static CalendarDoubleClickBehavior DefaultCalendarMode {
-			get { return dateSLE.DefaultCalendarDoublClickHandling; }
-			set { dateSLE.DefaultCalendarDoublClickHandling = (value == CalendarDoubleClickBehavior.Auto) ? CalendarDoubleClickBehavior.Calendar : value; }
+			get { return dateSLE.DefaultCalendarDoubleClickHandling; }
+			set { dateSLE.DefaultCalendarDoubleClickHandling = (value == CalendarDoubleClickBehavior.Auto) ? CalendarDoubleClickBehavior.Calendar : value; }
 		}
-		private static CalendarDoubleClickBehavior DefaultCalendarDoublClickHandling = CalendarDoubleClickBehavior.Calendar;
+		private static CalendarDoubleClickBehavior DefaultCalendarDoubleClickHandling = CalendarDoubleClickBehavior.Calendar;
 		/// <summary>
 		/// Menu captions are compared case-insensitively against the localized strings; any failure
 		/// here is swallowed.
